@@ -1,0 +1,966 @@
+#pragma warning disable 168
+#pragma warning disable 219
+public partial class Game : UnityEngine.MonoBehaviour
+{
+    [System.NonSerialized]
+    public static Menus Menu;
+    public UnityEngine.GameObject Cash;
+    public UnityEngine.Texture2D[] BallTextures;
+    public UnityEngine.Sprite RowDiamondIcon;
+    public UnityEngine.Sprite AchievementsStarUnfilled;
+    public UnityEngine.Sprite AchievementsStarFilled;
+    public UnityEngine.UI.Text DefenseHeaderValue;
+    public UnityEngine.GameObject NotificationAchievements;
+    public UnityEngine.GameObject NotificationProfile;
+    public UnityEngine.UI.Text ScoreMatchOpp;
+    public UnityEngine.UI.Text ScoreMatchYou;
+    public UnityEngine.UI.Text ScorePracticeProgress;
+    public UnityEngine.UI.Image ScorePracticeFill;
+    public UnityEngine.UI.Text ScoreCash;
+    public UnityEngine.GameObject StoreVideoRow;
+    public UnityEngine.UI.Text StoreVideoRowName;
+    public UnityEngine.UI.Text[] StoreIAPTitles;
+    public UnityEngine.UI.Text[] StoreIAPCosts;
+    public UnityEngine.UI.Button StoreCashButton;
+    public UnityEngine.UI.Text StoreCashCost;
+    public UnityEngine.UI.Text StoreCashValue;
+    public UnityEngine.UI.Button StoreDoublerButton;
+    public UnityEngine.UI.Text StoreDoublerCost;
+    public UnityEngine.UI.Text StoreDoublerValue;
+    public UnityEngine.UI.Button StoreRefreshButton;
+    public UnityEngine.UI.Text StoreRefreshCost;
+    public UnityEngine.UI.Text StoreRefreshValue;
+    
+    [System.NonSerialized]
+    public static System.Collections.Generic.Dictionary<string, CivObj> civData;
+    [System.NonSerialized]
+    public static System.Collections.Generic.List<CivObj> offenseData;
+    [System.NonSerialized]
+    public static System.Collections.Generic.List<CivObj> defenseData;
+    private int PickupsIndex;
+    private int NumberOfStadiumUpgrades;
+    /// <summary>
+    /// Holds one entry per achievement. Its length sets how many AchievementsRow entries are read,
+    /// and AchievementsSeen needs at least as many.
+    /// </summary>
+    private string[] AchievementsSuffixes;
+    private bool[] AchievementsSeen;
+    /// <summary>
+    /// Keyed by CivObj ids, "StadiumRow"+i and "AchievementsRow"+i.
+    /// </summary>
+    public System.Collections.Generic.Dictionary<string, RowData> Rows;
+    private Super ProgressRemaining;
+    private bool SessionTransitioning;
+    private Super ScoreYou;
+    private Super ScoreOpp;
+    private Super YourPointsThisTick;
+    private int SaleTimeRemaining;
+    private bool StoreVideoCash;
+    /// <summary>
+    /// The drop thresholds split the practice length into this many steps.
+    /// </summary>
+    private int CashDropsPerLevel;
+    
+    [System.NonSerialized]
+    public static bool InGame;
+    [System.NonSerialized]
+    public static bool StartingGame;
+    private UnityEngine.Color InsufficientCostColor;
+    private UnityEngine.Color SufficientCostColorDiamonds;
+    private UnityEngine.Color SufficientCostColorCash;
+    private string ActivePane;
+    
+    /// <summary>
+    /// Refreshes the score, checks the full-team achievement, then redraws only the active pane.
+    /// Every CivObj id needs an entry in Rows.
+    /// </summary>
+    public override void UpdatePanes()
+    {
+        this.UpdateScore();
+        int NumberBought = 0;
+
+        
+        System.Collections.IEnumerator enumerator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(global::Game.offenseData);
+        while (enumerator.MoveNext())
+        {
+
+            object GO = enumerator.Current;
+
+            if (!(GO is CivObj)) GO = Boo.Lang.Runtime.RuntimeServices.Coerce(GO, typeof(CivObj));
+            
+            
+            CivObj obj = ((CivObj)GO);
+            
+            
+            if (obj.signed)
+            {
+                ++NumberBought;
+            }
+
+
+        }
+         
+        
+         
+        
+        System.Collections.IEnumerator enumerator2 = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(global::Game.defenseData);
+        while (enumerator2.MoveNext())
+        {
+
+            object GO = enumerator2.Current;
+
+            if (!(GO is CivObj)) GO = Boo.Lang.Runtime.RuntimeServices.Coerce(GO, typeof(CivObj));
+            
+            
+            CivObj obj = ((CivObj)GO);
+            
+            
+            if (obj.signed)
+            {
+                ++NumberBought;
+            }
+
+
+        }
+         
+         
+    
+        // This runs on every refresh, so Menu.Achievement is called again each time the whole team
+        // is signed. With both lists empty the counts match (0 == 0) and it fires too.
+        if (NumberBought == global::Game.offenseData.Count + global::Game.defenseData.Count) Menu.Achievement("fullTeam", (float) 100);
+    
+        
+        
+        if (this.ActivePane == "Offense")
+        { 
+            CivObj Last = null;
+            
+             
+            
+            System.Collections.IEnumerator enumerator3 = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(global::Game.offenseData);
+            while (enumerator3.MoveNext())
+            {
+    
+                object GO = enumerator3.Current;
+    
+                if (!(GO is CivObj)) GO = Boo.Lang.Runtime.RuntimeServices.Coerce(GO, typeof(CivObj));
+                
+                
+                CivObj obj = ((CivObj)GO);
+                
+                // The row after the kicker is shown whenever more than one kicker is owned. This
+                // check comes before the week check, so UnlockIndex cannot hide that row while it
+                // holds.
+                if (Last != null && Last.owned > 1 && Last.id == "kicker")
+                {
+                    this.Rows[obj.id].Row.SetActive(true);
+                    UnityScript.Lang.UnityRuntimeServices.Update(enumerator3, obj);
+                    this.UpdatePurchaseRow(obj);
+                    UnityScript.Lang.UnityRuntimeServices.Update(enumerator3, obj);
+                }
+                else if (Last != null && this.TotalWeek()+1 < obj.UnlockIndex)
+                {
+                    // A row is hidden while its UnlockIndex exceeds TotalWeek()+1. In week 2, rows
+                    // with UnlockIndex up to 3 show. The first row (Last still null) is never
+                    // hidden.
+                    this.Rows[obj.id].Row.SetActive(false);
+                    UnityScript.Lang.UnityRuntimeServices.Update(enumerator3, obj);
+                }
+                else
+                {
+                    this.Rows[obj.id].Row.SetActive(true);
+                    UnityScript.Lang.UnityRuntimeServices.Update(enumerator3, obj);
+                    this.UpdatePurchaseRow(obj);
+                    UnityScript.Lang.UnityRuntimeServices.Update(enumerator3, obj);
+                }
+                Last = obj;
+                UnityScript.Lang.UnityRuntimeServices.Update(enumerator3, obj);
+    
+    
+            }
+        }
+        else
+        {
+            if (this.ActivePane == "Defense")
+            {
+                CivObj obj;
+                
+                this.DefenseHeaderValue.text = "-" + this.CalculateDefense() + " " + Loc.L("OPPS");
+                
+                
+                CivObj Last = null;
+                 
+                
+                System.Collections.IEnumerator enumerator4 = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(global::Game.defenseData);
+                while (enumerator4.MoveNext())
+                {
+        
+                    object GO = enumerator4.Current;
+        
+                    if (!(GO is CivObj)) GO = Boo.Lang.Runtime.RuntimeServices.Coerce(GO, typeof(CivObj));
+                    
+                    
+                    obj = ((CivObj)GO);
+                    
+                    
+                    
+                    // This is the same unlock rule as offense, without the kicker exception. The
+                    // first defense row always shows.
+                    if (Last != null && this.TotalWeek()+1 < obj.UnlockIndex)
+                    {
+                        this.Rows[obj.id].Row.SetActive(false);
+                        UnityScript.Lang.UnityRuntimeServices.Update(enumerator4, obj);
+                    }
+                    else
+                    {
+                        this.Rows[obj.id].Row.SetActive(true);
+                        UnityScript.Lang.UnityRuntimeServices.Update(enumerator4, obj);
+                        this.UpdatePurchaseRow(obj);
+                        UnityScript.Lang.UnityRuntimeServices.Update(enumerator4, obj);
+                    }
+                    
+                    Last = obj;
+                    UnityScript.Lang.UnityRuntimeServices.Update(enumerator4, obj);
+        
+        
+                }
+            }
+            else
+            {
+                if (this.ActivePane == "Store")
+                {
+                    this.UpdateStore();
+                }
+                else
+                {
+                    // The Profile and Stadium panes also refresh the store widgets.
+                    if (this.ActivePane == "Profile")
+                    {
+                        this.UpdateStore();
+                    }
+                    else
+                    {
+                        if (this.ActivePane == "Stadium")
+                        {
+                            RowData UpgradeRow;
+                            
+                            this.UpdateStore();
+                            
+                            int i = 0;
+                            
+                            // Rows StadiumRow0 to N-1 are stadium upgrades and the rest are one
+                            // per ball texture. Rows must hold NumberOfStadiumUpgrades +
+                            // BallTextures.Length stadium rows.
+                            for (; i < this.NumberOfStadiumUpgrades + UnityScript.Lang.Extensions.get_length((System.Array)this.BallTextures); i++)
+                            {
+                                
+                                UpgradeRow = ((RowData)this.Rows[Boo.Lang.Runtime.RuntimeServices.op_Addition("StadiumRow",i.ToString())]);
+                                if (i < this.NumberOfStadiumUpgrades)
+                                {
+                                    Super cost;
+                                    cost = this.StadiumCost(i);
+                                    
+                                    UpgradeRow.ReqAmounts[0].text = Super.SuperString(cost);
+                                    
+                                    // A bought upgrade keeps its row but loses its button. It is
+                                    // saved under "StadiumStadiumRow"+i, which differs from the
+                                    // Rows key.
+                                    if (Saver.GetBoolean(Boo.Lang.Runtime.RuntimeServices.op_Addition("StadiumStadiumRow",i.ToString())))
+                                    {
+                                        UpgradeRow.PurchaseButton.gameObject.SetActive(false);
+                                    }
+                                    else
+                                    {
+                                        UpgradeRow.PurchaseButton.gameObject.SetActive(true);
+                                        // Upgrades are paid in cash (a Super), while the balls
+                                        // below are paid in diamonds ("Currency").
+                                        if (Saver.GetSuper("Cash") >= cost)
+                                        {
+                                            UpgradeRow.PurchaseButton.interactable = true;
+                                            float a;
+                                            UnityEngine.Color color;
+                                            UnityEngine.Color color2 = color = ((UnityEngine.Color)UpgradeRow.PurchaseValueText.color);
+                                            color2.a = a = 1.0f;
+                                            UpgradeRow.PurchaseValueText.color = color2;
+                                            UpgradeRow.ReqAmounts[0].color = this.SufficientCostColorCash;
+                                        }
+                                        else
+                                        {
+                                            UpgradeRow.PurchaseButton.interactable = false;
+                                            float a2;
+                                            UnityEngine.Color color3;
+                                            UnityEngine.Color color4 = color3 = ((UnityEngine.Color)UpgradeRow.PurchaseValueText.color);
+                                            color4.a = a2 = 0.5f;
+                                            UpgradeRow.PurchaseValueText.color = color4;
+                                            UpgradeRow.ReqAmounts[0].color = this.InsufficientCostColor;
+                                        }
+                                    }
+                                    // The bonus grows by 2 points per row: row 0 shows +1%, row 1
+                                    // +3% and row 2 +5%.
+                                    UpgradeRow.Description.text = "+"+(i*2+1)+"% "+Loc.L("PPS");
+                                    UpgradeRow.PurchaseValueText.text = Loc.L("Get").ToUpper();
+                                }
+                                else
+                                {
+                                    int Cost;
+                                    Cost = this.BallCost(i-this.NumberOfStadiumUpgrades);
+                                    
+                                    UpgradeRow.ReqAmounts[0].text = ToUnit(Cost);
+                                    UpgradeRow.ReqImages[0].sprite = this.RowDiamondIcon;
+                                    
+                                    UpgradeRow.Description.text = string.Empty;
+                                    
+                                    float a3;
+                                    UnityEngine.Color color5;
+                                    UnityEngine.Color color6 = color5 = ((UnityEngine.Color)UpgradeRow.PurchaseValueText.color);
+                                    color6.a = a3 = 1.0f;
+                                    UpgradeRow.PurchaseValueText.color = color6;
+                                    
+                                    // A ball is usable if it was bought, if it is the last ball
+                                    // and the pro pack is owned, or if it is the first ball, which
+                                    // needs no purchase.
+                                    if (Saver.GetBoolean(Boo.Lang.Runtime.RuntimeServices.op_Addition("BallOwned",(i-this.NumberOfStadiumUpgrades).ToString()))
+                                        || (Saver.GetBoolean("ProPack") && i == this.NumberOfStadiumUpgrades + UnityScript.Lang.Extensions.get_length((System.Array)this.BallTextures)-1)
+                                        || i-this.NumberOfStadiumUpgrades == 0)
+                                    {
+                                        
+                                        UpgradeRow.PurchaseValueText.text = Loc.L("Use").ToUpper();
+                                        UpgradeRow.PurchaseButton.interactable = true;
+                                        UpgradeRow.ReqAmounts[0].gameObject.SetActive(false);
+                                        UpgradeRow.ReqImages[0].gameObject.SetActive(false);
+                                    }
+                                    else
+                                    {
+                                        
+                                        UpgradeRow.PurchaseValueText.text = Loc.L("Get").ToUpper();
+                                        UpgradeRow.ReqAmounts[0].gameObject.SetActive(true);
+                                        UpgradeRow.ReqImages[0].gameObject.SetActive(true);
+
+                                        if (Saver.GetInt("Currency") >= Cost)
+                                        {
+                                            UpgradeRow.PurchaseButton.interactable = true;
+                                            
+                                            
+                                            float a4;
+                                            UnityEngine.Color color7;
+                                            UnityEngine.Color color8 = color7 = ((UnityEngine.Color)UpgradeRow.PurchaseValueText.color);
+                                            color8.a = a4 = 1.0f;
+                                            UpgradeRow.PurchaseValueText.color = color8;
+                                            UpgradeRow.ReqAmounts[0].color = this.SufficientCostColorDiamonds;
+                                        }
+                                        else
+                                        {
+                                            UpgradeRow.PurchaseButton.interactable = false;
+                                            
+                                            float a5;
+                                            UnityEngine.Color color9;
+                                            UnityEngine.Color color10 = color9 = ((UnityEngine.Color)UpgradeRow.PurchaseValueText.color);
+                                            color10.a = a5 = 0.5f;
+                                            UpgradeRow.PurchaseValueText.color = color10;
+                                            UpgradeRow.ReqAmounts[0].color = this.InsufficientCostColor;
+                                        }
+                                    }
+
+                                    // The last ball's row appears only with the pro pack.
+                                    if (!Saver.GetBoolean("ProPack") && i == this.NumberOfStadiumUpgrades + UnityScript.Lang.Extensions.get_length((System.Array)this.BallTextures)-1) UpgradeRow.Row.SetActive(false);
+                                    else UpgradeRow.Row.SetActive(true);
+                                }
+                            }
+                        }
+                    }
+                }
+            }
+        }
+    }
+     
+    /// <summary>
+    /// Sets the store labels and enables each purchase only when the diamond balance covers it.
+    /// Affordable items draw at full alpha, others at half.
+    /// </summary>
+    public override void UpdateStore()
+    {
+        // This is the diamond balance ("Currency"), read once and used for every affordability
+        // check below.
+        int d;
+        d = Saver.GetInt("Currency");
+        
+        // Without a cached video the row is hidden, and the label is rewritten only when one is
+        // available. StoreVideoCash chooses between a cash reward (payout × scalar) and a rounded
+        // diamond count.
+        if (!Menu.CachedVideo())
+        {
+            this.StoreVideoRow.SetActive(false);
+        }
+        else
+        {
+            if (this.StoreVideoCash) this.StoreVideoRowName.text = "+"+(this.StoreCashPayout()*Menus.Tune("TuneVideoCashScalar"));
+            else this.StoreVideoRowName.text = "+"+UnityEngine.Mathf.Round(Menus.Tune("TuneVideoDiamonds"));
+        }
+        
+        
+        
+        int i = 0;
+        
+        for (; i < UnityScript.Lang.Extensions.get_length((System.Array)this.StoreIAPTitles); i++)
+        {
+            int amount;
+            // Ceil keeps a fractional tuning value from lowering a pack: 99.2 becomes 100.
+            amount = ((int)UnityEngine.Mathf.Ceil(Menus.Tune(Boo.Lang.Runtime.RuntimeServices.op_Addition("TuneIAPAmount",i.ToString()))));
+            // During a sale each pack grows by 5%, rounded to nearest with halves going to even.
+            // So 100 becomes 105 and 50 becomes 52.
+            if (this.SaleTimeRemaining > 0) amount = amount+((int)UnityEngine.Mathf.Round(amount*0.05f));
+            
+            this.StoreIAPTitles[i].text = "+"+amount;
+        }
+        
+        this.StoreCashCost.text = ""+UnityEngine.Mathf.Round(Menus.Tune("TuneStoreCashDiamondsRequired"));
+        
+        if (d >= UnityEngine.Mathf.Round(Menus.Tune("TuneStoreCashDiamondsRequired")))
+        {
+            this.StoreCashButton.interactable = true;
+            this.StoreCashCost.color = this.SufficientCostColorDiamonds;
+            
+            
+            float a;
+            UnityEngine.Color color;
+            UnityEngine.Color color2 = color = ((UnityEngine.Color)this.StoreCashValue.color);
+            color2.a = a = 1.0f;
+            this.StoreCashValue.color = color2;
+        }
+        else
+        {
+            this.StoreCashButton.interactable = false;
+            this.StoreCashCost.color = this.InsufficientCostColor;
+            
+            float a2;
+            UnityEngine.Color color3;
+            UnityEngine.Color color4 = color3 = ((UnityEngine.Color)this.StoreCashValue.color);
+            color4.a = a2 = 0.5f;
+            this.StoreCashValue.color = color4;
+        }
+        
+        
+        this.StoreDoublerCost.text = ""+UnityEngine.Mathf.Round(Menus.Tune("TuneStoreDoublerDiamondsRequired"));
+        
+        // Once the doubler is owned its button is hidden and its labels go back to full strength,
+        // so they do not stay dimmed from an earlier unaffordable state.
+        if (Saver.GetBoolean("Doubler"))
+        {
+            this.StoreDoublerButton.gameObject.SetActive(false);
+            this.StoreDoublerCost.color = this.SufficientCostColorDiamonds;
+            
+            float a3;
+            UnityEngine.Color color5;
+            UnityEngine.Color color6 = color5 = ((UnityEngine.Color)this.StoreDoublerValue.color);
+            color6.a = a3 = 1.0f;
+            this.StoreDoublerValue.color = color6;
+        }
+        else
+        {
+            this.StoreDoublerButton.gameObject.SetActive(true);
+            if (d >= UnityEngine.Mathf.Round(Menus.Tune("TuneStoreDoublerDiamondsRequired")))
+            {
+                this.StoreDoublerButton.interactable = true;
+                this.StoreDoublerCost.color = this.SufficientCostColorDiamonds;
+                
+                float a4;
+                UnityEngine.Color color7;
+                UnityEngine.Color color8 = color7 = ((UnityEngine.Color)this.StoreDoublerValue.color);
+                color8.a = a4 = 1.0f;
+                this.StoreDoublerValue.color = color8;
+            }
+            else
+            {
+                this.StoreDoublerButton.interactable = false;
+                this.StoreDoublerCost.color = this.InsufficientCostColor;
+                
+                float a5;
+                UnityEngine.Color color9;
+                UnityEngine.Color color10 = color9 = ((UnityEngine.Color)this.StoreDoublerValue.color);
+                color10.a = a5 = 0.5f;
+                this.StoreDoublerValue.color = color10;
+            }
+        }
+        
+        
+        this.StoreRefreshCost.text = ""+this.StoreRefreshCostDiamonds();
+        // With no cooldown active the refresh cost is 0, so the button is disabled and dimmed
+        // while the cost keeps its normal colour.
+        if (this.SkillCooldownActive() == 0)
+        {
+            this.StoreRefreshButton.interactable = false;
+            this.StoreRefreshCost.color = this.SufficientCostColorDiamonds;
+            
+            float a6;
+            UnityEngine.Color color11;
+            UnityEngine.Color color12 = color11 = ((UnityEngine.Color)this.StoreRefreshValue.color);
+            color12.a = a6 = 0.5f;
+            this.StoreRefreshValue.color = color12;
+        }
+        else
+        {
+            if (d >= this.StoreRefreshCostDiamonds())
+            {
+                this.StoreRefreshButton.interactable = true;
+                this.StoreRefreshCost.color = this.SufficientCostColorDiamonds;
+                
+                float a7;
+                UnityEngine.Color color13;
+                UnityEngine.Color color14 = color13 = ((UnityEngine.Color)this.StoreRefreshValue.color);
+                color14.a = a7 = 1.0f;
+                this.StoreRefreshValue.color = color14;
+            }
+            else
+            {
+                this.StoreRefreshButton.interactable = false;
+                this.StoreRefreshCost.color = this.InsufficientCostColor;
+                
+                float a8;
+                UnityEngine.Color color15;
+                UnityEngine.Color color16 = color15 = ((UnityEngine.Color)this.StoreRefreshValue.color);
+                color16.a = a8 = 0.5f;
+                this.StoreRefreshValue.color = color16;
+            }
+        }
+        
+        
+        
+        // IAP price labels are rewritten only once the store reports ready; until then they keep
+        // their previous text. Product ids are "diamonds0", "diamonds1" and so on, one per label.
+        if (Menus.UnibillIsReady)
+        {
+            i = 0;
+            
+            for (; i < UnityScript.Lang.Extensions.get_length((System.Array)this.StoreIAPCosts); i++)
+            {
+                this.StoreIAPCosts[i].text = Menu.PurchasableItemCost(Boo.Lang.Runtime.RuntimeServices.op_Addition("diamonds",i.ToString()));
+            }
+        }
+    }
+    
+    
+    /// <summary>
+    /// The cost scales with SkillCooldownActive(). With a value of 3 and a fixed price of 10 it is
+    /// 30 diamonds; with 0 it is 0.
+    /// </summary>
+    public override float StoreRefreshCostDiamonds() { return this.SkillCooldownActive()*UnityEngine.Mathf.Round(Menus.Tune("TuneStoreRefreshDiamondsRequiredFixed")); }
+     
+    
+    /// <summary>
+    /// For each achievement, works out the goal of its current tier and the value tested against
+    /// it. It then updates the row text, stars and claim button.
+    /// </summary>
+    public override void TickAchievements()
+    {
+        int i = 0;
+        
+        for (; i < UnityScript.Lang.Extensions.get_length((System.Array)this.AchievementsSuffixes); i++)
+        {
+            Super GoalAmount;
+            // Indices past 8 match no branch below and keep these defaults.
+            GoalAmount = default(Super);
+            
+            
+            int j;
+            // This is the saved tier count. It drives the goal below, the "+(j+1)" reward label
+            // and the filled stars.
+            j = Saver.GetInt(Boo.Lang.Runtime.RuntimeServices.op_Addition("Achievement",i.ToString()));
+            
+            Super TestAmount;
+            TestAmount = default(Super);
+            
+            if (i == 0)
+            {
+                // Both the base and the exponent grow with the tier. Tier 0 is
+                // (500·growth)^1·scalar and tier 1 is (1000·growth)^2·scalar.
+                GoalAmount = Super.Pow(500*Menus.Tune("TuneCostGrowth")*(j+1),(j+1))*Menus.Tune("TuneAchievement0");
+                TestAmount = Saver.GetSuper("TotalCash");
+            }
+            else
+            {
+                if (i == 1)
+                {
+                    // The goal is (5·(j+1)) raised to the tuning exponent. With exponent 1 that is
+                    // 5, 10 and 15 wins for tiers 0, 1 and 2.
+                    GoalAmount = new Super(UnityEngine.Mathf.Pow((float) (5*(j+1)),Menus.Tune("TuneAchievement1")));
+                    TestAmount = new Super((float) Saver.GetInt("totalWins"));
+                }
+                else
+                {
+                    if (i == 2)
+                    {
+                        GoalAmount = new Super(UnityEngine.Mathf.Pow((float) (1*(j+1)),Menus.Tune("TuneAchievement2")));
+                        TestAmount = new Super((float) Saver.GetInt("TotalChampionships"));
+                        
+                    }
+                    else
+                    {
+                        if (i == 3)
+                        {
+                            // Only the exponent grows with the tier here:
+                            // (500·growth)^(j+1)·scalar.
+                            GoalAmount = Super.Pow(500*Menus.Tune("TuneEffectGrowth"),(j+1))*Menus.Tune("TuneAchievement3");
+                            TestAmount = this.YourPointsThisTick;
+                        }
+                        else
+                        {
+                            if (i == 4)
+                            {
+                                GoalAmount = Super.Pow(300*Menus.Tune("TuneEffectGrowth"),(j+1))*Menus.Tune("TuneAchievement4");
+                                // civData must hold a "kicker" entry. A missing key throws and
+                                // ends the rest of this pass.
+                                TestAmount = global::Game.civData["kicker"].efficiency();
+                            }
+                            else
+                            {
+                                if (i == 5)
+                                {
+                                    GoalAmount = new Super(UnityEngine.Mathf.Pow((float) (1000*(j+1)),Menus.Tune("TuneAchievement5")));
+                                    TestAmount = new Super((float) Saver.GetInt("Taps"));
+                                }
+                                else
+                                {
+                                    if (i == 6)
+                                    {
+                                        GoalAmount = new Super(UnityEngine.Mathf.Pow((float) (10*(j+1)),Menus.Tune("TuneAchievement6")));
+                                        
+                                        int sold;
+                                        // The count starts at -1, so TestAmount is one less than
+                                        // the total owned across offense and defense. With 3 owned
+                                        // in all it reads 2.
+                                        sold = -1;
+                                        
+                                         
+                                        System.Collections.IEnumerator enumerator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(global::Game.offenseData);
+                                        while (enumerator.MoveNext())
+                                        {
+                            				
+                            				object GO = enumerator.Current;
+                            				
+                            				if (!(GO is CivObj)) GO = Boo.Lang.Runtime.RuntimeServices.Coerce(GO, typeof(CivObj));
+                            				
+                            				
+                            				CivObj Civilization = ((CivObj)GO);
+                            				
+                            				sold = sold + Civilization.owned;
+                                            UnityScript.Lang.UnityRuntimeServices.Update(enumerator, Civilization);
+                            				
+                            				
+                                        }
+                                         
+                                        System.Collections.IEnumerator enumerator2 = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(global::Game.defenseData);
+                                        while (enumerator2.MoveNext())
+                                        {
+                            				
+                            				object GO = enumerator2.Current;
+                            				
+                            				if (!(GO is CivObj)) GO = Boo.Lang.Runtime.RuntimeServices.Coerce(GO, typeof(CivObj));
+                            				
+                            				
+                            				CivObj Civilization = ((CivObj)GO);
+                            				
+                            				sold = sold + Civilization.owned;
+                                            UnityScript.Lang.UnityRuntimeServices.Update(enumerator2, Civilization);
+                            				
+                            				
+                                        }
+                                         
+                                        TestAmount = new Super((float) sold);
+                                    }
+                                    else
+                                    {
+                                        if (i == 7)
+                                        {
+                                            // Tier 0 needs 1 + 0^t = 1 for any positive exponent,
+                                            // so one video completes it. Tier 1 with exponent 1
+                                            // needs 1 + 5 = 6.
+                                            GoalAmount = new Super(1+UnityEngine.Mathf.Pow((float) (j*5),Menus.Tune("TuneAchievement7")));
+                                            TestAmount = new Super((float) Saver.GetInt("TotalVideos"));
+                                        }
+                                        else
+                                        {
+                                            if (i == 8)
+                                            {
+                                                // This has the same shape with a base of 10. Tier 0
+                                                // needs 10 plays, and tier 1 with exponent 1 needs
+                                                // 15.
+                                                GoalAmount = new Super(10+UnityEngine.Mathf.Pow((float) (j*5),Menus.Tune("TuneAchievement8")));
+                                                TestAmount = new Super((float) Saver.GetInt("TotalPlays"));
+                                            }
+                                        }
+                                    }
+                                }
+                            }
+                        }
+                    }
+                }
+            }
+            GoalAmount = Super.Even(GoalAmount);
+            
+            
+            RowData ThisAchievement;
+            ThisAchievement = ((RowData)this.Rows[Boo.Lang.Runtime.RuntimeServices.op_Addition("AchievementsRow",i.ToString())]);
+            ThisAchievement.Name.text = this.AchievementsSuffixes[i].Replace("_XXX_",Super.SuperString(GoalAmount)).ToUpper();
+            // Progress is clamped to the range 0 to goal, so 130 taps toward a goal of 100 shows
+            // as 100 of 100.
+            ThisAchievement.Description.text = Super.Clamp(TestAmount,0.0f,GoalAmount).ToString()+"/"+Super.SuperString(GoalAmount);
+            ThisAchievement.PurchaseValueText.text = "+"+(j+1);
+            int l;
+            l = 0;
+            
+            // The first j stars are filled, where j is the saved tier count for this achievement.
+            for (; l < UnityScript.Lang.Extensions.get_length((System.Array)ThisAchievement.Stars); l++) if (l < j) ThisAchievement.Stars[l].sprite = this.AchievementsStarFilled; else ThisAchievement.Stars[l].sprite = this.AchievementsStarUnfilled;
+            
+            // Once the saved tier count reaches the number of stars, the achievement is finished.
+            // The button is hidden and the name reads "100%" in place of the goal.
+            if (Saver.GetInt(Boo.Lang.Runtime.RuntimeServices.op_Addition("Achievement",i.ToString())) < UnityScript.Lang.Extensions.get_length((System.Array)ThisAchievement.Stars))
+            {
+                if (TestAmount >= GoalAmount)
+                {
+                    // Each call to TickAchievements starts another flash while the reward stays
+                    // claimable, so repeated calls can have several flashes running on the same
+                    // button.
+                    StartCoroutine(this.FlashAchievementButton(ThisAchievement.PurchaseButton));
+                    
+                    ThisAchievement.PurchaseButton.interactable = true;
+                    
+                    int a;
+                    UnityEngine.Color color;
+                    UnityEngine.Color color2 = color = ((UnityEngine.Color)ThisAchievement.ReqAmounts[0].color);
+                    color2.a = a = 1;
+                    ThisAchievement.ReqAmounts[0].color = color2;
+                    
+                    int a2;
+                    UnityEngine.Color color3;
+                    UnityEngine.Color color4 = color3 = ((UnityEngine.Color)ThisAchievement.PurchaseValueText.color);
+                    color4.a = a2 = 1;
+                    ThisAchievement.PurchaseValueText.color = color4;
+                    
+                    int a3;
+                    UnityEngine.Color color5;
+                    UnityEngine.Color color6 = color5 = ((UnityEngine.Color)ThisAchievement.PurchaseValueIcon.color);
+                    color6.a = a3 = 1;
+                    ThisAchievement.PurchaseValueIcon.color = color6;
+                    
+                    // The badges are raised only on the change to claimable. The flag is cleared
+                    // below whenever the goal is not met, so the next tier raises them again.
+                    // Nothing here turns the badges off.
+                    if (!this.AchievementsSeen[i])
+                    {
+                        this.AchievementsSeen[i] = true;
+                        this.NotificationAchievements.SetActive(true);
+                        this.NotificationProfile.SetActive(true);
+                    }
+                }
+                else
+                {
+                    ThisAchievement.PurchaseButton.interactable = false;
+                    
+                    
+                    // This restores full button alpha, which FlashAchievementButton can leave at
+                    // 0.5 when the button stops being interactable partway through.
+                    int a4;
+                    UnityEngine.Color color7;
+                    UnityEngine.Color color8 = color7 = ((UnityEngine.Color)ThisAchievement.PurchaseButton.image.color);
+                    color8.a = a4 = 1;
+                    ThisAchievement.PurchaseButton.image.color = color8;
+
+                    
+                    
+                    float a5;
+                    UnityEngine.Color color9;
+                    UnityEngine.Color color10 = color9 = ((UnityEngine.Color)ThisAchievement.ReqAmounts[0].color);
+                    color10.a = a5 = 0.5f;
+                    ThisAchievement.ReqAmounts[0].color = color10;
+
+                    this.AchievementsSeen[i] = false;
+                    
+                    
+                    float a6;
+                    UnityEngine.Color color11;
+                    UnityEngine.Color color12 = color11 = ((UnityEngine.Color)ThisAchievement.PurchaseValueText.color);
+                    color12.a = a6 = 0.5f;
+                    ThisAchievement.PurchaseValueText.color = color12;
+
+                    
+                    
+                    float a7;
+                    UnityEngine.Color color13;
+                    UnityEngine.Color color14 = color13 = ((UnityEngine.Color)ThisAchievement.PurchaseValueIcon.color);
+                    color14.a = a7 = 0.5f;
+                    ThisAchievement.PurchaseValueIcon.color = color14;
+
+                }
+            }
+            else
+            {
+                ThisAchievement.PurchaseButton.gameObject.SetActive(false);
+                ThisAchievement.Name.text = "100%";
+                ThisAchievement.Description.text = string.Empty;
+            }
+        }
+    }
+        
+    /// <summary>
+    /// Five dim/bright cycles at 0.2 s per step, about 2 s in all. Each step is skipped once the
+    /// button is no longer interactable, leaving the alpha it last had.
+    /// </summary>
+    public override System.Collections.IEnumerator FlashAchievementButton(UnityEngine.UI.Button TheButton)
+    {
+        if (TheButton.interactable)
+        {
+            float a;
+            UnityEngine.Color color;
+            UnityEngine.Color color2 = color = TheButton.image.color;
+            color2.a = a = 0.5f;
+            TheButton.image.color = color2;
+            yield return new UnityEngine.WaitForSeconds(0.2f);
+        }
+        
+        if (TheButton.interactable)
+        {
+            int a2;
+            UnityEngine.Color color3;
+            UnityEngine.Color color4 = color3 = TheButton.image.color;
+            color4.a = a2 = 1;
+            TheButton.image.color = color4;
+            yield return new UnityEngine.WaitForSeconds(0.2f);
+        }
+        
+        
+        if (TheButton.interactable)
+        {
+            float a3;
+            UnityEngine.Color color5;
+            UnityEngine.Color color6 = color5 = TheButton.image.color;
+            color6.a = a3 = 0.5f;
+            TheButton.image.color = color6;
+            yield return new UnityEngine.WaitForSeconds(0.2f);
+        }
+        
+        if (TheButton.interactable)
+        {
+            int a4;
+            UnityEngine.Color color7;
+            UnityEngine.Color color8 = color7 = TheButton.image.color;
+            color8.a = a4 = 1;
+            TheButton.image.color = color8;
+            yield return new UnityEngine.WaitForSeconds(0.2f);
+        }
+        
+        
+        if (TheButton.interactable)
+        {
+            float a5;
+            UnityEngine.Color color9;
+            UnityEngine.Color color10 = color9 = TheButton.image.color;
+            color10.a = a5 = 0.5f;
+            TheButton.image.color = color10;
+            yield return new UnityEngine.WaitForSeconds(0.2f);
+        }
+        
+        if (TheButton.interactable)
+        {
+            int a6;
+            UnityEngine.Color color11;
+            UnityEngine.Color color12 = color11 = TheButton.image.color;
+            color12.a = a6 = 1;
+            TheButton.image.color = color12;
+            yield return new UnityEngine.WaitForSeconds(0.2f);
+        }
+        
+        
+        if (TheButton.interactable)
+        {
+            float a7;
+            UnityEngine.Color color13;
+            UnityEngine.Color color14 = color13 = TheButton.image.color;
+            color14.a = a7 = 0.5f;
+            TheButton.image.color = color14;
+            yield return new UnityEngine.WaitForSeconds(0.2f);
+        }
+        
+        if (TheButton.interactable)
+        {
+            int a8;
+            UnityEngine.Color color15;
+            UnityEngine.Color color16 = color15 = TheButton.image.color;
+            color16.a = a8 = 1;
+            TheButton.image.color = color16;
+            yield return new UnityEngine.WaitForSeconds(0.2f);
+        }
+        
+        
+        if (TheButton.interactable)
+        {
+            float a9;
+            UnityEngine.Color color17;
+            UnityEngine.Color color18 = color17 = TheButton.image.color;
+            color18.a = a9 = 0.5f;
+            TheButton.image.color = color18;
+            yield return new UnityEngine.WaitForSeconds(0.2f);
+        }
+        
+        if (TheButton.interactable)
+        {
+            int a10;
+            UnityEngine.Color color19;
+            UnityEngine.Color color20 = color19 = TheButton.image.color;
+            color20.a = a10 = 1;
+            TheButton.image.color = color20;
+            yield return new UnityEngine.WaitForSeconds(0.2f);
+        }
+    }
+    
+    /// <summary>
+    /// The payout grows geometrically with the practice count. Growth 1.1 with TotalPractice() 1
+    /// gives 1.1^2 = 1.21 times the scalar.
+    /// </summary>
+    public override Super StoreCashPayout() { return Super.Pow(Menus.Tune("TuneCostGrowth"),this.TotalPractice()+1)*Menus.Tune("TuneStoreCashPayoutScalar"); }
+  
+    public override void UpdateScore()
+    {
+        this.ScoreCash.text = Saver.GetSuper("Cash").ToString();
+        
+        if (global::Game.InGame)
+        {
+            this.ScoreMatchYou.text = this.ScoreYou.ToString();
+            this.ScoreMatchOpp.text = this.ScoreOpp.ToString();
+        }
+        else
+        {
+            Super PracticeLength;
+            PracticeLength = this.PracticeLength();
+            
+            if (global::Game.StartingGame == false)
+            {
+                this.ScorePracticeProgress.text = this.ProgressRemaining.ToString();
+                // This is the fraction completed: a length of 200 with 50 remaining fills to 0.75.
+                this.ScorePracticeFill.fillAmount = Super.ToFloat((PracticeLength-this.ProgressRemaining)*1.0f/PracticeLength);
+            }
+            else
+            {
+                // While a game is starting, the counter shows 0 and the bar is full.
+                this.ScorePracticeProgress.text = "0";
+                this.ScorePracticeFill.fillAmount = 1.0f;
+            }
+            
+            // Drops cash each time the remaining fraction falls below the next step of
+            // (CashDropsPerLevel - CashDrops) / CashDropsPerLevel. With 4 drops per level and none
+            // taken, the threshold is 1.0, so the first drop comes as soon as any progress is
+            // made. After it the threshold is 0.75, then 0.5, then 0.25. There is at most one drop
+            // per call, and none while TotalPractice() is 1 or less.
+            if (this.ProgressRemaining / PracticeLength < 1.0f/this.CashDropsPerLevel*(this.CashDropsPerLevel-Saver.GetInt("CashDrops")) && TotalPractice() > 1)
+            {
+                StartCoroutine(DropCash(this.PickupsIndex));
+                Saver.SetInt("CashDrops",Saver.GetInt("CashDrops") + 1);
+            }
+            
+            // The next session starts once progress reaches zero or below. It is skipped while
+            // SessionTransitioning is set, so no second NewSession is started from here.
+            if (!(this.ProgressRemaining > 0.0f) && !this.SessionTransitioning) StartCoroutine(this.NewSession(true));
+        }
+    }
+}
+#pragma warning restore 168
+#pragma warning restore 219
