@@ -4,7 +4,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using Extensions;
 using Boo.Lang.Runtime;
 
 #pragma warning disable 109
@@ -74,13 +73,13 @@ public partial class Game : MonoBehaviour
 			JoinCrewCareer[i] = (Text)Transform.Find("PurchaseCenter/Stats/CareerBox/Career").GetComponent(typeof(Text));
 			JoinCrewWeekly[i] = (Text)Transform.Find("PurchaseCenter/Stats/WeeklyBox/Weekly").GetComponent(typeof(Text));
 			JoinCrewTags[i] = (Text)Transform.Find("PurchaseCenter/PurchaseCenterImage/CrewTag").GetComponent(typeof(Text));
-			// Each branch passes a constant instead of capturing i, because all iterations share
+			// Each branch passes its own index instead of capturing i, because all iterations share
 			// one loop variable and a lambda capturing it would read its final value.
 			if (i == 0) ((Button)Transform.Find("PurchaseButtonPositive").GetComponent(typeof(Button))).onClick.AddListener(() => { JoinCrewButton(0); });
 			else if (i == 1) ((Button)Transform.Find("PurchaseButtonPositive").GetComponent(typeof(Button))).onClick.AddListener(() => { JoinCrewButton(1); });
 			else if (i == 2) ((Button)Transform.Find("PurchaseButtonPositive").GetComponent(typeof(Button))).onClick.AddListener(() => { JoinCrewButton(2); });
 			else if (i == 3) ((Button)Transform.Find("PurchaseButtonPositive").GetComponent(typeof(Button))).onClick.AddListener(() => { JoinCrewButton(3); });
-			else ((Button)Transform.Find("PurchaseButtonPositive").GetComponent(typeof(Button))).onClick.AddListener(() => { JoinCrewButton(4); });
+			else AddButtonListener((Button)Transform.Find("PurchaseButtonPositive").GetComponent(typeof(Button)), JoinCrewButton, i);
 			Transform.transform.localScale = Vector3.one;
 			var Pos = 0;
 			var Position = Transform.transform.localPosition;
@@ -188,25 +187,6 @@ public partial class Game : MonoBehaviour
 			Application.OpenURL("http://twitter.com/evbebex");
 			yield return null;
 			StoreRowTwitter.SetActive(false);
-		}
-	}
-
-	public virtual IEnumerator CheckAsyncRaid (bool OpeningCheck)
-	{
-		var i = 0;
-		// The loop polls once a second. It ends only after "True" has been read 5 times, since the
-		// counter is not reset on other readings. It then clears the flag and the counter.
-		while (i < 1){
-			yield return new WaitForSeconds(1);
-			if (Saver.Get("NextRaidReceived") == "True"){
-				AsyncRaidDataGrabCounter++;
-				if (AsyncRaidDataGrabCounter == 5){
-					Saver.Set("NextRaidReceived", "False");
-					Saver.Save();
-					AsyncRaidDataGrabCounter = 0;
-					i = 1;
-				}
-			}
 		}
 	}
 

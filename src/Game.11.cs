@@ -362,7 +362,7 @@ public partial class Game : MonoBehaviour
                                                     }
                                                     else
                                                     {
-                                                        StartCoroutine(CrewSendMessage());
+                                                        StartCoroutine(CrewChatSend());
                                                     }
                                                 }
                                                 else
@@ -490,7 +490,7 @@ public partial class Game : MonoBehaviour
                                                                     // Builds the product id from "diamonds" plus the
                                                                     // suffix Menu.Trim returns for the button. Store
                                                                     // product ids must follow that pattern.
-                                                                    Menu.Purchase("diamonds" + (Menu.Trim() as string));
+                                                                    Menu.Purchase("diamonds" + Menu.Trim());
                                                                 }
                                                             }
                                                         }
@@ -1075,35 +1075,35 @@ public partial class Game : MonoBehaviour
             /// State kept between yields. These fields hold the locals of the routine's body, so
             /// they live as long as the enumerator.
             /// </summary>
-            internal Super Value;
-            internal Transform TransformA;
-            internal float FloatA;
-            internal Transform TransformB;
-            internal Transform TransformC;
-            internal Material ItemMaterial;
-            internal IEnumerator Routine;
-            internal float FloatB;
-            internal Vector3 VectorA;
-            internal float FloatC;
-            internal float FloatD;
-            internal float FloatE;
-            internal Vector3 VectorB;
-            internal float FloatF;
-            internal Vector3 VectorC;
-            internal float FloatG;
-            internal Vector3 VectorD;
-            internal float FloatH;
-            internal Vector3 VectorE;
-            internal float FloatI;
-            internal Vector3 VectorF;
-            internal float FloatJ;
-            internal Vector3 VectorG;
-            internal float FloatK;
-            internal Color ColorA;
-            internal int Index;
-            internal Game Owner;
+            internal Super mz;
+            internal Transform na;
+            internal float nb;
+            internal Transform nc;
+            internal Transform nd;
+            internal Material ne;
+            internal IEnumerator nf;
+            internal float ng;
+            internal Vector3 nh;
+            internal float ni;
+            internal float nj;
+            internal float nk;
+            internal Vector3 nl;
+            internal float nm;
+            internal Vector3 nn;
+            internal float no;
+            internal Vector3 np;
+            internal float nq;
+            internal Vector3 nr;
+            internal float ns;
+            internal Vector3 nt;
+            internal float nu;
+            internal Vector3 nv;
+            internal float nw;
+            internal Color nx;
+            internal int ny;
+            internal Game nz;
 
-            public IndexedRoutineEnumerator ( int Index, Game self_ ) { this.Index = Index; this.Owner = self_; }
+            public IndexedRoutineEnumerator ( int Index, Game self_ ) { this.ny = Index; this.nz = self_; }
         }
     }
 }

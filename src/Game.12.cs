@@ -9,9 +9,9 @@ using UnityScript.Lang;
 
 public partial class Game : MonoBehaviour
 {
-	internal sealed partial class ae : GenericGenerator<object>
+	internal sealed partial class IndexedRoutine : GenericGenerator<object>
 	{
-		internal sealed partial class af : GenericGeneratorEnumerator<object>, IEnumerator
+		internal sealed partial class IndexedRoutineEnumerator : GenericGeneratorEnumerator<object>, IEnumerator
 		{
 			public override bool MoveNext()
 			{
@@ -736,69 +736,6 @@ public partial class Game : MonoBehaviour
 				self_.UpdatePanes();
 				Yield(1, null);
 				return false;
-			}
-		}
-	}
-
-	[Serializable]
-	internal sealed partial class ao : GenericGenerator<WaitForSeconds>
-	{
-		internal string TheTextToUse;
-
-		internal bool IsRaid;
-
-		internal Game self_;
-
-		public ao(string TheTextToUse, bool IsRaid, Game self_)
-		{
-			this.TheTextToUse = TheTextToUse;
-			this.IsRaid = IsRaid;
-			this.self_ = self_;
-		}
-
-		public override IEnumerator<WaitForSeconds> GetEnumerator()
-		{
-			return new ap(TheTextToUse, IsRaid, self_);
-		}
-
-		[Serializable]
-		internal sealed partial class ap : GenericGeneratorEnumerator<WaitForSeconds>, IEnumerator
-		{
-			internal string[] qr;
-
-			internal float qs;
-
-			internal int qt;
-
-			internal CivObj qu;
-
-			internal IEnumerator qv;
-
-			internal CivObj qw;
-
-			internal IEnumerator qx;
-
-			internal int qy;
-
-			internal int qz;
-
-			internal RectTransform ra;
-
-			internal float rb;
-
-			internal Color rc;
-
-			internal string rd;
-
-			internal bool re;
-
-			internal Game rf;
-
-			public ap(string TheTextToUse, bool IsRaid, Game self_)
-			{
-				rd = TheTextToUse;
-				re = IsRaid;
-				rf = self_;
 			}
 		}
 	}

@@ -7,8 +7,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 
-using SimpleJSON;
-
 public partial class Game : MonoBehaviour {
 	IEnumerator RunMatch(bool IsRaid) {
 		// Starts high so the first kick is not held back by the interval.
@@ -59,7 +57,7 @@ public partial class Game : MonoBehaviour {
 		InGame = false;
 		GongSource.Play();
 		// Turn off football for opponent.
-			if (OppBalOnTee) BallsOpp[BallIndexOpp].SetActive(false);
+			if (OppBalOnTee) BallsOpp[BallIndexOpp].gameObject.SetActive(false);
 		StopCoroutine("FlashDot");
 		StartingGame = true;
 		GameOverMenu.SetActive(true);

@@ -148,7 +148,7 @@ public partial class Game : MonoBehaviour
             }else MainButtonStadium.gameObject.SetActive(false);
             if (SaveCounter > 1) SaveGame();
             else TickAchievements();
-            StartCoroutine(CheckAsyncRaid(false));
+            StartCoroutine(new CheckAsyncRaid(this).GetEnumerator());
             if(!SessionTransitioning && !OpponentFound)
             if(civData["quarterback"].owned > 0)
             {
@@ -156,32 +156,6 @@ public partial class Game : MonoBehaviour
                 StartCoroutine(DropCash(PickupsIndex));
             }
             yield return new WaitForSeconds(1);
-        }
-    }
-
-    IEnumerator SmoothPoints(bool IsYou, Super PointsThisTick)
-    {
-        Super Subtracted = default(Super);
-        float Timer = 0f;
-        while(Timer<1.0f)
-        {
-            Subtracted += PointsThisTick*Time.deltaTime;
-            if(Subtracted>=1 || Subtracted <= -1)
-            {
-                if(IsYou)AddPoints(Subtracted);
-                else if(InGame)ScoreOpp = Super.Clamp(ScoreOpp+Subtracted,0,Mathf.Infinity);
-                UpdateScore();
-                PointsThisTick -= Subtracted;
-                Subtracted = new Super(0);
-            }
-            yield return new WaitForEndOfFrame();
-            Timer += Time.deltaTime;
-        }
-        if(PointsThisTick!=0)
-        {
-            if(IsYou)AddPoints(PointsThisTick);
-            else ScoreOpp = ScoreOpp + Subtracted;
-            UpdateScore();
         }
     }
 
@@ -352,33 +326,6 @@ public partial class Game : MonoBehaviour
 	        	CrewSearchInput.text = string.Empty;
 	        	ListJoinableCrews(ParsedUnfilledCrew,false);
         	}else CrewFormatError("0");
-        } else CrewConnectionError();
-	}
-
-	IEnumerator SearchCrew()
-	{
-        CrewOutMenu.SetActive(false);
-        CrewLoadingWheel.SetActive(true);
-        CrewSearchButton.interactable = false;
-        var search = CrewSearchInput.text;
-    	print("SearchCrew(): "+search);
-    	WWWForm form = new WWWForm();
-        form.AddField("InviteCode",search);
-
-        WWW download = new WWW("http://game-server.example/System/HockeyClicker/CrewSearch.php",form);
-        yield return download;
-        if (string.IsNullOrEmpty(download.error)) {
-        	if(download.text=="0")
-        	{
-        		Menu.Popup(Loc.L("NoCode"));
-        		CrewSearchButton.interactable = false;
-	        	ListJoinableCrews(UnfilledCrews,false);
-        	}
-        	else if(ParseUnfilled(download.text))
-        	{
-        		CrewSearchButton.interactable = false;
-	        	ListJoinableCrews(ParsedUnfilledCrew,true);
-        	}else CrewFormatError("2");
         } else CrewConnectionError();
 	}
 }

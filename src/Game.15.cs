@@ -10,11 +10,6 @@ public partial class Game : MonoBehaviour{
 	IEnumerator CrewJoin(int Index){CrewOutMenu . SetActive ( false ) ;CrewLoadingWheel . SetActive ( true ) ;string ID =  ListedCrews[Index].ID.ToString();string PlayerName =  Menus.NEscapeURL (Menus.PlayerName);string InviteCode =  CrewSearchInput.text;print("JoinCrew(): " + ID);WWWForm Form = new WWWForm();Form.AddField( "DeviceID" , Settings.DeviceID );Form. AddField( "PlayerName" , PlayerName );Form. AddField( "CivName" , "asdf" );Form. AddField( "CrewID" , ID );Form. AddField( "InviteCode" , InviteCode );WWW JC= new WWW("http://game-server.example/System/HockeyClicker/CrewJoin.php" , Form);yield return JC;if(String.IsNullOrEmpty(JC.error)){print(JC.text);
 var P = Regex.Split(JC.text, ":"); if(JC.text == "-1")CrewFormatError("3");else if(JC.text == "-2"){Menu.Popup("This team is full");CrewLoadingWheel.SetActive(false);}else if(P.Length > 1 && P[0] == "1" && ParseYourCrew(P[1]))InCrew();else CrewFormatError("4");}else{CrewConnectionError();}}
 
-	IEnumerator CrewCreate(){NeedToSubtractCost = true;
-CrewOutMenu . SetActive ( false ) ;CrewLoadingWheel . SetActive ( true ) ;string PlayerName =  Menus.NEscapeURL (Menus.PlayerName);int WillPrivate = 0;if(CrewCreatePrivacy.isOn)WillPrivate =1;WWWForm Form = new WWWForm();Form.AddField( "DeviceID" , Settings.DeviceID );Form. AddField( "PlayerName" , PlayerName );Form. AddField( "CrewName" , Menus.NEscapeURL(CrewCreateName.text) );Form. AddField( "CivName" , "asdf" );Form. AddField( "CrewTag" , Menus.NEscapeURL(CrewCreateTag.text) );Form. AddField( "CrewIcon" , CrewCreateIconIndex.ToString() );Form. AddField( "CrewMotto" , Menus.NEscapeURL(CrewCreateMotto.text) );Form. AddField( "CrewPrivacy" , WillPrivate.ToString() );WWW CC= new WWW("http://game-server.example/System/HockeyClicker/CrewCreate.php" , Form);yield return CC;if(String.IsNullOrEmpty(CC.error)){var P = Regex.Split(CC.text, ":");if(P.Length > 1 && P[0] == "1" && ParseYourCrew(P[1]))InCrew();else CrewFormatError("5");}else{CrewConnectionError();}}
-
-	IEnumerator CrewLeave(){print("CrewLeave()");CrewLoadingWheel.SetActive(true);CrewInMenu.SetActive(false);WWWForm Form = new WWWForm();Form.AddField( "DeviceID" , Settings.DeviceID );var Scrambler =  Menus.Hash(Settings.DeviceID+"SALT_PLACEHOLDER_1");Form.AddField( "scra" , Scrambler );WWW CL= new WWW("http://game-server.example/System/HockeyClicker/CrewLeave.php" , Form);yield return CL;if(String.IsNullOrEmpty(CL.error)){CrewChatPlayers = null;CrewChatMessages = null;CrewChatLastMessageID = 0;Saver.Set("WeeklyRewards" , 0);Saver.Set("CrewID" , 0);ScoreMedals . text = "0";Saver.Set("CrewMembers" , 0);CrewMembers = 0;TimeSinceLastCrewButton = 60;Saver.Save();StartCoroutine ( CheckCrew() ) ;}else{CrewConnectionError();}}
-
 	IEnumerator KickCrew(int Index){print("KickCrew: " + Index);WWWForm Form = new WWWForm();Form.AddField( "DeviceID" , Settings.DeviceID );Form.AddField( "CrewID" , Saver.GetInt("CrewID") );Form.AddField( "KickNum" , YourCrew.Members[Index].ID );var Scrambler =  Menus.Hash (Menus.Hash(Settings.DeviceID+"SALT_PLACEHOLDER_2"+ Saver.GetInt("CrewID")) +"SALT_PLACEHOLDER_3"+Menus.Hash("SALT_PLACEHOLDER_4"+(YourCrew.Members[Index].ID+3002)));Form.AddField( "scra" , Scrambler );WWW CK= new WWW("http://game-server.example/System/HockeyClicker/CrewKick.php" , Form);yield return CK;if(String.IsNullOrEmpty(CK.error)){print(CK.text);if(CK.text == "-1") Menu.Popup("You are not the coach of this team.");else if( CK.text == "-2")  Menu.Popup("Could not find player with that name in your team.");else if(ParseYourCrew(CK.text) )InCrew();else CrewFormatError("6");}else{CrewConnectionError();}CrewKickMenu.SetActive(false);}
 
 	IEnumerator CheckChat(){
@@ -34,10 +29,6 @@ Menu.Popup( Loc.L("Error") + " 487" );}}
 else{
 StartCoroutine("ChatRefresh");}
 CrewInMenu.SetActive(true);CrewLoadingWheel.SetActive(false);}
-
-	IEnumerator ChatRefresh(){yield return null;while(CrewChatMenu.activeInHierarchy){
-yield return new WaitForSeconds(20);}
-LastCrewChatUpdate = 9999;StartCoroutine(CheckChat());}
 
 	IEnumerator CrewChatSend(){
 CrewLoadingWheel.SetActive(true);CrewChatMenu.SetActive(false);CrewInMenu.SetActive(false);StopCoroutine("ChatRefresh");

@@ -1,24 +1,4 @@
 public partial class Game : UnityEngine.MonoBehaviour {
-	internal sealed partial class cq : Boo.Lang.GenericGenerator<UnityEngine.WaitForSeconds> {
-		internal sealed partial class cr : Boo.Lang.GenericGeneratorEnumerator<UnityEngine.WaitForSeconds>, System.Collections.IEnumerator {
-			public override bool MoveNext() {
-				if (_state == 1) {
-					return false;
-				}
-				zm.CrewCheckCreate();
-				zm.TimeSinceLastCrewButton = zm.TimeSinceLastCrewButton + 1;
-				zm.LastConquestBoardUpdate = zm.LastConquestBoardUpdate + 1;
-				zm.LastCareerBoardUpdate = zm.LastCareerBoardUpdate + 1;
-				zm.ConquestSecondsRemaining = zm.ConquestSecondsRemaining - 1;
-				if ((zm.ConquestSecondsRemaining < 0)) {
-					zm.ConquestSecondsRemaining = 0;
-				}
-				zm.CrewUpdateConquestSecondsRemaining();
-				return Yield(2, new UnityEngine.WaitForSeconds(1f));
-			}
-		}
-	}
-
 	[System.Serializable]
 	internal sealed class SubmitCrewMotto : Boo.Lang.GenericGenerator<UnityEngine.WWW> {
 		internal Game game;

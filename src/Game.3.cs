@@ -284,15 +284,15 @@ public partial class Game : MonoBehaviour {
 			RowDict.RowButton = (Button)RowDict.Row.GetComponent(typeof(Button));
 			// The delegates read RowDict.Obj at click time. Each call adds listeners again, so
 			// registering the same Parent twice fires its handlers twice.
-			RowDict.RowButton.onClick.AddListener(delegate { Menus.Selected = RowDict.Obj; InfoStore(); SeeInfo(); });
+			RowDict.RowButton.onClick.AddListener(delegate { Menus.Selected = RowDict.Obj; new ShowPlayerAction(new RowClosure { Row = RowDict, Key = ID }, this).Invoke(); });
 
 			Rows[(Obj.id)] = RowDict;
 		} else {
 			// Check order decides the row kind: stadium tag first, then an age field (sign row),
 			// then stars, then any purchase button.
-			if(RowDict.Row.tag == "StadiumRow") RowDict.PurchaseButton.onClick.AddListener(delegate { OpenFromRow(); });
+			if(RowDict.Row.tag == "StadiumRow") RowDict.PurchaseButton.onClick.AddListener(new PurchaseStadiumAction(this, new RowClosure { Row = RowDict, Key = ID }).Invoke);
 			else if(RowDict.AgeValue != null) {
-				RowDict.PurchaseButton.onClick.AddListener(delegate { Registration(); NameScreen(); });
+				RowDict.PurchaseButton.onClick.AddListener(new SignNewAction(this, new RowClosure { Row = RowDict, Key = ID }).Invoke);
 				RowDict.PurchaseValueText.text = Loc.L("Sign").ToUpper();
 				RowDict.AgeTitle.text = Loc.L("Age").ToUpper();
 				RowDict.WeightTitle.text = Loc.L("Weight").ToUpper();
@@ -300,8 +300,8 @@ public partial class Game : MonoBehaviour {
 				RowDict.OverallTitle.text = Loc.L("Ovr").ToUpper();
 				RowDict.LevelTitle.text = Loc.L("Lv").ToUpper();
 			}
-			else if(RowDict.Stars != null) RowDict.PurchaseButton.onClick.AddListener(delegate { InfoAccolade(); SeeInfo(); });
-			else if(RowDict.PurchaseButton != null) RowDict.PurchaseButton.onClick.AddListener(delegate { InfoPass(); SeeInfo(); });
+			else if(RowDict.Stars != null) RowDict.PurchaseButton.onClick.AddListener(new PurchaseAchievementAction(this, new RowClosure { Row = RowDict, Key = ID }).Invoke);
+			else if(RowDict.PurchaseButton != null) RowDict.PurchaseButton.onClick.AddListener(new PurchaseStatAction(this, new RowClosure { Row = RowDict, Key = ID }).Invoke);
 			
 			Rows[(ID)] = RowDict;
 		}

@@ -340,8 +340,7 @@ public partial class Game : MonoBehaviour{
 	//
 	//	SPAWN NEW BALLS
 	public virtual IEnumerator SpawnBall(bool YourBall){
-		yield return new WaitForSeconds(.2f);
-		KickBall(YourBall);
+		return new SpawnBallGenerator(YourBall,this).GetEnumerator();
 	}
 	//
 	//	KICK BALLS
@@ -439,34 +438,7 @@ public partial class Game : MonoBehaviour{
 	//
 	//	DROP CASH
 	public virtual IEnumerator DropCash(int Index){
-		Super AmountToAdd=PickupValues[Index];
-
-		if(SkillActive[1])
-			AmountToAdd*= 1+((SkillAmounts[1])*.01f);
-		if(Saver.GetBoolean("Doubler"))
-			AmountToAdd*=2;
-		AmountToAdd*= 1+((CrewBonusPercentage  )*.01f);
-		
-		Super FinalAddAmount=Super.Round(AmountToAdd* Random.Range(.8f,1.2f));//ensures all info matches
-		Saver.Add("TotalCash",FinalAddAmount);
-		AddCash(FinalAddAmount);
-		
-		
-		PickupsLive[Index]=false;
-		
-		Transform TheCash=Pickups[Index].transform;
-		Vector3 NewPos=camera.WorldToScreenPoint(TheCash.position);
-		PlusThing(FinalAddAmount,new Vector2(NewPos.x,NewPos.y),true, new Color(.69f,1,.28f)) ;
-		
-		Vector3 Starting=TheCash.localScale;
-		Vector3 StartingPoint=TheCash.position;
-		for(float f=0;f<1;){
-			TheCash.position=Vector3.Lerp(StartingPoint,camera.ScreenToWorldPoint(new Vector3(120*TheCanvas.scaleFactor,Screen.height-40*TheCanvas.scaleFactor,.5f)),f);
-			TheCash.localScale=Vector3.Lerp(Starting,Starting*.1f,f);
-			yield return null;
-			f+=Time.deltaTime*4;
-		}
-		Pickups[Index].gameObject.SetActive(false);
+		return new IndexedRoutine(Index,this).GetEnumerator();
 	}
 	//
 	//	COUNT PICKUP
@@ -548,50 +520,7 @@ public partial class Game : MonoBehaviour{
 	//	
 	//	NEW 'SESSION'
 	public virtual IEnumerator NewSession(bool Progress){
-		
-		SessionTransitioning=true;
-		
-		
-		foreach(GameObject Ball in GameObject.FindGameObjectsWithTag("Ball"))
-			Ball.SetActive(false);
-		
-		BallIndex=0;
-		UpdatePanes();
-		
-		yield return new WaitForSeconds(1);
-		ScoreYou=0;
-		ScoreOpp=0;
-		Coord=0;
-		OppBalOnTee=false;
-
-		YouWin=(new System.Random((int)Mathf.Ceil(TheCurrentOpponentIndex+TotalPractice()/2 )).Next(-60,100)>=0);
-
-		for(int x=0;x<offenseData.Count;x++){
-			offenseData[x].achievementChange=0;
-			offenseData[x].experienceChange=0;
-		}
-		for(int x=0;x<defenseData.Count;x++){
-			defenseData[x].achievementChange=0;
-			defenseData[x].experienceChange=0;
-		}
-
-		if(YouWin)
-			DefenseAllowedWeek++;
-		else
-			DefenseAllowedWeek--;
-
-		CrewBonusPercentage=0;
-		
-
-		if(Saver.GetInt("SeasonPractice")==0 && Saver.GetInt("SeasonWeek")==0 && Saver.GetInt("SeasonYear")==0){
-			Tutorial(5);
-		}else if(Saver.GetInt("SeasonYear")==25 && Saver.GetInt("SeasonWeek")==0 && Saver.GetInt("SeasonPractice")==0){
-			Tutorial(19);
-		}
-		
-		TryAdvanceDate(Progress);
-		
-		SessionTransitioning=false;		
+		return new ak(Progress,this).GetEnumerator();
 	}
 	///////	
 
@@ -615,41 +544,13 @@ public partial class Game : MonoBehaviour{
 
 	///////	ADVANCE WEEK AND RUN MATCH
 	public virtual IEnumerator StartMatch(string TheTextToUse,bool IsRaid){
-		SessionTransitioning=true;
-		yield return new WaitForSeconds(0);
-		TheCurrentOpponentIndex=5;
-		if(IsRaid==true){
-			TheCurrentOpponentIndex=GenerateOpponent(true);
-			StartCoroutine(NewSession(true));
-		}else{
-			if(!Saver.GetBoolean("SeenThisGame")){
-				ProgressRemaining=GenerateOpponent(false);
-				StartCoroutine(RunMatch(false));
-			}else{
-				TheCurrentOpponentIndex=GenerateOpponent(false);
-				StartCoroutine(NewSession(true));
-			}
-		}
-
-		//couple daily things
-		if(Saver.GetInt("SeasonPracticeDay")!=DaysSincePurchase()){
-			Saver.SetInt("SeasonPracticeDay",DaysSincePurchase());
-			if(Saver.GetInt("SeasonPractice")>=3 && Saver.GetInt("SeasonPractice")<7)
-				EntryFeeRewardedVideoButton.gameObject.SetActive(false);
-			else
-				EntryFeeRewardedVideoButton.gameObject.SetActive(true);
-		}
+		return ExecuteStartMatch(TheTextToUse,IsRaid);
 	}
 	public virtual int GenerateOpponent(bool IsRaid){
 		int RaidAmount=0;
 		if(IsRaid)
 			RaidAmount=1;
 		return (int)(Mathf.Clamp(TotalWeek()+1-RaidAmount,1,Mathf.Infinity)*OpponentSkew ());
-	}
-	public virtual IEnumerator RunMatch(bool IsRaid){
-		yield return new WaitForSeconds(.5f);
-		StartCoroutine(NewSession(!IsRaid));
-		ActiveWeek+=1;
 	}
 	///////	
 	

@@ -353,28 +353,7 @@ public partial class Game : UnityEngine.MonoBehaviour {
         SaveGame();
         UpdatePanes();
     }
-    public virtual System.Collections.IEnumerator FlashNotifications() {
-        for (int i = 0; i < DefenseStats.Rows.Count; i++) {
-            if (defenseData[i].notifier)
-                DefenseStats.Rows[i].NotificationAppear();
-            else
-                DefenseStats.Rows[i].NotificationVanish();
-            DefenseStats.Rows[i].Notifier.interactable = defenseData[i].notifier;
-            // While no points have been scored yet, the first 16 rows of each list are masked.
-            bool masked = ScoreYou == 0f && i < 16;
-            DefenseStats.Rows[i].Mask.enabled = masked;
-        }
-        for (int j = 0; j < OffenseStats.Rows.Count; j++) {
-            if (offenseData[j].notifier)
-                OffenseStats.Rows[j].NotificationAppear();
-            else
-                OffenseStats.Rows[j].NotificationVanish();
-            OffenseStats.Rows[j].Notifier.interactable = offenseData[j].notifier;
-            bool masked = ScoreYou == 0f && j < 16;
-            OffenseStats.Rows[j].Mask.enabled = masked;
-        }
-        yield break;
-    }
+    public virtual System.Collections.IEnumerator FlashNotifications() { return BlinkBadges(); }
     public virtual System.Collections.IEnumerator QuarterTick() {
         while (true) {
             // SmoothKicks takes the previous half-second's total, so the displayed rate lags one
@@ -385,116 +364,7 @@ public partial class Game : UnityEngine.MonoBehaviour {
             yield return new UnityEngine.WaitForSeconds(0.5f);
         }
     }
-    public virtual System.Collections.IEnumerator Tick() {
-        System.DateTime lagSafe = System.DateTime.Now;
-        while (true) {
-            // If a frame took more than 0.2 s, that iteration is skipped to avoid lag spikes; the
-            // clock is reset and the loop yields.
-            if ((System.DateTime.Now - lagSafe).TotalSeconds > 0.2f) {
-                lagSafe = System.DateTime.Now;
-                yield return null;
-                continue;
-            }
-            lagSafe = System.DateTime.Now;
-            Super previousPoints = new Super(0f);
-            if (ScoreYou > 0f) {
-                foreach (CivObj civ in civData.Values) {
-                    // KicksPerSecond only ever rises, tracking the best single efficiency times
-                    // 10.
-                    if (Saver.GetSuper("KicksPerSecond") < civ.efficiency() * 10f) {
-                        Saver.Set("KicksPerSecond", civ.efficiency() * 10f);
-                        LoadStats();
-                    }
-                }
-                previousPoints = YourPointsThisTick;
-                YourPointsThisTick = new Super(0f);
-                foreach (CivObj offDatum in offenseData) {
-                    offDatum.Update();
-                    YourPointsThisTick += offDatum.efficiency();
-                    Menus.UpdateStat(offDatum.id, offDatum.efficiency().ToString());
-                    Menus.UpdateStat(offDatum.id + "Value", offDatum.merits);
-                    if (offDatum.purchased) {
-                        if (offDatum.id != "kicker")
-                            KickPointsThisTick += offDatum.efficiency();
-                        offDatum.UpdateCosts();
-                    }
-                }
-                // A negative offense total is clamped to zero.
-                if (YourPointsThisTick < 0f)
-                    YourPointsThisTick = new Super(0f);
-                foreach (CivObj defDatum in defenseData) {
-                    defDatum.Update();
-                    Menus.UpdateStat(defDatum.id, defDatum.efficiency().ToString());
-                    Menus.UpdateStat(defDatum.id + "Value", defDatum.merits);
-                    if (defDatum.purchased)
-                        defDatum.UpdateCosts();
-                }
-                SegmentManager segments = Seg.GetComponent(typeof(SegmentManager)) as SegmentManager;
-                Menus.UpdateStat("UpgradeCost", Super.SuperString(Menus.Tune("SegmentCost") * segments.CurrentSegment, ""));
-                Menus.UpdateStat("QuarterUpgradeCost", Super.SuperString(Menus.Tune("SegmentCost") * 4f * segments.CurrentSegment, ""));
-                Menus.UpdateStat("TenUpgradeCost", Super.SuperString(Menus.Tune("SegmentCost") * 10f * segments.CurrentSegment, ""));
-                foreach (int key in segObjs.Keys) {
-                    Menus.LockObj[key].SetActive(((CivObj)segObjs[key]).stats[0].Value == 0);
-                }
-                // Sorting ascending and then reversing puts the highest efficiency first. The
-                // opponent score then sums the top five offense entries, so oppOffenseData needs
-                // at least 5 entries.
-                oppOffenseData.Sort((first, second) => first.efficiency().CompareTo(second.efficiency()));
-                oppOffenseData.Reverse();
-                oppDefenseData.Sort((first, second) => first.efficiency().CompareTo(second.efficiency()));
-                oppDefenseData.Reverse();
-                foreach (CivObj opponent in oppOffenseData) {
-                    opponent.Update();
-                    Super.Even(opponent.efficiency());
-                }
-                foreach (CivObj opponent in oppDefenseData) {
-                    opponent.Update();
-                    Super.Even(opponent.efficiency());
-                }
-                ScoreOpp = oppOffenseData[0].efficiency() + oppOffenseData[1].efficiency() + oppOffenseData[2].efficiency() + (oppOffenseData[3].efficiency() + oppOffenseData[4].efficiency());
-                // The opponent score is a twentieth of that sum, capped at 1000.
-                ScoreOpp = Super.Clamp(ScoreOpp / 20f, 0f, 1000f);
-            }
-            else if (Saver.GetBoolean("SeenGameTutorial") && ProgressRemaining <= 0f) {
-                ProgressRemaining = new Super(0f);
-                if (!seenPostOfficeTutloaded && !Saver.GetBoolean("SeenPostOfficeTutorial")) {
-                    seenPostOfficeTutloaded = true;
-                    Tutorial(18);
-                }
-            }
-            else if (Saver.GetBoolean("SeenTutorial2")) {
-                foreach (CivObj defDatum in defenseData) {
-                    defDatum.Update();
-                    Menus.UpdateStat(defDatum.id, defDatum.efficiency().ToString());
-                    Menus.UpdateStat(defDatum.id + "Value", defDatum.merits);
-                    if (defDatum.purchased)
-                        defDatum.UpdateCosts();
-                }
-            }
-            foreach (CivObj civ in civData.Values) {
-                // The predicted score is 20 times the evened efficiency.
-                civ.predictedScoreWin = Super.Even(civ.efficiency()) * 20f;
-            }
-            // Each step lerps 20% of the remaining gap. The loop exits only once previousPoints
-            // stops being less than the target, and it yields 0.2 s per step.
-            if ((ScoreYou > 0f && Saver.GetInt("NumChaseGames") < 20) || (!Saver.GetBoolean("SeenTutorial7") && Saver.GetBoolean("SeenTutorial2"))) {
-                while (previousPoints < YourPointsThisTick) {
-                    previousPoints = Super.Lerp(previousPoints, YourPointsThisTick, 0.2f);
-                    foreach (CivObj civ in civData.Values) {
-                        // The progress gain per step is 0.2 of the output: all of it for defense,
-                        // a quarter for the kicker, and an eighth for other offense.
-                        civ.progress = civ.progress + (civ.type == "defense" ? ((Super)civ.outputs[0]).ToFloat() :
-                            (civ.id == "kicker" ? ((Super)civ.outputs[0]).ToFloat() / 4f : ((Super)civ.outputs[0]).ToFloat() / 8f)) * 0.2f;
-                        Menus.UpdateStat(civ.id, civ.efficiency().ToString());
-                        civ.UpdateCosts();
-                    }
-                    yield return new UnityEngine.WaitForSeconds(0.2f);
-                }
-            }
-            else
-                yield return null;
-        }
-    }
+    public virtual System.Collections.IEnumerator Tick() { return MainTicker(); }
     public virtual System.Collections.IEnumerator SmoothKicks(Super This) {
         // The displayed rate first moves halfway to the new value, then snaps to it after 0.25 s.
         SmoothKicksPerSecond = Super.Lerp(SmoothKicksPerSecond, This, 0.5f);

@@ -2,79 +2,11 @@
 #pragma warning disable 219
 public partial class Game : UnityEngine.MonoBehaviour
 {
-    [System.NonSerialized]
-    public static Menus Menu;
-    public UnityEngine.GameObject Cash;
-    public UnityEngine.Texture2D[] BallTextures;
-    public UnityEngine.Sprite RowDiamondIcon;
-    public UnityEngine.Sprite AchievementsStarUnfilled;
-    public UnityEngine.Sprite AchievementsStarFilled;
-    public UnityEngine.UI.Text DefenseHeaderValue;
-    public UnityEngine.GameObject NotificationAchievements;
-    public UnityEngine.GameObject NotificationProfile;
-    public UnityEngine.UI.Text ScoreMatchOpp;
-    public UnityEngine.UI.Text ScoreMatchYou;
-    public UnityEngine.UI.Text ScorePracticeProgress;
-    public UnityEngine.UI.Image ScorePracticeFill;
-    public UnityEngine.UI.Text ScoreCash;
-    public UnityEngine.GameObject StoreVideoRow;
-    public UnityEngine.UI.Text StoreVideoRowName;
-    public UnityEngine.UI.Text[] StoreIAPTitles;
-    public UnityEngine.UI.Text[] StoreIAPCosts;
-    public UnityEngine.UI.Button StoreCashButton;
-    public UnityEngine.UI.Text StoreCashCost;
-    public UnityEngine.UI.Text StoreCashValue;
-    public UnityEngine.UI.Button StoreDoublerButton;
-    public UnityEngine.UI.Text StoreDoublerCost;
-    public UnityEngine.UI.Text StoreDoublerValue;
-    public UnityEngine.UI.Button StoreRefreshButton;
-    public UnityEngine.UI.Text StoreRefreshCost;
-    public UnityEngine.UI.Text StoreRefreshValue;
-    
-    [System.NonSerialized]
-    public static System.Collections.Generic.Dictionary<string, CivObj> civData;
-    [System.NonSerialized]
-    public static System.Collections.Generic.List<CivObj> offenseData;
-    [System.NonSerialized]
-    public static System.Collections.Generic.List<CivObj> defenseData;
-    private int PickupsIndex;
-    private int NumberOfStadiumUpgrades;
-    /// <summary>
-    /// Holds one entry per achievement. Its length sets how many AchievementsRow entries are read,
-    /// and AchievementsSeen needs at least as many.
-    /// </summary>
-    private string[] AchievementsSuffixes;
-    private bool[] AchievementsSeen;
-    /// <summary>
-    /// Keyed by CivObj ids, "StadiumRow"+i and "AchievementsRow"+i.
-    /// </summary>
-    public System.Collections.Generic.Dictionary<string, RowData> Rows;
-    private Super ProgressRemaining;
-    private bool SessionTransitioning;
-    private Super ScoreYou;
-    private Super ScoreOpp;
-    private Super YourPointsThisTick;
-    private int SaleTimeRemaining;
-    private bool StoreVideoCash;
-    /// <summary>
-    /// The drop thresholds split the practice length into this many steps.
-    /// </summary>
-    private int CashDropsPerLevel;
-    
-    [System.NonSerialized]
-    public static bool InGame;
-    [System.NonSerialized]
-    public static bool StartingGame;
-    private UnityEngine.Color InsufficientCostColor;
-    private UnityEngine.Color SufficientCostColorDiamonds;
-    private UnityEngine.Color SufficientCostColorCash;
-    private string ActivePane;
-    
     /// <summary>
     /// Refreshes the score, checks the full-team achievement, then redraws only the active pane.
     /// Every CivObj id needs an entry in Rows.
     /// </summary>
-    public override void UpdatePanes()
+    public virtual void UpdatePanes()
     {
         this.UpdateScore();
         int NumberBought = 0;
@@ -377,7 +309,7 @@ public partial class Game : UnityEngine.MonoBehaviour
     /// Sets the store labels and enables each purchase only when the diamond balance covers it.
     /// Affordable items draw at full alpha, others at half.
     /// </summary>
-    public override void UpdateStore()
+    public virtual void UpdateStore()
     {
         // This is the diamond balance ("Currency"), read once and used for every affordability
         // check below.
@@ -543,14 +475,14 @@ public partial class Game : UnityEngine.MonoBehaviour
     /// The cost scales with SkillCooldownActive(). With a value of 3 and a fixed price of 10 it is
     /// 30 diamonds; with 0 it is 0.
     /// </summary>
-    public override float StoreRefreshCostDiamonds() { return this.SkillCooldownActive()*UnityEngine.Mathf.Round(Menus.Tune("TuneStoreRefreshDiamondsRequiredFixed")); }
+    public virtual float StoreRefreshCostDiamonds() { return this.SkillCooldownActive()*UnityEngine.Mathf.Round(Menus.Tune("TuneStoreRefreshDiamondsRequiredFixed")); }
      
     
     /// <summary>
     /// For each achievement, works out the goal of its current tier and the value tested against
     /// it. It then updates the row text, stars and claim button.
     /// </summary>
-    public override void TickAchievements()
+    public virtual void TickAchievements()
     {
         int i = 0;
         
@@ -805,7 +737,7 @@ public partial class Game : UnityEngine.MonoBehaviour
     /// Five dim/bright cycles at 0.2 s per step, about 2 s in all. Each step is skipped once the
     /// button is no longer interactable, leaving the alpha it last had.
     /// </summary>
-    public override System.Collections.IEnumerator FlashAchievementButton(UnityEngine.UI.Button TheButton)
+    public virtual System.Collections.IEnumerator FlashAchievementButton(UnityEngine.UI.Button TheButton)
     {
         if (TheButton.interactable)
         {
@@ -916,9 +848,9 @@ public partial class Game : UnityEngine.MonoBehaviour
     /// The payout grows geometrically with the practice count. Growth 1.1 with TotalPractice() 1
     /// gives 1.1^2 = 1.21 times the scalar.
     /// </summary>
-    public override Super StoreCashPayout() { return Super.Pow(Menus.Tune("TuneCostGrowth"),this.TotalPractice()+1)*Menus.Tune("TuneStoreCashPayoutScalar"); }
+    public virtual Super StoreCashPayout() { return Super.Pow(Menus.Tune("TuneCostGrowth"),this.TotalPractice()+1)*Menus.Tune("TuneStoreCashPayoutScalar"); }
   
-    public override void UpdateScore()
+    public virtual void UpdateScore()
     {
         this.ScoreCash.text = Saver.GetSuper("Cash").ToString();
         

@@ -201,6 +201,7 @@ public partial class Game : MonoBehaviour
 		AddCrewKickButtons();
 		ChangeNotInCrewCategory(0);
 		ChangeInCrewCategory(0);
+		StartCoroutine(CrewHeartbeat());
 	}
 
 	public virtual bool ParseYourCrew(String Data)
@@ -374,117 +375,7 @@ public partial class Game : MonoBehaviour
 		else if (Cat == 3) StartCoroutine(CrewBoards(1));
 	}
 
-	public virtual IEnumerator CheckCrew()
-	{
-		CrewInMenu.SetActive(false);
-		CrewOutMenu.SetActive(false);
-		CrewLoadingWheel.SetActive(true);
-
-		if (!CrewEntranceMenuLoaded || LoadCrew)
-		{
-			CrewEntranceMenuLoaded = true; LoadCrew = false;
-			if (Saver.GetInt("CrewID") == 0) 
-			{
-				WWWForm FormA;
-				FormA = new WWWForm();
-				FormA.AddField("DeviceID", Settings.DeviceID);
-				string SecureHashA; SecureHashA = Menus.Hash(Settings.DeviceID + "CREW_START_SALT");
-				FormA.AddField("scra", SecureHashA);
-				WWW CallA = new WWW("http://game-server.example/System/HockeyClicker/CrewStart.php", FormA);
-				yield return CallA;
-				if (String.IsNullOrEmpty(CallA.error))
-				{
-					print("CrewStart(): " + CallA.text);
-					if (CallA.text == "1") { CrewEntranceMenuLoaded = false; CrewLoadingWheel.SetActive(false); Menu.Popup("Exceeded request limit. Create your own team!"); CrewOutMenu.SetActive(true); StartCoroutine(CrewUnfilled()); }
-					else if (ParseYourCrew(CallA.text)) { CrewEntranceMenuLoaded = true; CrewInMenu.SetActive(false); CrewOutMenu.SetActive(false); Saver.Save(); StartCoroutine(CrewMine(CallA.text)); StartCoroutine(CrewBoards(0)); }
-					else { CrewOutMenu.SetActive(false); CrewConnectionError(); }
-				}
-				else
-				{
-					CrewEntranceMenuLoaded = false; CrewLoadingWheel.SetActive(false); CrewOutMenu.SetActive(false);
-					if (OpponentFound) { Menu.Popup("Sorry, someone trained on your internet right before you, blocking you from accessing this crew. Try again."); } else { Menu.Popup(Loc.L("ConnectionFailure") + " (c1)\n" + Loc.L("Reach"). Replace("@", "support@game-server.example"), 1); }
-				}
-			}
-			else
-			{
-				WWWForm FormB;
-				FormB = new WWWForm();
-				FormB.AddField("DeviceID", Settings.DeviceID);
-				string SecureHashB; SecureHashB = Menus.Hash(Settings.DeviceID + "CREW_START_SALT");
-				FormB.AddField("scra", SecureHashB);
-				WWW CallB = new WWW("http://game-server.example/System/HockeyClicker/CrewStart.php", FormB);
-				yield return CallB;
-				if (String.IsNullOrEmpty(CallB.error))
-				{
-					print("CrewStart(): " + CallB.text);
-					if (CallB.text == "1") { Menu.Popup("Exceeded request limit. Create your own team!"); }
-					else if (ParseYourCrew(CallB.text)) { CrewInMenu.SetActive(true); StartCoroutine(CrewMine(CallB.text));  StartCoroutine(CrewBoards(0)); StartCoroutine(ConquestHighlight(0)); if (!SeenCrewEntranceChatThisSession) ChangeInCrewCategory(1); else ChangeInCrewCategory(InCrewCategory); }
-					else { CrewOutMenu.SetActive(false); CrewConnectionError(); }
-				}
-				else { CrewConnectionError(); }
-			}
-		}
-		else if (Saver.GetInt("CrewID") != 0) 
-		{
-		    WWWForm Form;
-		    Form = new WWWForm();
-		    Form.AddField("DeviceID", Settings.DeviceID);
-		    string SecureHash; SecureHash = Menus.Hash(Settings.DeviceID + "CREW_START_SALT");
-		    Form.AddField("scra", SecureHash);
-		    WWW Call = new WWW("http://game-server.example/System/HockeyClicker/CrewStart.php", Form);
-		    yield return Call;
-			if (String.IsNullOrEmpty(Call.error))
-			{
-				print("CrewStart(): " + Call.text);
-				if (ParseYourCrew(Call.text)) { StartCoroutine(CrewMine(Call.text)); StartCoroutine(CrewBoards(InCrewCategory - 2)); }
-				else { CrewConnectionError(); }
-			}
-			else 
-			{
-				LoadCrew = true;
-				CrewConnectionError();
-			}
-		}
-	}
-
-	public virtual IEnumerator CrewAdvance(int WeeklyEarned, int CareerEarned)
-	{
-		print("CrewAdvance(); Weekly: " + WeeklyEarned + " Career: " + CareerEarned);
-		WWWForm Form;
-		Form = new WWWForm();
-		Form.AddField("DeviceID", Settings.DeviceID);
-		Form.AddField("Weekly",  WeeklyEarned + "");
-		Form.AddField("Career", CareerEarned + "");
-		string SecureHash; SecureHash = Menus.Hash(Settings.DeviceID + "CREW_ADVANCE_SALT" + WeeklyEarned + "" + CareerEarned);
-		Form.AddField("scra", SecureHash);
-		WWW Call = new WWW("http://game-server.example/System/HockeyClicker/CrewAdvance.php", Form);
-		yield return Call;
-		if (String.IsNullOrEmpty(Call.error))
-		{
-			print("CrewAdvance(): " + Call.text);
-			if (Call.text == "2" || Call.text == "0")
-			{
-				SeenCrewAdvanceWarningThisSession = false;
-			}
-			else if (Call.text == "3" || Call.text == "4") CrewAdvanceFailed(WeeklyEarned, CareerEarned);
-			else if (Call.text == "5") Menu.Popup("Error: Can't add to crew. There are 20 members in your team already.");
-			else if (CurrentYear + "," + CurrentWeek == Call.text) Saver.Set("WeeklyRewards", Saver.GetInt("WeeklyRewards") + WeeklyEarned);
-			else
-			{
-				Saver.Set("WeeklyRewards", 0);
-				Saver.Set("WeeklyRewards", Saver.GetInt("WeeklyRewards") + WeeklyEarned);
-			}
-
-			if (CurrentCampaignPhase + "," + CurrentCampaignPart == Call.text) Saver.Set("CareerRewards", Saver.GetInt("CareerRewards") + CareerEarned);
-			else
-			{
-				Saver.Set("CareerRewards", 0);
-				Saver.Set("CareerRewards", Saver.GetInt("CareerRewards") + CareerEarned);
-			}
-		}
-		else CrewAdvanceFailed(WeeklyEarned, CareerEarned);
-		Saver.Save();
-	}
+	public virtual IEnumerator CheckCrew() { return CrewTick(); }
 
 	public virtual void CrewAdvanceFailed(int WeeklyEarned, int CareerEarned)
 	{
@@ -647,25 +538,25 @@ public partial class Game : MonoBehaviour
 		else { CrewConnectionError(); }
 	}
 
-	public virtual void JoinCrewButton(int Index) { StartCoroutine(JoinCrew(Index)); }
+	public virtual void JoinCrewButton(int Index) { StartCoroutine(CrewJoin(Index)); }
 
 	public virtual IEnumerator CrewCreate()
 	{
 		CrewOutMenu.SetActive(false);
-		CrewInputName.text = CrewInputName.text.Replace("^", "");
-		CrewInputName.text = CrewInputName.text.Replace(";", "");
+		CrewCreateName.text = CrewCreateName.text.Replace("^", "");
+		CrewCreateName.text = CrewCreateName.text.Replace(";", "");
 
 		CrewLoadingWheel.SetActive(true);
 		WWWForm Form; Form = new WWWForm();
 		Form.AddField("DeviceID", Settings.DeviceID);
 		if (!CrewCreateButton.interactable) yield break;
 		CrewCreateButton.interactable = false;
-		Form.AddField("Name", CrewInputName.text);
-		Form.AddField("Icon", SelectedCrewIcon.ToString());
-		Form.AddField("Tag", CrewInputTag.text);
-		Form.AddField("Motto", CrewInputMotto.text);
-		if (CrewInputPrivate.isOn) Form.AddField("Private", "1"); else Form.AddField("Private", "0");
-		string SecureHash; SecureHash = Menus.Hash(Settings.DeviceID + "CREW_CREATE_SALT" + CrewInputName.text + SelectedCrewIcon + Regex.Replace(CrewInputTag.text, "\\.+", "."));
+		Form.AddField("Name", CrewCreateName.text);
+		Form.AddField("Icon", CrewCreateIconIndex.ToString());
+		Form.AddField("Tag", CrewCreateTag.text);
+		Form.AddField("Motto", CrewCreateMotto.text);
+		if (CrewCreatePrivacy.isOn) Form.AddField("Private", "1"); else Form.AddField("Private", "0");
+		string SecureHash; SecureHash = Menus.Hash(Settings.DeviceID + "CREW_CREATE_SALT" + CrewCreateName.text + CrewCreateIconIndex + Regex.Replace(CrewCreateTag.text, "\\.+", "."));
 		Form.AddField("scra", SecureHash);
 		WWW Call = new WWW("http://game-server.example/System/HockeyClicker/CrewCreate.php", Form);
 		yield return Call;
@@ -690,7 +581,7 @@ public partial class Game : MonoBehaviour
 				CrewChatPlayers = null;
 				CrewChatMessages = null;
 				CrewChatLastMessageID = 0;
-				if (Settings.Language != "English") Menu.Popup(Loc.L("You are now the coach of @!").Replace("@", CrewInputName.text)); else Menu.Popup("You are now the coach of " + CrewInputName.text + "!");
+				if (Settings.Language != "English") Menu.Popup(Loc.L("You are now the coach of @!").Replace("@", CrewCreateName.text)); else Menu.Popup("You are now the coach of " + CrewCreateName.text + "!");
 			}
 			TimeSinceLastCrewButton = 55;
 			LastConquestBoardUpdate = 55;

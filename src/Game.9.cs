@@ -231,16 +231,6 @@ public partial class Game : MonoBehaviour
 				CrewMineMessage2.text = CrewMineMessage.text;
 		}
 
-		public virtual IEnumerator CheckChat ()
-		{
-				Menus.Call("Main", "HypeJump/CrewChat.php",
-				           "CHAT_SALT_1" + Settings.DeviceID + Saver.GetInt("CrewID") + "CHAT_SALT_2",
-				           Settings.DeviceID, Saver.GetInt("CrewID"));
-				yield return Menus.WhatReturn;
-
-				CrewShowMessages(Menus.MessageHolder); //Always do this, incase you entered the crew chat and it updates.
-		}
-
 		public virtual IEnumerator ChatRefresh ()
 		{
 				yield return null;
@@ -254,16 +244,6 @@ public partial class Game : MonoBehaviour
 						StartCoroutine(CheckChat());
 						break;
 				}
-		}
-
-		public virtual IEnumerator CrewSendMessage ()
-		{
-				Menus.Call("Main", "HypeJump/CrewMessage.php",
-				           "MESSAGE_SALT_1" + Settings.DeviceID + Menus.NEscapeURL(Menus.LocalMessage.text) + 29 * 223 + "MESSAGE_SALT_2",
-				           Settings.DeviceID, Menus.NEscapeURL(Menus.LocalMessage.text));
-				yield return Menus.WhatReturn;
-
-				CrewShowMessages(Menus.MessageHolder); //Always do this, incase you entered the crew chat and it updates.
 		}
 
 		public virtual void CrewShowMessages (string Mess)
@@ -327,51 +307,7 @@ public partial class Game : MonoBehaviour
 				return Value.Replace("<", "<\u200B");
 		}
 
-		public virtual IEnumerator CrewBoards (int List)
-		{
-				// Boards are cached for 1800 ticks of CrewTick, which are seconds, so each list is
-				// fetched at most once every 30 minutes. List 0 is weekly and 1 is career.
-				bool From = LastConquestBoardUpdate >= 1800;
-				if (List == 1)
-				{
-						From = LastCareerBoardUpdate >= 1800;
-				}
-
-				if (!From)
-				{
-						// ShowBoards stores the list according to BoardToShow, not List, so
-						// BoardToShow must match List before this runs.
-						ShowBoards(List == 0 ? LastConquestMessage : LastCareerMessage,
-						           List == 0 ? LastConquestRank : LastCareerRank);
-						yield break;
-				}
-
-				if (List == 0)
-				{
-						CrewLoadingWheel.SetActive(true);
-				}
-
-				Menus.Call("Main", "HypeJump/CrewBoards.php",
-				           "BOARDS_SALT_1" + Menus.Hash("BOARDS_SALT_2" + Saver.GetInt("CrewID")) + "BOARDS_SALT_3" + Settings.DeviceID,
-				           Saver.GetInt("CrewID"), Settings.DeviceID);
-				yield return Menus.WhatReturn;
-
-				if (List == 0)
-				{
-						LastConquestBoardUpdate = 0;
-						LastConquestRank = 0;
-				}
-				else
-				{
-						LastCareerBoardUpdate = 0;
-						LastCareerRank = 0;
-				}
-				ShowBoards(List == 0 ? LastConquestMessage : LastCareerMessage,
-				           List == 0 ? LastConquestRank : LastCareerRank);
-				CrewLoadingWheel.SetActive(false);
-				CrewInMenu.SetActive(true);
-				CrewBoardsMenu.SetActive(true);
-		}
+		public virtual IEnumerator CrewBoards (int List) { return CrewBoardDownload(List); }
 
 		public virtual void ShowBoards (List<Crew> Crews, int YourCrewRank)
 		{
@@ -548,7 +484,7 @@ public partial class Game : MonoBehaviour
 
 		public virtual void CrewCheckCreate ()
 		{
-				// Creating also needs enough Cash. CrewTick calls this every second so the button
+				// Creating also needs enough Cash. CrewHeartbeat calls this every second so the button
 				// enables once the player has enough.
 				if (CrewNameApproved && CrewTagApproved && Saver.GetSuper("Cash") >= CrewPietyRequirement) CrewCreateButton.interactable = true;
 				else
@@ -559,7 +495,7 @@ public partial class Game : MonoBehaviour
 		/// One-second heartbeat that ages the board caches and counts the contest down, clamped at
 		/// zero.
 		/// </summary>
-		public virtual IEnumerator CrewTick ()
+		public virtual IEnumerator CrewHeartbeat ()
 		{
 				while (true)
 				{

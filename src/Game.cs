@@ -101,6 +101,7 @@ public partial class Game : MonoBehaviour {
 	/// <summary>
 	/// Unity cannot serialize a Dictionary, so even though this is public it never appears in the
 	/// Inspector. It stays null until code assigns it.
+	/// Keyed by CivObj ids, "StadiumRow"+i and "AchievementsRow"+i.
 	/// </summary>
 	public Dictionary<string, RowData> Rows;
 
@@ -208,6 +209,7 @@ public partial class Game : MonoBehaviour {
 	private int CrewCategory;
 	private int InCrewCategory;
 	private int TimeSinceLastCrewButton = 60;
+	private bool RemovedCrewTabs;
 
 	//Defender
 	public GameObject DefenseMenu;
@@ -475,6 +477,10 @@ public partial class Game : MonoBehaviour {
 	private int NumberOfStadiumUpgrades = 8;
 	
 	//Achievements
+	/// <summary>
+	/// Holds one entry per achievement. Its length sets how many AchievementsRow entries are read,
+	/// and AchievementsSeen needs at least as many.
+	/// </summary>
 	private string[] AchievementsSuffixes;
 	private bool[] AchievementsSeen;
 	private float RainX;
@@ -548,6 +554,9 @@ public partial class Game : MonoBehaviour {
 	private int StoreVideoCounter;
 	private Super KickPointsLastTick;
 	private Super SmoothKicksPerSecond;
+	/// <summary>
+	/// The drop thresholds split the practice length into this many steps.
+	/// </summary>
 	private int CashDropsPerLevel = 20;
 	/// <summary>
 	/// DateTime is a value type, so once the array is created each unset slot holds

@@ -294,7 +294,7 @@ public partial class Game : MonoBehaviour {
 		a.initOwned = 1;
 		a.subType = "specialTeams";
 		// Only this entry sets effectText and subType; the others keep their defaults.
-		a.effectText = kl;
+		a.effectText = KickerTapPointsText;
 		Game.civData[a.id] = a;
 		a = new CivObj("Offense");
 		a.id = "quarterback";

@@ -1,0 +1,22 @@
+// Stand-in for the platform's game services (achievements, scores and leaderboards): everything
+// reported is kept in memory on this machine.
+using System.Collections.Generic;
+
+namespace Services {
+	public static class GameServices {
+		public static Dictionary<string, long> Scores = new Dictionary<string, long>();
+		public static Dictionary<string, float> Achievements = new Dictionary<string, float>();
+		public static int LeaderboardsShown;
+
+		// A board keeps each player's best.
+		public static void ReportScore (string Id, long Value) {
+			if (!Scores.ContainsKey(Id) || Scores[Id] < Value) Scores[Id] = Value;
+		}
+
+		public static void ReportAchievement (string Id, float Percent) {
+			if (!Achievements.ContainsKey(Id) || Achievements[Id] < Percent) Achievements[Id] = Percent;
+		}
+
+		public static void ShowLeaderboards () { LeaderboardsShown++; }
+	}
+}
