@@ -43,7 +43,6 @@ namespace UnityEngine
 				}
 			}
 		}
-
 	}
 
 	public sealed class GameObject : Object
@@ -326,7 +325,6 @@ namespace UnityEngine
 			if (enabled) Send("OnEnable");
 		}
 
-		// A message is any method of that name, public or not, as the engine finds them
 		// A message is a method of that name, public or not, as the engine finds them; one taking
 		// the argument is preferred when there is one
 		internal MethodInfo Message(string Name, bool WithArgument)
@@ -423,7 +421,7 @@ namespace UnityEngine
 		{
 			if (!Owner.gameObject.activeInHierarchy)
 			{
-				Debug.LogError("Coroutine couldn't be started because the the game object '" + Owner.name + "' is inactive!");
+				Debug.LogError("Coroutine couldn't be started because the game object '" + Owner.name + "' is inactive!");
 				return null;
 			}
 			var C = new Coroutine { Owner = Owner, Routine = Routine, Name = Name };

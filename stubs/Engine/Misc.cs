@@ -194,7 +194,6 @@ namespace UnityEngine
 
 	public class Renderer : Component
 	{
-		public bool enabled = true;
 		Material Shared;
 		bool Own;
 
@@ -238,9 +237,8 @@ namespace UnityEngine
 	// A plain pinhole looking along +z from the camera's position; its rotation is not applied
 	public sealed class Camera : Behaviour
 	{
-		public float fieldOfView = 60;
-
-		float Focal { get { return (float)(Screen.height / 2.0 / Math.Tan(fieldOfView / 2 * Math.PI / 180)); } }
+		// The height a unit at distance one spans on screen, for a 60 degree field of view
+		float Focal { get { return (float)(Screen.height / 2.0 / Math.Tan(Math.PI / 6)); } }
 
 		public Vector3 WorldToScreenPoint(Vector3 position)
 		{

@@ -66,7 +66,6 @@ namespace UnityEngine.Events
 		List<UnityAction> Listeners = new List<UnityAction>();
 
 		public void AddListener(UnityAction call) { Listeners.Add(call); }
-		public void RemoveAllListeners() { Listeners.Clear(); }
 		public void Invoke() { foreach (var L in Listeners.ToArray()) L(); }
 	}
 }

@@ -1,0 +1,136 @@
+// The start: does the engine's part. Builds the scene, runs the frame loop and reads commands,
+// one a line, from standard input (see README.md); prints each popup as it shows.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using UnityEngine;
+using UnityEngine.UI;
+
+public static class Program
+{
+	static bool PopupShown;
+	static string PopupText;
+
+	public static void Main()
+	{
+		Scene.Build();
+		Frames(1);
+		string Line;
+		while ((Line = Console.ReadLine()) != null) if (!Command(Line)) return;
+		Command("quit");
+	}
+
+	// One command; false once the game quits. As the engine does for a click, an exception in
+	// the game's handler is logged and play goes on.
+	public static bool Command(string Line)
+	{
+		try
+		{
+			return Run(Line);
+		}
+		catch (Exception E)
+		{
+			Debug.LogException(E);
+			return true;
+		}
+	}
+
+	static bool Run(string Line)
+	{
+		var Words = Line.Trim().Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
+		if (Words.Length == 0) return true;
+		var Name = Words.Length > 1 ? Words[1] : "";
+		switch (Words[0])
+		{
+			case "wait":
+				Frames((int)Math.Round(float.Parse(Name, CultureInfo.InvariantCulture) / EngineLoop.Step));
+				return true;
+			case "tap":
+				var Centre = new Vector2(Screen.width / 2f, Screen.height / 2f);
+				Input.FeedTouch(Centre, TouchPhase.Began);
+				Frames(1);
+				Input.FeedTouch(Centre, TouchPhase.Ended);
+				break;
+			case "press":
+				Game.Menu.ButtonPressed(Name);
+				break;
+			case "click":
+				Click(Name, Words.Length > 2 && Words[2] == "info");
+				break;
+			case "type":
+				var Field = Scene.Find(Name) == null ? null : Scene.Find(Name).GetComponent<InputField>();
+				if (Field == null) Console.WriteLine("no input field " + Name);
+				else
+				{
+					Field.text = Words.Length > 2 ? Words[2] : "";
+					Game.Menu.InputChanged(Name);
+				}
+				break;
+			case "show":
+				Show(Name);
+				return true;
+			case "pause":
+				EngineLoop.Pause(true);
+				return true;
+			case "resume":
+				EngineLoop.Pause(false);
+				break;
+			case "quit":
+				EngineLoop.Quit();
+				return false;
+			default:
+				Console.WriteLine("unknown command: " + Line);
+				return true;
+		}
+		Frames(1);
+		return true;
+	}
+
+	// The purchase or row button of a row of Game.Rows, else the button object of that name; as on
+	// a screen, a hidden or greyed button takes no click
+	static void Click(string Name, bool Info)
+	{
+		Button Target = null;
+		if (Game.TheGame.Rows.ContainsKey(Name)) Target = Info ? Game.TheGame.Rows[Name].RowButton : Game.TheGame.Rows[Name].PurchaseButton;
+		else if (Scene.Find(Name) != null) Target = Scene.Find(Name).GetComponent<Button>();
+		if (Target == null) Console.WriteLine("no button " + Name);
+		else if (!Target.gameObject.activeInHierarchy) Console.WriteLine(Name + " is hidden");
+		else if (!Target.interactable) Console.WriteLine(Name + " is not interactable");
+		else Target.onClick.Invoke();
+	}
+
+	// A row of Game.Rows shows its texts in order, as on screen
+	static void Show(string Name)
+	{
+		var Found = Scene.Find(Name);
+		if (Game.TheGame.Rows.ContainsKey(Name) && !Game.TheGame.Rows[Name].Row.activeInHierarchy) Console.WriteLine(Name + ": hidden");
+		else if (Game.TheGame.Rows.ContainsKey(Name))
+		{
+			var Texts = new List<string>();
+			foreach (Text Each in Game.TheGame.Rows[Name].Row.GetComponentsInChildren(typeof(Text))) if (Each.text != "") Texts.Add(Each.text);
+			Console.WriteLine(Name + ": " + string.Join(" | ", Texts));
+		}
+		else if (Found == null) Console.WriteLine("no object " + Name);
+		else if (Found.GetComponent<Text>() != null) Console.WriteLine(Name + ": " + Found.GetComponent<Text>().text);
+		else if (Found.GetComponent<InputField>() != null) Console.WriteLine(Name + ": " + Found.GetComponent<InputField>().text);
+		else Console.WriteLine(Name + ": " + (Found.activeInHierarchy ? "active" : "inactive"));
+	}
+
+	static void Frames(int Count)
+	{
+		for (int i = 0; i < Count; i++)
+		{
+			EngineLoop.Frame();
+			WatchPopup();
+		}
+	}
+
+	static void WatchPopup()
+	{
+		var Popup = Menus.PopupMenu;
+		var Text = Game.Menu.PopupText.text;
+		if (Popup.activeSelf && (!PopupShown || Text != PopupText)) Console.WriteLine("POPUP: " + Text);
+		PopupShown = Popup.activeSelf;
+		PopupText = Text;
+	}
+}

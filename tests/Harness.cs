@@ -1,0 +1,76 @@
+// Runs the game as the host joins it: the host's scene, the engine stand-in's loop, the host's
+// commands; a fresh save per test, and the server stand-in on a free loopback port when asked.
+using System;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public abstract class GameTest : IDisposable
+{
+	static GameServer Server;
+	static string ServerUrl;
+	protected readonly string SavePath = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N") + ".prefs");
+	protected Game G;
+	protected StringWriter Out = new StringWriter(), Errors = new StringWriter();
+
+	protected GameTest()
+	{
+		Environment.SetEnvironmentVariable("GAME_SAVE", SavePath);
+		Environment.SetEnvironmentVariable("GAME_SERVER", null);
+		Environment.SetEnvironmentVariable("GAME_LANGUAGE", null);
+		Console.SetOut(Out);
+		Console.SetError(Errors);
+	}
+
+	// The game started as the host starts it: the scene, then one frame so that Start runs
+	protected Game Launch()
+	{
+		G = Scene.Build();
+		EngineLoop.Frame();
+		return G;
+	}
+
+	// Later launches of one install: the save is written, the objects are gone, the save is read again
+	protected Game Relaunch()
+	{
+		EngineLoop.Quit();
+		return Launch();
+	}
+
+	protected void Do(params string[] Lines)
+	{
+		foreach (var Line in Lines) Program.Command(Line);
+	}
+
+	// Points GAME_SERVER at the server stand-in, started once for all tests
+	protected static void Online()
+	{
+		if (Server == null)
+		{
+			var Probe = new TcpListener(IPAddress.Loopback, 0);
+			Probe.Start();
+			int Port = ((IPEndPoint)Probe.LocalEndpoint).Port;
+			Probe.Stop();
+			Server = new GameServer(Port);
+			Server.Start();
+			ServerUrl = "http://127.0.0.1:" + Port;
+		}
+		Environment.SetEnvironmentVariable("GAME_SERVER", ServerUrl);
+	}
+
+	protected string Text(string Name) { return Scene.Find(Name).GetComponent<UnityEngine.UI.Text>().text; }
+
+	// A job that throws has failed, even where the engine logs the exception and plays on
+	public virtual void Dispose()
+	{
+		var Standard = new StreamWriter(Console.OpenStandardOutput()) { AutoFlush = true };
+		Console.SetOut(Standard);
+		Console.SetError(new StreamWriter(Console.OpenStandardError()) { AutoFlush = true });
+		File.Delete(SavePath);
+		Assert.DoesNotContain("Exception", Errors.ToString());
+	}
+}
