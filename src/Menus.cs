@@ -49,6 +49,8 @@ public class Menus : MonoBehaviour {
 		PopupMenu = PopupObject;
 		PopupMenu.SetActive(false);
 		LoginMenu.SetActive(false);
+		// The friend code the profile shows: made once from the device id and kept in the save
+		if (Saver.Get("code") == string.Empty) Saver.Set("code", Settings.DeviceID.Substring(0, 8).ToUpper());
 		GetComponent<Game>().InitializeTune();
 	}
 

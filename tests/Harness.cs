@@ -24,11 +24,16 @@ public abstract class GameTest : IDisposable
 		Environment.SetEnvironmentVariable("GAME_LANGUAGE", null);
 		Console.SetOut(Out);
 		Console.SetError(Errors);
+		EngineLoop.Reset();
 	}
 
 	// The game started as the host starts it: the scene, then one frame so that Start runs
 	protected Game Launch()
 	{
+		// The statics the game keeps across its scene start as in a new process
+		Game.InGame = Game.StartingGame = Game.OpponentFound = false;
+		Menus.ServerTimeSynced = false;
+		Shadow.FirstPuck = true;
 		G = Scene.Build();
 		EngineLoop.Frame();
 		return G;
