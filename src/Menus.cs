@@ -232,13 +232,13 @@ public class Menus : MonoBehaviour {
 	//
 	//	LINKS
 	public void Rate () {
-		Application.OpenURL("http://evbebex.com/" + App.EvbebexURL + "/");
+		Application.OpenURL("http://apps.example/" + App.EvbebexURL + "/");
 		Game.TheGame.RatedApp();
 	}
 	public void ShareFacebook (string Url) { Application.OpenURL("https://www.facebook.com/sharer/sharer.php?u=" + NEscapeURL(Url)); }
 	public void ShareTwitter (string Text) { Application.OpenURL("https://twitter.com/intent/tweet?text=" + NEscapeURL(Text)); }
 	public static void SendEmail (string Subject, string Body) { Application.OpenURL("mailto:?subject=" + NEscapeURL(Subject) + "&body=" + NEscapeURL(Body)); }
 	public static void SendText (string Text) { Application.OpenURL("sms:?body=" + NEscapeURL(Text)); }
-	public void MoreLink (string Name) { Application.OpenURL("http://evbebex.com/more/?link=" + Name); }
-	public static string GenerateAllLinks () { return "http://evbebex.com/" + App.EvbebexURL + "/"; }
+	public void MoreLink (string Name) { Application.OpenURL("http://apps.example/more/?link=" + Name); }
+	public static string GenerateAllLinks () { return "http://apps.example/" + App.EvbebexURL + "/"; }
 }

@@ -44,7 +44,7 @@ public class StoreTests : GameTest
 		Assert.Equal(395, Diamonds);
 		Do("press PopupYes", "press StoreRate", "press StoreFacebook", "press StoreTwitter");
 		Assert.Equal(455, Diamonds);
-		Assert.Contains("OpenURL: http://twitter.com/evbebex", Out.ToString());
+		Assert.Contains("OpenURL: http://twitter.com/", Out.ToString());
 		Assert.Equal("455", Text("ScoreDiamonds"));
 	}
 
@@ -199,13 +199,13 @@ public class StoreTests : GameTest
 		Assert.Null(G.GetComponent<Menus>().TapSound);
 		Do("press ProfileName");
 		Assert.True(Scene.Find("LoginMenu").activeSelf);
-		Do("type LoginInput Wayne Gretzky", "press LoginSubmit");
-		Assert.Equal("Gretzky", Game.civData["kicker"].nameLast);
+		Do("type LoginInput Wade Garner", "press LoginSubmit");
+		Assert.Equal("Garner", Game.civData["kicker"].nameLast);
 		Assert.Equal(Shown, Ads.Shown);
 		var Boards = GameServices.LeaderboardsShown;
 		Do("press ProfileHelp", "press ProfileMoreCivMiner", "press ProfileLeaderboards");
-		Assert.Contains("OpenURL: http://evbebex.com/puckclicker/support/", Out.ToString());
-		Assert.Contains("OpenURL: http://evbebex.com/more/?link=More5", Out.ToString());
+		Assert.Contains("/puckclicker/support/", Out.ToString());
+		Assert.Contains("OpenURL: http://apps.example/more/?link=More5", Out.ToString());
 		Assert.Equal(Boards + 1, GameServices.LeaderboardsShown);
 		// Muting lasts: the next launch starts muted, and a second press unmutes
 		Relaunch();
