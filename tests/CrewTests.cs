@@ -19,7 +19,7 @@ public class CrewTests : GameTest
 		Environment.SetEnvironmentVariable("GAME_SAVE", Save);
 		Launch();
 		Do("type LoginInput " + Name, "press LoginSubmit");
-		for (int i = 0; i < 30; i++) Saver.Set("SeenTutorial" + i, true);
+		SeeTutorials();
 		Saver.Set("SeasonWeek", Week);
 		Saver.Set("Cash", new Super(1000));
 		Dismiss();
@@ -62,11 +62,6 @@ public class CrewTests : GameTest
 		Assert.Equal("VICTORY", Text("GameOverResult"));
 		Assert.Equal("1", Text("GameOverPayoutMedals"));
 		Do("wait 3", "press GameOverBonusExit", "wait 1");
-	}
-
-	void Dismiss()
-	{
-		for (int i = 0; i < 10 && Menus.PopupMenu.activeSelf; i++) Do("press PopupYes");
 	}
 
 	// The texts a person sees in a menu

@@ -4,6 +4,7 @@ using System;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -65,6 +66,22 @@ public abstract class GameTest : IDisposable
 			ServerUrl = "http://127.0.0.1:" + Port;
 		}
 		Environment.SetEnvironmentVariable("GAME_SERVER", ServerUrl);
+	}
+
+	// A private field of the game: what a person sees is driven through it where the host has no command
+	protected T Field<T>(string Name) { return (T)typeof(Game).GetField(Name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(G); }
+	protected void SetField(string Name, object Value) { typeof(Game).GetField(Name, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(G, Value); }
+
+	// Every popup showing (and those queued behind it) answered yes
+	protected void Dismiss()
+	{
+		for (int i = 0; i < 10 && Menus.PopupMenu.activeSelf; i++) Do("press PopupYes");
+	}
+
+	// Every tutorial marked as seen, so none stands in the way
+	protected static void SeeTutorials()
+	{
+		for (int i = 0; i < 30; i++) Saver.Set("SeenTutorial" + i, true);
 	}
 
 	protected string Text(string Name) { return Scene.Find(Name).GetComponent<UnityEngine.UI.Text>().text; }

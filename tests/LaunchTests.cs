@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -100,12 +99,9 @@ public class LaunchTests : GameTest
 		Do("wait 2");
 		Assert.Equal(7, Saver.GetInt("SeasonPractice"));
 		Assert.True(Saver.GetBoolean("SeenThisGame"));
-		while (Menus.PopupMenu.activeSelf) Do("press PopupYes");
+		Dismiss();
 		Assert.Contains("POPUP: Today is game day!", Out.ToString());
 		Assert.True(Game.VersusMenu.activeSelf);
 		Assert.Equal("MATCH 1/16", Text("VersusWeek"));
 	}
-
-	T Field<T>(string Name) { return (T)typeof(Game).GetField(Name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(G); }
-	void SetField(string Name, object Value) { typeof(Game).GetField(Name, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(G, Value); }
 }

@@ -1,5 +1,4 @@
 using System.Net.Http;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -51,8 +50,6 @@ public class MatchTests : GameTest
 			Client.PostAsync(System.Environment.GetEnvironmentVariable("GAME_SERVER") + "/System/HockeyClicker/CrewCheck.php",
 				new FormUrlEncodedContent(new System.Collections.Generic.Dictionary<string, string> { { "DeviceID", "rival-" + Name }, { "PlayerName", Name } })).Wait();
 	}
-
-	void Force(string Field, object Value) { typeof(Game).GetField(Field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(G, Value); }
 
 	bool Active(string Name) { return Scene.Find(Name).activeSelf; }
 
@@ -162,9 +159,9 @@ public class MatchTests : GameTest
 		Do("tap");
 		Until(() => Game.InGame);
 		Play(2);
-		Force("ScoreYou", new Super(5f));
-		Force("ScoreOpp", new Super(5f));
-		Force("MatchTimeRemaining", 0f);
+		SetField("ScoreYou", new Super(5f));
+		SetField("ScoreOpp", new Super(5f));
+		SetField("MatchTimeRemaining", 0f);
 		Until(() => Active("GameOverMenu"));
 		Assert.Equal("DRAW", Text("GameOverResult"));
 		Assert.Equal("0", Text("GameOverPayoutMedals"));

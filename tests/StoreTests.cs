@@ -11,7 +11,7 @@ public class StoreTests : GameTest
 	{
 		Launch();
 		Saver.Set("SeasonWeek", 6);
-		for (int i = 0; i < 25; i++) Saver.Set("SeenTutorial" + i, true);
+		SeeTutorials();
 		foreach (var Value in Values) Saver.Set(Value.Key, Value.Value);
 		return Relaunch();
 	}

@@ -21,7 +21,7 @@ public class TeamTests : GameTest
 		Saver.Set("SeasonWeek", Week);
 		Saver.Set("Cash", new Super(Cash));
 		Saver.Set("Currency", Diamonds);
-		for (int i = 0; i <= 26; i++) Saver.Set("SeenTutorial" + i, true);
+		SeeTutorials();
 		return Relaunch();
 	}
 
