@@ -86,23 +86,33 @@ public static class Program
 		return true;
 	}
 
-	// The purchase or row button of a row of Game.Rows, else the button object of that name; as on
-	// a screen, a hidden or greyed button takes no click
+	// The purchase or row button of a row of Game.Rows, else the button or toggle object of that name;
+	// as on a screen, a hidden or greyed one takes no click
 	static void Click(string Name, bool Info)
 	{
-		Button Target = null;
+		Selectable Target = null;
 		if (Game.TheGame.Rows.ContainsKey(Name)) Target = Info ? Game.TheGame.Rows[Name].RowButton : Game.TheGame.Rows[Name].PurchaseButton;
-		else if (Scene.Find(Name) != null) Target = Scene.Find(Name).GetComponent<Button>();
+		else if (Pick(Name) != null) Target = (Selectable)Pick(Name).GetComponent<Button>() ?? Pick(Name).GetComponent<Toggle>();
 		if (Target == null) Console.WriteLine("no button " + Name);
 		else if (!Target.gameObject.activeInHierarchy) Console.WriteLine(Name + " is hidden");
 		else if (!Target.interactable) Console.WriteLine(Name + " is not interactable");
-		else Target.onClick.Invoke();
+		else if (Target is Toggle) ((Toggle)Target).isOn = !((Toggle)Target).isOn;
+		else ((Button)Target).onClick.Invoke();
 	}
 
-	// A row of Game.Rows shows its texts in order, as on screen
+	// The scene object NAME, or NAME#N: the N-th (from 0) of that name, those the game made included
+	static GameObject Pick(string Name)
+	{
+		int Hash = Name.LastIndexOf('#'), N;
+		if (Hash < 0) return Scene.Find(Name);
+		var All = Scene.FindAll(Name.Substring(0, Hash));
+		return int.TryParse(Name.Substring(Hash + 1), out N) && N >= 0 && N < All.Count ? All[N] : null;
+	}
+
+	// A row of Game.Rows shows its texts in order, as on screen; else every object of that name, a line each
 	static void Show(string Name)
 	{
-		var Found = Scene.Find(Name);
+		var All = Scene.FindAll(Name);
 		if (Game.TheGame.Rows.ContainsKey(Name) && !Game.TheGame.Rows[Name].Row.activeInHierarchy) Console.WriteLine(Name + ": hidden");
 		else if (Game.TheGame.Rows.ContainsKey(Name))
 		{
@@ -110,10 +120,16 @@ public static class Program
 			foreach (Text Each in Game.TheGame.Rows[Name].Row.GetComponentsInChildren(typeof(Text))) if (Each.text != "") Texts.Add(Each.text);
 			Console.WriteLine(Name + ": " + string.Join(" | ", Texts));
 		}
-		else if (Found == null) Console.WriteLine("no object " + Name);
-		else if (Found.GetComponent<Text>() != null) Console.WriteLine(Name + ": " + Found.GetComponent<Text>().text);
-		else if (Found.GetComponent<InputField>() != null) Console.WriteLine(Name + ": " + Found.GetComponent<InputField>().text);
-		else Console.WriteLine(Name + ": " + (Found.activeInHierarchy ? "active" : "inactive"));
+		else if (All.Count == 0) Console.WriteLine("no object " + Name);
+		else for (int i = 0; i < All.Count; i++) Console.WriteLine((All.Count > 1 ? Name + "#" + i : Name) + ": " + Describe(All[i]));
+	}
+
+	static string Describe(GameObject Found)
+	{
+		if (!Found.activeInHierarchy) return "inactive";
+		if (Found.GetComponent<Text>() != null) return Found.GetComponent<Text>().text;
+		if (Found.GetComponent<InputField>() != null) return Found.GetComponent<InputField>().text;
+		return "active";
 	}
 
 	static void Frames(int Count)

@@ -157,6 +157,9 @@ public static class Scene
 		return null;
 	}
 
+	// Every object of that name, the scene's and those the game made, in creation order
+	public static List<GameObject> FindAll(string Name) { return GameObject.All.FindAll(Each => Each.name == Name); }
+
 	static Transform Find(Transform T, string Name)
 	{
 		if (T.name == Name) return T;

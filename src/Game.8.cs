@@ -551,6 +551,7 @@ public partial class Game : MonoBehaviour
 		Form.AddField("DeviceID", Settings.DeviceID);
 		if (!CrewCreateButton.interactable) yield break;
 		CrewCreateButton.interactable = false;
+		Form.AddField("PlayerName", Menus.NEscapeURL(Menus.PlayerName));
 		Form.AddField("Name", CrewCreateName.text);
 		Form.AddField("Icon", CrewCreateIconIndex.ToString());
 		Form.AddField("Tag", CrewCreateTag.text);

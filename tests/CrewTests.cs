@@ -39,7 +39,7 @@ public class CrewTests : GameTest
 		Do("press MainButtonsCrew", "wait 1");
 		Dismiss();
 		Do("press CrewOutTab1", "type CrewCreateName " + Team, "type CrewCreateTag bbx", "wait 1");
-		G.CrewCreatePrivacy.isOn = Private;
+		if (Private) Do("click CrewCreatePrivacy");
 		Do("press CrewCreateButton", "wait 1");
 		Dismiss();
 		Do("wait 5");
@@ -98,6 +98,7 @@ public class CrewTests : GameTest
 		Assert.Equal(Team, Text("PurchaseCenterValue"));
 		Do("click PurchaseButtonPositive", "wait 1");
 		Assert.Equal("2/20", Text("CrewMineMembersValue"));
+		Assert.Contains("Bob Beta", Shown("CrewMineMenu"));
 		Assert.Equal(Team, Saver.Get("CrewName"));
 		Do("press CrewInTab1", "wait 1", "type CrewChatInput Hello, team", "press CrewChatSend", "wait 1");
 		Assert.Contains("Hello, team", Shown("CrewChatMenu"));
