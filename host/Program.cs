@@ -52,7 +52,8 @@ public static class Program
 				Input.FeedTouch(Centre, TouchPhase.Ended);
 				break;
 			case "press":
-				Game.Menu.ButtonPressed(Name);
+				if (Scene.Pressable.ContainsKey(Name)) Use(Name, Scene.Pressable[Name]);
+				else Game.Menu.ButtonPressed(Name);
 				break;
 			case "click":
 				Click(Name, Words.Length > 2 && Words[2] == "info");
@@ -93,6 +94,11 @@ public static class Program
 		Selectable Target = null;
 		if (Game.TheGame.Rows.ContainsKey(Name)) Target = Info ? Game.TheGame.Rows[Name].RowButton : Game.TheGame.Rows[Name].PurchaseButton;
 		else if (Pick(Name) != null) Target = (Selectable)Pick(Name).GetComponent<Button>() ?? Pick(Name).GetComponent<Toggle>();
+		Use(Name, Target);
+	}
+
+	static void Use(string Name, Selectable Target)
+	{
 		if (Target == null) Console.WriteLine("no button " + Name);
 		else if (!Target.gameObject.activeInHierarchy) Console.WriteLine(Name + " is hidden");
 		else if (!Target.interactable) Console.WriteLine(Name + " is not interactable");

@@ -30,6 +30,18 @@ public static class Scene
 	};
 	// Objects the code knows by another name than their field's
 	static readonly Dictionary<string, string> Names = new Dictionary<string, string> { { "CrewSearchInput", "CrewJoinSearchInput" } };
+	// The buttons held as fields: each click hands Menus the name the game's handler tests
+	static readonly Dictionary<string, string> Presses = new Dictionary<string, string> {
+		{ "MainButtonOffense", "MainButtonsOffense" }, { "MainButtonDefense", "MainButtonsDefense" }, { "MainButtonSkills", "MainButtonsSkills" },
+		{ "MainButtonCrew", "MainButtonsCrew" }, { "MainButtonStore", "MainButtonsStore" }, { "MainButtonStadium", "MainButtonsStadium" },
+		{ "MainButtonProfile", "MainButtonsProfile" }, { "StoreCashButton", "StoreCash" }, { "StoreDoublerButton", "StoreDoubler" },
+		{ "StoreRefreshButton", "StoreRefresh" }, { "StoreRowRate", "StoreRate" }, { "StoreRowFacebook", "StoreFacebook" },
+		{ "StoreRowTwitter", "StoreTwitter" }, { "PlayerButtonsSign", "PlayerButtonsSign" }, { "PlayerButtonsStats", "PlayerButtonsStats" },
+		{ "CrewCreateButton", "CrewCreateButton" }, { "CrewSearchButton", "CrewJoinSearchButton" }, { "CrewSearchCancelButton", "CrewJoinSearchCancel" },
+		{ "GameOverExitButton", "GameOverBonusExit" }
+	};
+	// Those buttons by the name they hand on
+	public static Dictionary<string, Button> Pressable = new Dictionary<string, Button>();
 	// Menus the code opens on demand start closed
 	static readonly string[] Open = { "ScoreMenu", "ScorePracticeMenu", "PlusesMenu" };
 
@@ -139,8 +151,15 @@ public static class Scene
 		Part(TheGame.CrewKickMenu, "KickButton/KickButtonText", typeof(Text));
 		Part(TheGame.CrewKickMenu, "KickButton", typeof(Image), typeof(Button));
 
-		// The scene's own wiring: the resume dialog's button closes it
+		// The scene's own wiring: the resume dialog's button closes it, the buttons held as fields hand on their names
 		TheGame.ResumeExit.onClick.AddListener(() => TheGame.ResumeMenu.SetActive(false));
+		Pressable.Clear();
+		foreach (var Pair in Presses)
+		{
+			var Pressed = Pair.Value;
+			Pressable[Pressed] = Named[Pair.Key].GetComponent<Button>() ?? Named[Pair.Key].AddComponent<Button>();
+			Pressable[Pressed].onClick.AddListener(() => TheMenus.ButtonPressed(Pressed));
+		}
 		foreach (var Root in Roots) if (Root.name.EndsWith("Menu") && Array.IndexOf(Open, Root.name) < 0) Root.SetActive(false);
 		Main.SetActive(true);
 		return TheGame;

@@ -61,7 +61,8 @@ public class CrewTests : GameTest
 		}
 		Assert.Equal("VICTORY", Text("GameOverResult"));
 		Assert.Equal("1", Text("GameOverPayoutMedals"));
-		Do("wait 3", "press GameOverBonusExit", "wait 1");
+		LeaveResult();
+		Do("wait 1");
 	}
 
 	// The texts a person sees in a menu
@@ -156,10 +157,10 @@ public class CrewTests : GameTest
 		Install(SavePath, "Ann Alpha");
 		Create(false);
 		WinMatch();
-		Assert.Equal("1", Text("ScoreMedals"));
+		Assert.Equal(Text("GameOverPayoutMedals"), Text("ScoreMedals"));
 		// The next team check brings the team's medals from the server
 		Do("wait 60");
-		Assert.Equal("1", Text("CrewMineWeekly"));
+		Assert.Equal(Text("GameOverPayoutMedals"), Text("CrewMineWeekly"));
 	}
 
 	[Fact]

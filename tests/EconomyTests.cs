@@ -28,8 +28,12 @@ public class EconomyTests : GameTest
 	{
 		var Game = Launch();
 		Assert.Equal("20", Text("ScorePracticeProgress"));
+		// The store opens in week 6: 500 * 1.12^(35 + 1 + 1)
+		Saver.SetInt("SeasonWeek", 6);
+		SeeTutorials();
+		Game = Relaunch();
 		Do("press MainButtonsStore");
-		Assert.Equal("+627", Text("StoreCashName"));
+		Assert.Equal("+33.11K", Text("StoreCashName"));
 
 		// Stadium row 7 costs 80^24 * 10000: above row 6 though its mantissa is smaller
 		Saver.Set("Cash", new Super(6f, 42));
@@ -41,6 +45,7 @@ public class EconomyTests : GameTest
 		Assert.False(Game.Rows["StadiumRow7"].PurchaseButton.interactable);
 
 		// Later trainings grow by the effect growth, scaled by the practice curve
+		Saver.SetInt("SeasonWeek", 1);
 		Saver.SetInt("SeasonPractice", 2);
 		Assert.Equal("412", Game.PracticeLength().Text());
 		Saver.SetInt("SeasonYear", 10);

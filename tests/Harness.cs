@@ -78,6 +78,17 @@ public abstract class GameTest : IDisposable
 		for (int i = 0; i < 10 && Menus.PopupMenu.activeSelf; i++) Do("press PopupYes");
 	}
 
+	// The result screen left as a person leaves it: once its exit is live, the bonus video taken where one is offered
+	protected void LeaveResult()
+	{
+		for (int i = 0; i < 40 && !G.GameOverExitButton.interactable; i++)
+		{
+			if (G.GameOverBonusMenu.activeSelf) Do("press GameOverBonusVideo");
+			Do("wait 0.25");
+		}
+		Do("press GameOverBonusExit");
+	}
+
 	// Every tutorial marked as seen, so none stands in the way
 	protected static void SeeTutorials()
 	{

@@ -78,7 +78,7 @@ public class MatchTests : GameTest
 		Until(() => Active("GameOverMenu"));
 		Assert.Equal("VICTORY", Text("GameOverResult"));
 		Assert.Equal(1, Saver.GetInt("totalWins"));
-		Do("press GameOverBonusExit");
+		LeaveResult();
 		Until(() => Saver.GetInt("SeasonWeek") == 2);
 		Play(1);
 		Assert.Equal("MATCH 2, 2016", Text("ScoreHeaderText"));
@@ -101,7 +101,7 @@ public class MatchTests : GameTest
 		Assert.Equal("0", Text("GameOverPayoutTrophies"));
 		Assert.Equal("0", Text("GameOverPayoutMedals"));
 		Assert.Equal(1, Saver.GetInt("totalLosses"));
-		Do("press GameOverBonusExit");
+		LeaveResult();
 		Until(() => Active("ScoreRematch") && G.ScoreRematch.interactable);
 		Assert.Contains("You were defeated!", Out.ToString());
 		Assert.Equal(1, Saver.GetInt("SeasonWeek"));
@@ -121,7 +121,7 @@ public class MatchTests : GameTest
 		Until(() => Active("GameOverMenu"));
 		Assert.Equal("VICTORY", Text("GameOverResult"));
 		Assert.Equal("1", Text("GameOverPayoutTrophies"));
-		Do("press GameOverBonusExit");
+		LeaveResult();
 		Until(() => Active("ChampionMenu"));
 		Assert.Equal("2016 WORLD", Text("ChampionTitleFirstLine"));
 		Assert.Equal(Wing.nameFirst.ToUpper(), Text("ChampionRetiredNameFirst"));
@@ -150,7 +150,7 @@ public class MatchTests : GameTest
 		Assert.Equal("VICTORY", Text("GameOverResult"));
 		Assert.Equal("2", Text("GameOverPayoutMedals"));
 		Assert.Equal("0", Text("GameOverPayoutTrophies"));
-		Do("press GameOverBonusExit");
+		LeaveResult();
 		Play(2);
 
 		// A draw pays nothing, counts no loss and offers the rematch, which a win then turns into one medal
@@ -166,7 +166,7 @@ public class MatchTests : GameTest
 		Assert.Equal("DRAW", Text("GameOverResult"));
 		Assert.Equal("0", Text("GameOverPayoutMedals"));
 		Assert.Equal(0, Saver.GetInt("totalLosses"));
-		Do("press GameOverBonusExit");
+		LeaveResult();
 		Until(() => Active("ScoreRematch") && G.ScoreRematch.interactable);
 		Assert.Equal(15, Saver.GetInt("SeasonWeek"));
 		Do("press ScoreRematch");
@@ -203,7 +203,7 @@ public class MatchTests : GameTest
 		Until(() => Active("GameOverMenu"));
 		Assert.Equal("VICTORY", Text("GameOverResult"));
 		Assert.Equal("0", Text("GameOverPayoutTrophies"));
-		Do("press GameOverBonusExit");
+		LeaveResult();
 		Play(3);
 		Assert.False(Active("ChampionMenu"));
 		Assert.Equal(20, Saver.GetInt("SeasonWeek"));

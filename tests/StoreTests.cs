@@ -58,10 +58,12 @@ public class StoreTests : GameTest
 		Assert.False(Game.StoreDoublerButton.interactable);
 		// Without a play cooling down there is nothing to refresh
 		Assert.False(Game.StoreRefreshButton.interactable);
-		Do("click StoreCashButton");
-		Assert.Contains("StoreCashButton is not interactable", Out.ToString());
+		Do("press StoreCash");
+		Assert.Contains("StoreCash is not interactable", Out.ToString());
+		Assert.Equal(99, Diamonds);
+		Assert.Equal("0", Text("ScoreCash"));
 		Saver.Set("Currency", 100);
-		Do("press MainButtonsStore");
+		Do("press MainButtonsOffense", "press MainButtonsStore");
 		Assert.True(Game.StoreCashButton.interactable);
 		Assert.False(Game.StoreDoublerButton.interactable);
 	}
@@ -111,7 +113,7 @@ public class StoreTests : GameTest
 		Assert.False(Scene.Find("StoreRowRate").activeSelf);
 		Assert.False(Scene.Find("StoreRowFacebook").activeSelf);
 		Assert.True(Scene.Find("StoreRowTwitter").activeSelf);
-		Do("press StoreTwitter", "press StoreTwitter", "wait 0.1");
+		Do("press MainButtonsStore", "press StoreTwitter", "press StoreTwitter", "wait 0.1");
 		Assert.Equal(60, Diamonds);
 		Relaunch();
 		Assert.False(Scene.Find("StoreRowTwitter").activeSelf);
@@ -152,7 +154,7 @@ public class StoreTests : GameTest
 		Do("press AchievementsBack", "wait 2");
 		Assert.True(G.NotificationAchievements.activeSelf);
 		Assert.True(G.NotificationProfile.activeSelf);
-		Do("press MainButtonsProfile", "press ProfileAchievements", "click AchievementsRow7");
+		Do("press ProfileAchievements", "click AchievementsRow7");
 		Assert.False(G.NotificationAchievements.activeSelf);
 		Assert.Equal(1, Diamonds);
 		Assert.Equal(G.AchievementsStarFilled, Row.Stars[0].sprite);

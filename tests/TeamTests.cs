@@ -34,7 +34,7 @@ public class TeamTests : GameTest
 		var Winger = Game.civData["quarterback"];
 		var Cost = Winger.cost();
 		var Pps = G.CalculateOffense(true);
-		Do("press MainButtonsOffense", "click quarterback");
+		Do("click quarterback");
 		Assert.Equal(2, Winger.owned);
 		Assert.Equal("2", G.Rows["quarterback"].Level.text);
 		Assert.Equal((new Super(1000) - Cost).ToString(), Cash());
@@ -47,7 +47,7 @@ public class TeamTests : GameTest
 	public void RowsNeedTheirCostUnlockByWeekAndAnUnsignedOneDrafts()
 	{
 		At(3, 3, 0);
-		Do("press MainButtonsOffense", "click kicker");
+		Do("click kicker");
 		Assert.Contains("kicker is not interactable", Out.ToString());
 		Assert.Equal(1, Game.civData["kicker"].owned);
 		Assert.True(G.Rows["tightend"].Row.activeSelf);
@@ -78,7 +78,7 @@ public class TeamTests : GameTest
 	{
 		At(3, 1000, 0, ("quarterback", 1));
 		var Winger = Game.civData["quarterback"];
-		Do("press MainButtonsOffense", "click quarterback info");
+		Do("click quarterback info");
 		Assert.True(Scene.Find("PlayerMenu").activeSelf);
 		Assert.Equal("1", Text("PlayerLevelValue"));
 		Assert.Equal(Winger.efficiency().ToString(), Text("PlayerSubHeaderTotal"));
@@ -98,7 +98,7 @@ public class TeamTests : GameTest
 	{
 		At(3, 5000, 0, ("quarterback", 1));
 		Saver.Set("TotalStatUpgrades", 10);
-		Do("press MainButtonsOffense", "click quarterback info");
+		Do("click quarterback info");
 		// 2.24 ^ 10 upgrades so far, times 1.1 for a stat at 50
 		Assert.Equal("3.49K", G.Rows["PlayerRow0"].ReqAmounts[0].text);
 		Do("click PlayerRow0");
@@ -114,7 +114,7 @@ public class TeamTests : GameTest
 	{
 		At(3, 1e7f, 150, ("quarterback", 5));
 		var Winger = Game.civData["quarterback"];
-		Do("press MainButtonsOffense", "click quarterback info");
+		Do("click quarterback info");
 		Assert.True(Scene.Find("PlayerButtonsSign").activeSelf);
 		Do("press PlayerButtonsSign");
 		Assert.True(Scene.Find("PlayerSignParent").activeInHierarchy);
