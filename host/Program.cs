@@ -46,10 +46,20 @@ public static class Program
 				Frames((int)Math.Round(float.Parse(Name, CultureInfo.InvariantCulture) / EngineLoop.Step));
 				return true;
 			case "tap":
-				var Centre = new Vector2(Screen.width / 2f, Screen.height / 2f);
-				Input.FeedTouch(Centre, TouchPhase.Began);
+				var At = new Vector2(Screen.width / 2f, Screen.height / 2f);
+				if (Name != "" && Pick(Name) == null)
+				{
+					Console.WriteLine("no object " + Name);
+					return true;
+				}
+				if (Name != "")
+				{
+					var Point = Game.TheGame.camera.WorldToScreenPoint(Pick(Name).transform.position);
+					At = new Vector2(Point.x, Point.y);
+				}
+				Input.FeedTouch(At, TouchPhase.Began);
 				Frames(1);
-				Input.FeedTouch(Centre, TouchPhase.Ended);
+				Input.FeedTouch(At, TouchPhase.Ended);
 				break;
 			case "press":
 				if (Scene.Pressable.ContainsKey(Name)) Use(Name, Scene.Pressable[Name]);
@@ -135,8 +145,14 @@ public static class Program
 		if (!Found.activeInHierarchy) return "inactive";
 		if (Found.GetComponent<Text>() != null) return Found.GetComponent<Text>().text;
 		if (Found.GetComponent<InputField>() != null) return Found.GetComponent<InputField>().text;
-		return "active";
+		var Shown = "active at " + Format(Found.transform.position) + " scale " + Format(Found.transform.WorldScale);
+		if (Found.renderer != null && Found.renderer.sharedMaterial != null)
+			Shown += " material " + Found.renderer.sharedMaterial.name + " alpha " + Found.renderer.sharedMaterial.color.a.ToString("0.###", CultureInfo.InvariantCulture);
+		if (Found.GetComponent<ParticleSystem>() != null) Shown += " emissionRate " + Found.GetComponent<ParticleSystem>().emissionRate.ToString(CultureInfo.InvariantCulture);
+		return Shown;
 	}
+
+	static string Format(Vector3 V) { return string.Format(CultureInfo.InvariantCulture, "({0:0.###}, {1:0.###}, {2:0.###})", V.x, V.y, V.z); }
 
 	static void Frames(int Count)
 	{

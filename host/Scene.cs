@@ -103,6 +103,8 @@ public static class Scene
 		TheGame.RowStadiumPrefab.tag = "StadiumRow";
 		Row(TheGame.RowAchievementsPrefab, true);
 		TheGame.Cash.SetActive(false);
+		TheGame.Cash.AddComponent<Collider>();
+		TheGame.Cash.layer = 20;
 		Part(TheGame.Cash, "CashShadow", typeof(MeshRenderer)).renderer.sharedMaterial = Placeholder();
 
 		// The puck on its tee, its shadow and its reflection

@@ -48,7 +48,7 @@ public class LaunchTests : GameTest
 	}
 
 	[Fact]
-	public void TapShootsAPuckScoresAndDroppedCashPaysOnLanding()
+	public void TapShootsAPuckScoresAndDroppedCashPaysWhenTapped()
 	{
 		var Game = Launch();
 		Saver.SetInt("SeasonPractice", 2);
@@ -63,11 +63,13 @@ public class LaunchTests : GameTest
 		Assert.True(Scene.Find("Plus0").activeSelf);
 		Assert.Equal(Super.SuperString(Super.Even(Points)), Text("Plus0"));
 
-		// The first progress of a training drops a cash pickup; it pays once it has fallen
+		// The first progress of a training drops a cash pickup; tapped as it falls, it pays at once
 		Assert.Equal(1, Saver.GetInt("CashDrops"));
-		Assert.Contains(true, Field<bool[]>("PickupsLive"));
+		var Live = Array.IndexOf(Field<bool[]>("PickupsLive"), true);
 		Assert.Equal("0", Text("ScoreCash"));
-		Do("wait 2");
+		// (this training drops no more, so the tap that takes it drops none beside it)
+		Saver.SetInt("CashDrops", 20);
+		Do("tap Cash#" + Scene.FindAll("Cash").IndexOf(Field<GameObject[]>("Pickups")[Live]));
 		Assert.DoesNotContain(true, Field<bool[]>("PickupsLive"));
 		Assert.Equal(new Super(1f), Saver.GetSuper("Cash"));
 		Assert.Equal("1", Text("ScoreCash"));

@@ -38,6 +38,15 @@ public class VisualTests : GameTest
 		Game.Ball.position = new Vector3(-1, 0.5f, 2);
 		EngineLoop.Frame();
 		Near(new Vector3(-1, -2.2154206f, 2), Scene.Find("BallReflection").transform.position);
+
+		// A kicked puck flies up the rink and its shadow follows it, lighter as it rises
+		Do("tap", "wait 0.5");
+		var Kicked = Array.Find(Game.Balls, Each => Each.gameObject.activeSelf && !Each.rigidbody.isKinematic);
+		Assert.InRange(Kicked.position.z, 8, 29);
+		Assert.True(Kicked.position.y > -0.69f);
+		Shade = Kicked.Find("BallShadow");
+		Near(new Vector3(Kicked.position.x, -0.8597317f, Kicked.position.z), Shade.position);
+		Assert.Equal(1 - (Kicked.position.y + 0.69f) * 0.2f, Shade.renderer.material.color.a, 3);
 	}
 
 	[Fact]

@@ -233,6 +233,16 @@ namespace UnityEngine
 			set { localEulerAngles = Parent == null ? value : value - Parent.eulerAngles; }
 		}
 
+		// The scale in the world: its own times its parents'
+		internal Vector3 WorldScale
+		{
+			get
+			{
+				var S = Parent == null ? Vector3.one : Parent.WorldScale;
+				return new Vector3(S.x * localScale.x, S.y * localScale.y, S.z * localScale.z);
+			}
+		}
+
 		public Quaternion rotation { get { return new Quaternion(eulerAngles); } set { eulerAngles = value.Euler; } }
 		public Quaternion localRotation { get { return new Quaternion(localEulerAngles); } set { localEulerAngles = value.Euler; } }
 
@@ -508,6 +518,7 @@ namespace UnityEngine
 			Time.deltaTime = Step;
 			Input.BeginFrame();
 			Start();
+			Physics.Simulate(Step);
 			Call(Updating, "Update");
 			Resume(false);
 			Call(Late, "LateUpdate");

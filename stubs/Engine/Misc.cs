@@ -1,6 +1,6 @@
 // Stands in for the Unity engine's services (time, input, screen, application, debug log,
-// PlayerPrefs, Resources) and keeps its rendering, physics, audio and particles as plain state;
-// it is not the engine.
+// PlayerPrefs, Resources) and keeps its rendering, audio and particles as plain state; its physics
+// moves bodies without collisions. It is not the engine.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -271,13 +271,41 @@ namespace UnityEngine
 		public bool enabled = true;
 	}
 
-	// Nothing is simulated, so a ray hits nothing
+	// Bodies fly without colliding; a ray hits an object whose position lies within half its
+	// largest world scale of the ray
 	public static class Physics
 	{
+		// Each active, non-kinematic body falls, moves and turns by its velocities for one step
+		internal static void Simulate(float Step)
+		{
+			foreach (var G in GameObject.All.ToArray())
+			{
+				var Body = G.rigidbody;
+				if (Body == null || Body.isKinematic || !G.activeInHierarchy) continue;
+				if (Body.useGravity) Body.velocity += new Vector3(0, -9.81f, 0) * Step;
+				G.transform.position += Body.velocity * Step;
+				G.transform.Rotate(Body.angularVelocity * (Step * Mathf.Rad2Deg));
+			}
+		}
+
+		// The nearest active object with an enabled collider, on a layer in the mask
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask)
 		{
 			hitInfo = new RaycastHit();
-			return false;
+			var Direction = ray.direction / Vector3.Distance(ray.direction, Vector3.zero);
+			foreach (var G in GameObject.All)
+			{
+				var C = G.collider;
+				if (C == null || !C.enabled || !G.activeInHierarchy || (layerMask & 1 << G.layer) == 0) continue;
+				var To = G.transform.position - ray.origin;
+				float Along = To.x * Direction.x + To.y * Direction.y + To.z * Direction.z;
+				var Scale = G.transform.WorldScale;
+				var Point = ray.origin + Direction * Along;
+				if (Along < 0 || Along > maxDistance || (hitInfo.collider != null && Along >= hitInfo.distance)) continue;
+				if (Vector3.Distance(Point, G.transform.position) > Mathf.Max(Scale.x, Mathf.Max(Scale.y, Scale.z)) / 2) continue;
+				hitInfo = new RaycastHit { collider = C, point = Point, distance = Along };
+			}
+			return hitInfo.collider != null;
 		}
 	}
 
