@@ -3,12 +3,13 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Threading;
 using UnityEngine;
 using UnityEngine.UI;
 
 public static class Program
 {
-	static bool PopupShown;
+	static bool PopupShown, Paused;
 	static string PopupText;
 
 	public static void Main()
@@ -43,7 +44,9 @@ public static class Program
 		switch (Words[0])
 		{
 			case "wait":
-				Frames((int)Math.Round(float.Parse(Name, CultureInfo.InvariantCulture) / EngineLoop.Step));
+				// A paused app runs no frames: the time passes on the clock alone
+				if (Paused) Thread.Sleep(TimeSpan.FromSeconds(float.Parse(Name, CultureInfo.InvariantCulture)));
+				else Frames((int)Math.Round(float.Parse(Name, CultureInfo.InvariantCulture) / EngineLoop.Step));
 				return true;
 			case "tap":
 				var At = new Vector2(Screen.width / 2f, Screen.height / 2f);
@@ -81,10 +84,10 @@ public static class Program
 				Show(Name);
 				return true;
 			case "pause":
-				EngineLoop.Pause(true);
+				EngineLoop.Pause(Paused = true);
 				return true;
 			case "resume":
-				EngineLoop.Pause(false);
+				EngineLoop.Pause(Paused = false);
 				break;
 			case "quit":
 				EngineLoop.Quit();

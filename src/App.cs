@@ -8,19 +8,18 @@ public static class App
 
 	public class Product
 	{
-		public string ID;
 		public string Description;
 
-		public Product(string I, string D) { ID = I; Description = D; }
+		public Product(string D) { Description = D; }
 
 		public virtual string DescriptionLocalized() { return Loc.L(Description); }
 	}
 
 	public static List<Product> IAPProducts = new List<Product>{
-		new Product("diamonds0", "A handful of diamonds"),
-		new Product("diamonds1", "A pouch of diamonds"),
-		new Product("diamonds2", "A sack of diamonds"),
-		new Product("diamonds3", "A chest of diamonds"),
-		new Product("diamonds4", "Pro pack: a vault of diamonds and the golden puck")
+		new Product("A handful of diamonds"),
+		new Product("A pouch of diamonds"),
+		new Product("A sack of diamonds"),
+		new Product("A chest of diamonds"),
+		new Product("Pro pack: a vault of diamonds and the golden puck")
 	};
 }

@@ -7,8 +7,6 @@ public static class Loc
 		{"errorServer", "Could not reach the server. Try again later."},
 		{"NoCode", "No team has that invite code"},
 		{"TryLater", "Try again later"},
-		{"ConnectionFailure", "Connection failure"},
-		{"Reach", "If this keeps happening, reach us at @"},
 		{"Currency", "Cash"},
 		{"Centimeters", " cm"},
 		{"Meters", " m"},

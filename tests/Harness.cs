@@ -26,6 +26,8 @@ public abstract class GameTest : IDisposable
 		Console.SetOut(Out);
 		Console.SetError(Errors);
 		EngineLoop.Reset();
+		// Each test plays on a new account: the platform's boards are empty
+		Services.GameServices.Scores.Clear();
 	}
 
 	// The game started as the host starts it: the scene, then one frame so that Start runs

@@ -36,8 +36,11 @@ public class LaunchTests : GameTest
 		Assert.Equal("TRAINING 1/6", Text("ScorePracticeSession"));
 		Assert.False(Scene.Find("LoginMenu").activeSelf);
 
-		// A short absence pays nothing; over 120 s pays for at most 600 s
-		Do("pause", "resume");
+		// In the background no frame runs; a short absence pays nothing; over 120 s pays for at most 600 s
+		var Now = Time.time;
+		Do("pause", "wait 0.2");
+		Assert.Equal(Now, Time.time);
+		Do("resume");
 		Assert.False(Game.ResumeMenu.activeSelf);
 		PlayerPrefs.SetString("PrizeTime", DateTime.Now.AddHours(-1).ToString());
 		Do("pause", "resume");

@@ -204,11 +204,12 @@ public class StoreTests : GameTest
 		Do("type LoginInput Wade Garner", "press LoginSubmit");
 		Assert.Equal("Garner", Game.civData["kicker"].nameLast);
 		Assert.Equal(Shown, Ads.Shown);
-		var Boards = GameServices.LeaderboardsShown;
-		Do("press ProfileHelp", "press ProfileMoreCivMiner", "press ProfileLeaderboards");
+		Do("press ProfileHelp", "press ProfileMoreCivMiner");
 		Assert.Contains("/puckclicker/support/", Out.ToString());
 		Assert.Contains("OpenURL: http://apps.example/more/?link=More5", Out.ToString());
-		Assert.Equal(Boards + 1, GameServices.LeaderboardsShown);
+		// The rate link's 20 diamonds are reported to the diamonds board
+		Do("press MainButtonsStore", "press StoreRate", "wait 0.1", "press MainButtonsProfile", "press ProfileLeaderboards");
+		Assert.Contains("LEADERBOARD totalDiamonds: 20", Out.ToString());
 		// Muting lasts: the next launch starts muted, and a second press unmutes
 		Relaunch();
 		Assert.True(Scene.Find("ProfileMuteMusic").activeSelf);

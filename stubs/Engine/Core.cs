@@ -526,11 +526,6 @@ namespace UnityEngine
 			Input.EndFrame();
 		}
 
-		public static void Run(float seconds)
-		{
-			for (int i = (int)Math.Round(seconds / Step); i > 0; i--) Frame();
-		}
-
 		public static void Pause(bool paused)
 		{
 			foreach (var B in Behaviours.ToArray()) if (B.Awoken && B.gameObject.activeInHierarchy) B.Send("OnApplicationPause", paused, true);

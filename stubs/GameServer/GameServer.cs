@@ -67,11 +67,6 @@ public class GameServer
 		new Thread(Loop) { IsBackground = true }.Start();
 	}
 
-	public void Stop()
-	{
-		Listener.Close();
-	}
-
 	void Loop()
 	{
 		while (Listener.IsListening)
