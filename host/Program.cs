@@ -50,14 +50,15 @@ public static class Program
 				return true;
 			case "tap":
 				var At = new Vector2(Screen.width / 2f, Screen.height / 2f);
-				if (Name != "" && Pick(Name) == null)
-				{
-					Console.WriteLine("no object " + Name);
-					return true;
-				}
 				if (Name != "")
 				{
-					var Point = Game.TheGame.camera.WorldToScreenPoint(Pick(Name).transform.position);
+					var Aimed = Pick(Name);
+					if (Aimed == null)
+					{
+						Console.WriteLine("no object " + Name);
+						return true;
+					}
+					var Point = Game.TheGame.camera.WorldToScreenPoint(Aimed.transform.position);
 					At = new Vector2(Point.x, Point.y);
 				}
 				Input.FeedTouch(At, TouchPhase.Began);

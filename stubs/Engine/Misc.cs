@@ -278,7 +278,7 @@ namespace UnityEngine
 		// Each active, non-kinematic body falls, moves and turns by its velocities for one step
 		internal static void Simulate(float Step)
 		{
-			foreach (var G in GameObject.All.ToArray())
+			foreach (var G in GameObject.All)
 			{
 				var Body = G.rigidbody;
 				if (Body == null || Body.isKinematic || !G.activeInHierarchy) continue;
@@ -299,9 +299,9 @@ namespace UnityEngine
 				if (C == null || !C.enabled || !G.activeInHierarchy || (layerMask & 1 << G.layer) == 0) continue;
 				var To = G.transform.position - ray.origin;
 				float Along = To.x * Direction.x + To.y * Direction.y + To.z * Direction.z;
+				if (Along < 0 || Along > maxDistance || (hitInfo.collider != null && Along >= hitInfo.distance)) continue;
 				var Scale = G.transform.WorldScale;
 				var Point = ray.origin + Direction * Along;
-				if (Along < 0 || Along > maxDistance || (hitInfo.collider != null && Along >= hitInfo.distance)) continue;
 				if (Vector3.Distance(Point, G.transform.position) > Mathf.Max(Scale.x, Mathf.Max(Scale.y, Scale.z)) / 2) continue;
 				hitInfo = new RaycastHit { collider = C, point = Point, distance = Along };
 			}
