@@ -667,7 +667,7 @@ public partial class Game : MonoBehaviour
 				NextRateChange = UnityEngine.Random.Range(SearchDelay, 1f);
 				Form = new WWWForm();
 				Form.AddField("DeviceID", Settings.DeviceID);
-				Request = new WWW("http://opponents.example/System/HockeyClicker/FindOpponent.php", Form);
+				Request = new WWW("https://opponents.example/System/HockeyClicker/FindOpponent.php", Form);
 				return SearchOpponent();
 			}
 

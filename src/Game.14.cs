@@ -232,7 +232,7 @@ public partial class Game : MonoBehaviour
 
                 var form = new WWWForm();
                 form.AddField("DeviceID",Settings.DeviceID);
-                WWW download = new WWW("http://game-server.example/System/HockeyClicker/CrewCheck.php",form);
+                WWW download = new WWW("https://game-server.example/System/HockeyClicker/CrewCheck.php",form);
                 yield return download;
                 if (string.IsNullOrEmpty(download.error))
                 {
@@ -280,7 +280,7 @@ public partial class Game : MonoBehaviour
         form.AddField("CivName","asdf");
         form.AddField("scra",Seed);
 
-        WWW download = new WWW("http://game-server.example/System/HockeyClicker/CrewAdvance.php",form);
+        WWW download = new WWW("https://game-server.example/System/HockeyClicker/CrewAdvance.php",form);
         yield return download;
         if (string.IsNullOrEmpty(download.error))
         {
@@ -306,7 +306,7 @@ public partial class Game : MonoBehaviour
 
 	IEnumerator MenuCrewUnfilled()
 	{
-        WWW download = new WWW("http://game-server.example/System/HockeyClicker/CrewUnfilled.php");
+        WWW download = new WWW("https://game-server.example/System/HockeyClicker/CrewUnfilled.php");
         yield return download;
         if (string.IsNullOrEmpty(download.error)) {
         	print("CrewUnfilled(): "+download.text);

@@ -49,7 +49,7 @@ public partial class Game : UnityEngine.MonoBehaviour {
 				form.AddField("CrewMotto", motto);
 				form.AddField("scra", signature);
 				game.YourCrew.IsPrivate = game.CrewMottoPrivacy.isOn;
-				request = new UnityEngine.WWW("http://game-server.example/System/HockeyClicker/CrewMottoP.php", form);
+				request = new UnityEngine.WWW("https://game-server.example/System/HockeyClicker/CrewMottoP.php", form);
 				return Yield(2, request);
 			}
 		}
@@ -240,7 +240,7 @@ public partial class Game : UnityEngine.MonoBehaviour {
 				game.AsyncRaidDataGrabCounter = -120;
 				form = new UnityEngine.WWWForm();
 				form.AddField("DeviceID", Settings.DeviceID);
-				request = new UnityEngine.WWW("http://game-server.example/System/HockeyClicker/FindOpponent.php", form);
+				request = new UnityEngine.WWW("https://game-server.example/System/HockeyClicker/FindOpponent.php", form);
 				return Yield(2, request);
 			}
 		}

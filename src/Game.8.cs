@@ -388,7 +388,7 @@ public partial class Game : MonoBehaviour
 
 	public virtual IEnumerator CrewUnfilled()
 	{
-		WWW Call = new WWW("http://game-server.example/System/HockeyClicker/CrewUnfilled.php");
+		WWW Call = new WWW("https://game-server.example/System/HockeyClicker/CrewUnfilled.php");
 		yield return Call;
 		if (String.IsNullOrEmpty(Call.error))
 		{
@@ -413,7 +413,7 @@ public partial class Game : MonoBehaviour
 		print("SearchCrew(): " + InviteCode);
 		WWWForm Form; Form = new WWWForm();
 		Form.AddField("InviteCode", InviteCode);
-		WWW Call = new WWW("http://game-server.example/System/HockeyClicker/CrewSearch.php", Form);
+		WWW Call = new WWW("https://game-server.example/System/HockeyClicker/CrewSearch.php", Form);
 		yield return Call;
 		if (String.IsNullOrEmpty(Call.error))
 		{
@@ -524,7 +524,7 @@ public partial class Game : MonoBehaviour
 		Form.AddField("InviteCode", ListedCrews[Index].InviteCode);
 		string SecureHash; SecureHash = Menus.Hash(Settings.DeviceID + "CREW_JOIN_SALT" + ListedCrews[Index].InviteCode);
 		Form.AddField("scra", SecureHash);
-		WWW Call = new WWW("http://game-server.example/System/HockeyClicker/CrewJoin.php", Form);
+		WWW Call = new WWW("https://game-server.example/System/HockeyClicker/CrewJoin.php", Form);
 		yield return Call;
 		if (String.IsNullOrEmpty(Call.error))
 		{
@@ -559,7 +559,7 @@ public partial class Game : MonoBehaviour
 		if (CrewCreatePrivacy.isOn) Form.AddField("Private", "1"); else Form.AddField("Private", "0");
 		string SecureHash; SecureHash = Menus.Hash(Settings.DeviceID + "CREW_CREATE_SALT" + CrewCreateName.text + CrewCreateIconIndex + Regex.Replace(CrewCreateTag.text, "\\.+", "."));
 		Form.AddField("scra", SecureHash);
-		WWW Call = new WWW("http://game-server.example/System/HockeyClicker/CrewCreate.php", Form);
+		WWW Call = new WWW("https://game-server.example/System/HockeyClicker/CrewCreate.php", Form);
 		yield return Call;
 		if (String.IsNullOrEmpty(Call.error))
 		{
@@ -611,7 +611,7 @@ public partial class Game : MonoBehaviour
 		Form.AddField("DeviceID", Settings.DeviceID);
 		string SecureHash; SecureHash = Menus.Hash(Settings.DeviceID + "CREW_LEAVE_SALT");
 		Form.AddField("scra", SecureHash);
-		WWW Call = new WWW("http://game-server.example/System/HockeyClicker/CrewLeave.php", Form);
+		WWW Call = new WWW("https://game-server.example/System/HockeyClicker/CrewLeave.php", Form);
 		yield return Call;
 		if (String.IsNullOrEmpty(Call.error))
 		{

@@ -21,7 +21,7 @@ public partial class Game : MonoBehaviour
 				string scra = Menus.Hash(Menus.Hash(Settings.DeviceID + "KICK_SALT_1" + Saver.GetInt("CrewID")) + "KICK_SALT_2" + Menus.Hash("KICK_SALT_3" + (YourCrew.Members[Index].ID + 3002)));
 				Form.AddField("scra", scra);
 
-				WWW Call = new WWW("http://game-server.example/System/HockeyClicker/CrewKick.php", Form);
+				WWW Call = new WWW("https://game-server.example/System/HockeyClicker/CrewKick.php", Form);
 				yield return Call;
 
 				if (string.IsNullOrEmpty(Call.error))
@@ -545,7 +545,7 @@ public partial class Game : MonoBehaviour
 				// the server replies.
 				YourCrew.IsPrivate = CrewMottoPrivacy.isOn;
 
-				WWW Call = new WWW("http://game-server.example/System/HockeyClicker/CrewMottoP.php", Form);
+				WWW Call = new WWW("https://game-server.example/System/HockeyClicker/CrewMottoP.php", Form);
 				yield return Call;
 
 				print(Call.text);

@@ -162,7 +162,7 @@ public class Menus : MonoBehaviour {
 	public IEnumerator SyncTime (bool Force) {
 		if (Syncing || (ServerTimeSynced && !Force)) yield break;
 		Syncing = true;
-		WWW Call = new WWW("http://game-server.example/System/HockeyClicker/ServerTime.php");
+		WWW Call = new WWW("https://game-server.example/System/HockeyClicker/ServerTime.php");
 		yield return Call;
 		long Seconds;
 		if (String.IsNullOrEmpty(Call.error) && long.TryParse(Call.text.Trim(), out Seconds)) {
