@@ -243,7 +243,6 @@ public partial class Game : MonoBehaviour
 		var screenPos = ((Camera)GetComponent(typeof(Camera))).WorldToScreenPoint(Balls[BallIndex].transform.position + new Vector3(0,0.2f,0));
 		Location = new Vector2(screenPos.x, screenPos.y);
 		PlusThing(AmountAdded, false, Location, IsCash, Color.white);
-		PlusesIndex++;
 	}
 
 	public virtual void PlusThing (Super AmountAdded, bool IsUpgrade, Vector2 Location, bool IsCash, Color Col)

@@ -157,13 +157,12 @@ public partial class Game : MonoBehaviour {
 			}
 			
 			// The icon is loaded by type plus id, such as "defense" plus the id. If no such sprite
-			// exists, the icon of the matching offense entry is used. offenseKey is reset only in
-			// the defense branch.
+			// exists, a defense entry uses the icon of its matching offense entry.
 			if (null == civData[code].image) {
 				Sprite icon_00 = (Sprite)Resources.Load(civData[code].type + civData[code].id, typeof(Sprite));
 				if (icon_00 != null) {
 					civData[code].image = icon_00;
-				} else {
+				} else if (civData[code].type == "defense" && offenseKey != null) {
 					Sprite icon_01 = (Sprite)Resources.Load("offense" + civData[offenseKey].id, typeof(Sprite));
 					civData[code].image = icon_01;
 				}

@@ -276,7 +276,7 @@ public partial class Game : MonoBehaviour {
 				RowDict.NameModifier.text = "(" + RowDict.Obj.abbreviation + ")";
 			}
 			if(RowDict.Image != null && RowDict.Obj.image != null) RowDict.Image.sprite = RowDict.Obj.image;
-			if(Settings.Language == "Japanese") RowDict.Name.fontSize = 30;
+			if(Settings.Language == "Japanese" && RowDict.Name != null) RowDict.Name.fontSize = 30;
 			
 			if(RowDict.PurchaseButton != null) RowDict.PurchaseButton.onClick.AddListener(delegate { doPurchase(RowDict.Obj); });
 			

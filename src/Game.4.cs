@@ -88,7 +88,7 @@ public partial class Game : MonoBehaviour{
 		}else{
 			//Balls
 			int RowIndexBall=RowIndex-NumberOfStadiumUpgrades;
-			if(!Saver.GetBoolean("BallOwned"+RowIndexBall)&&RowIndex!=0){
+			if(!Saver.GetBoolean("BallOwned"+RowIndexBall)&&RowIndexBall!=0){
 				Saver.Set("BallOwned"+RowIndexBall,true);
 				AddCurrency(-BallCost(RowIndexBall));
 			}
@@ -260,6 +260,9 @@ public partial class Game : MonoBehaviour{
 			}else if(Index==4){
 				Menu.Popup("View and upgrade a player's stats by tapping on their position box.",2);
 				StopCoroutine("FlashButton");
+				Color ColorFinal=Rows["quarterback"].PurchaseButton.image.color;
+				ColorFinal.a=1;
+				Rows["quarterback"].PurchaseButton.image.color=ColorFinal;
 				StartCoroutine("FlashButton",Rows ["quarterback"].RowButton);
 				PlayerStatsTutorialPrompt=true;	
 			}else if(Index==5){

@@ -318,7 +318,7 @@ public partial class Game : MonoBehaviour
 		CrewLoadingWheel.SetActive(false);
 		CrewOutMenu.SetActive(false);
 		CrewInMenu.SetActive(false);
-		Menu.Popup(Loc.L("Error" + ". " + Loc.L("TryLater") + "."));
+		Menu.Popup(Loc.L("Error") + ". " + Loc.L("TryLater") + ".");
 		TimeSinceLastCrewButton = 55;
 		LastConquestBoardUpdate = 55;
 		LastCareerBoardUpdate = 55;
@@ -381,7 +381,7 @@ public partial class Game : MonoBehaviour
 	{
 		ReReportWeekly = WeeklyEarned;
 		ReReportCareer = CareerEarned;
-		if (WeeklyEarned > 0 || CareerEarned > 0) { if (Settings.Language == "English" && !SeenCrewAdvanceWarningThisSession) { if (Settings.Language == "English") Menu.Popup("Trophies/medals could not be stored because of a connection error. Please check your internet connectivity. Would you like to try again?", CrewReReport, 1); else Menu.Popup(Loc.L("Reward error"), CrewReReport, 1); } }
+		if (WeeklyEarned > 0 || CareerEarned > 0) { if (!SeenCrewAdvanceWarningThisSession) { if (Settings.Language == "English") Menu.Popup("Trophies/medals could not be stored because of a connection error. Please check your internet connectivity. Would you like to try again?", CrewReReport, 1); else Menu.Popup(Loc.L("Reward error"), CrewReReport, 1); } }
 	}
 
 	public virtual void CrewReReport(bool Which) { if (Which) StartCoroutine(CrewAdvance(ReReportWeekly, ReReportCareer)); else SeenCrewAdvanceWarningThisSession = true; }
@@ -574,8 +574,8 @@ public partial class Game : MonoBehaviour
 			else if (Call.text == "11") Menu.Popup("You can only have one team at a time. Please leave your current team first.");//Can't create too many
 			else //Success
 			{
-				ParseYourCrew(Call.text); 
 				YourCrew = new Crew(); 
+				ParseYourCrew(Call.text); 
 				CrewLoadingWheel.SetActive(false); 
 				CrewOutMenu.SetActive(false); 
 				CrewInMenu.SetActive(true);

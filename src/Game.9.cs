@@ -210,7 +210,7 @@ public partial class Game : MonoBehaviour
 						if (CrewMineMessageRect2.anchoredPosition.x < (-CrewMineMessageRect2.sizeDelta.x))
 						{
 								CrewMineMessageRect2.anchoredPosition = new Vector2(Mathf.Max(CrewMineMessageParent.sizeDelta.x, CrewMineMessageRect.anchoredPosition.x +
-								                                                              CrewMineMessageRect.sizeDelta.x), CrewMineMessageRect2.anchoredPosition.y);
+								                                                              CrewMineMessageRect.sizeDelta.x + 70), CrewMineMessageRect2.anchoredPosition.y);
 						}
 						yield return null;
 				}

@@ -34,7 +34,8 @@ public class CrewTests : GameTest
 		Dismiss();
 	}
 
-	void Create(bool Private)
+	// Settle: the seconds waited after, 5 to reach the next check with the server
+	void Create(bool Private, int Settle = 5)
 	{
 		Do("press MainButtonsCrew", "wait 1");
 		Dismiss();
@@ -42,7 +43,7 @@ public class CrewTests : GameTest
 		if (Private) Do("click CrewCreatePrivacy");
 		Do("press CrewCreateButton", "wait 1");
 		Dismiss();
-		Do("wait 5");
+		Do("wait " + Settle);
 	}
 
 	// Training 6 nearly done and a center who outscores any rival: match day, won, its result screen closed
@@ -119,18 +120,39 @@ public class CrewTests : GameTest
 	}
 
 	[Fact]
+	public void EachJoinRowJoinsItsOwnTeam()
+	{
+		Online();
+		var Client = new System.Net.Http.HttpClient();
+		Action<string, int> Post = (Endpoint, i) => Client.PostAsync(Environment.GetEnvironmentVariable("GAME_SERVER") + "/System/HockeyClicker/" + Endpoint, new System.Net.Http.FormUrlEncodedContent(
+			new System.Collections.Generic.Dictionary<string, string> { { "DeviceID", Team + i }, { "Name", Team + i }, { "Icon", "1" }, { "Tag", "abc" } })).Wait();
+		// Seven open teams of other players, so that every join row lists one
+		for (int i = 0; i < 7; i++) Post("CrewCreate.php", i);
+		Install(SavePath, "Ann Alpha");
+		Do("press MainButtonsCrew", "wait 1");
+		Dismiss();
+		string Sixth = Field<Text[]>("JoinCrewNames")[5].text;
+		Do("click PurchaseButtonPositive#5", "wait 1");
+		Assert.Equal(Sixth, Text("CrewMineName"));
+		// Every team made here goes, so the other tests' teams stay on the open list
+		Do("press CrewMineLeave", "press PopupYes", "wait 1");
+		for (int i = 0; i < 7; i++) Post("CrewLeave.php", i);
+	}
+
+	[Fact]
 	public void PrivateTeamIsFoundOnlyByCodeAndTheCoachSetsTheMottoThenLeavingAsksFirst()
 	{
 		Online();
 		Install(CoachSave, "Bob Beta");
-		Create(true);
+		// The motto dialog shows the new team as created, before the next check with the server
+		Create(true, 0);
+		Do("press CrewMineMotto");
+		Assert.True(G.CrewMottoPrivacy.isOn);
+		Do("type CrewMottoSubmitBox Hard work", "press CrewMottoSubmit", "wait 5");
+		Assert.EndsWith("- \"Hard work\"", Text("CrewMineMessage"));
 		string Code = Text("CrewMineInviteCodeValue");
 		Do("press CrewMineInviteText");
 		Assert.Contains("sms:?body=Join%20my%20team%20in%20Puck%20Clicker%20with%20invite%20code%20" + Code, Out.ToString());
-		Do("press CrewMineMotto");
-		Assert.True(G.CrewMottoPrivacy.isOn);
-		Do("type CrewMottoSubmitBox Hard work", "press CrewMottoSubmit", "wait 1");
-		Assert.EndsWith("- \"Hard work\"", Text("CrewMineMessage"));
 
 		Install(SavePath, "Ann Alpha");
 		Do("press MainButtonsCrew", "wait 1");

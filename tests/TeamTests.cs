@@ -257,6 +257,7 @@ public class TeamTests : GameTest
 		// An owned puck is worn again for nothing
 		Do("click StadiumRow9", "click StadiumRow8");
 		Assert.Equal(0, Saver.GetInt("BallEquipped"));
+		Assert.False(Saver.GetBoolean("BallOwned0"));
 		Assert.Equal(30, Saver.GetInt("Currency"));
 	}
 }
