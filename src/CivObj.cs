@@ -48,7 +48,7 @@ public class CivObj
 	public float[] signableCostScalars;
 
 	public Func<string> effectText;
-	public CompilerGenerated.iq init;
+	public IndexCallback init;
 
 	// Cash for the first level step and output at level 1, before costScale and stats
 	const float BaseCost = 4f;

@@ -9,9 +9,9 @@ using UnityScript.Lang;
 
 public partial class Game : MonoBehaviour
 {
-	internal sealed partial class IndexedRoutine : GenericGenerator<object>
+	internal sealed partial class DropCashGenerator : GenericGenerator<object>
 	{
-		internal sealed partial class IndexedRoutineEnumerator : GenericGeneratorEnumerator<object>, IEnumerator
+		internal sealed partial class DropCashEnumerator : GenericGeneratorEnumerator<object>, IEnumerator
 		{
 			public override bool MoveNext()
 			{
@@ -158,13 +158,13 @@ public partial class Game : MonoBehaviour
 	}
 
 	[Serializable]
-	internal sealed class ag : GenericGenerator<object>
+	internal sealed class CountPickupGenerator : GenericGenerator<object>
 	{
 		internal int Index;
 
 		internal Game self_;
 
-		public ag(int Index, Game self_)
+		public CountPickupGenerator(int Index, Game self_)
 		{
 			this.Index = Index;
 			this.self_ = self_;
@@ -172,11 +172,11 @@ public partial class Game : MonoBehaviour
 
 		public override IEnumerator<object> GetEnumerator()
 		{
-			return new ah(Index, self_);
+			return new CountPickupEnumerator(Index, self_);
 		}
 
 		[Serializable]
-		internal sealed class ah : GenericGeneratorEnumerator<object>, IEnumerator
+		internal sealed class CountPickupEnumerator : GenericGeneratorEnumerator<object>, IEnumerator
 		{
 			internal Super CashDrop;
 
@@ -201,7 +201,7 @@ public partial class Game : MonoBehaviour
 			/// </summary>
 			internal Game self_;
 
-			public ah(int Index, Game self_)
+			public CountPickupEnumerator(int Index, Game self_)
 			{
 				this.Index = Index;
 				this.self_ = self_;
@@ -264,13 +264,13 @@ public partial class Game : MonoBehaviour
 	}
 
 	[Serializable]
-	internal sealed class ak : GenericGenerator<WaitForSeconds>
+	internal sealed class NewSessionGenerator : GenericGenerator<WaitForSeconds>
 	{
 		internal bool Progress;
 
 		internal Game self_;
 
-		public ak(bool Progress, Game self_)
+		public NewSessionGenerator(bool Progress, Game self_)
 		{
 			this.Progress = Progress;
 			this.self_ = self_;
@@ -278,11 +278,11 @@ public partial class Game : MonoBehaviour
 
 		public override IEnumerator<WaitForSeconds> GetEnumerator()
 		{
-			return new al(Progress, self_);
+			return new NewSessionEnumerator(Progress, self_);
 		}
 
 		[Serializable]
-		internal sealed class al : GenericGeneratorEnumerator<WaitForSeconds>, IEnumerator
+		internal sealed class NewSessionEnumerator : GenericGeneratorEnumerator<WaitForSeconds>, IEnumerator
 		{
 			internal bool WeekAdvanced;
 
@@ -328,7 +328,7 @@ public partial class Game : MonoBehaviour
 
 			internal Game self_;
 
-			public al(bool Progress, Game self_)
+			public NewSessionEnumerator(bool Progress, Game self_)
 			{
 				this.Progress = Progress;
 				this.self_ = self_;

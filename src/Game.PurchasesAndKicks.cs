@@ -441,7 +441,7 @@ public partial class Game : MonoBehaviour{
 	//
 	//	DROP CASH
 	public virtual IEnumerator DropCash(int Index){
-		return new IndexedRoutine(Index,this).GetEnumerator();
+		return new DropCashGenerator(Index,this).GetEnumerator();
 	}
 	//
 	//	COUNT PICKUP
@@ -523,7 +523,7 @@ public partial class Game : MonoBehaviour{
 	//	
 	//	NEW 'SESSION'
 	public virtual IEnumerator NewSession(bool Progress){
-		return new ak(Progress,this).GetEnumerator();
+		return new NewSessionGenerator(Progress,this).GetEnumerator();
 	}
 	///////	
 

@@ -749,7 +749,7 @@ public partial class Game : MonoBehaviour
     [Serializable]
     internal class CallbackClosure
     {
-        internal CompilerGenerated.iq Callback;
+        internal IndexCallback Callback;
         internal int Index;
     }
 
@@ -1059,17 +1059,17 @@ public partial class Game : MonoBehaviour
     }
 
     [Serializable]
-    internal sealed partial class IndexedRoutine : Boo.Lang.GenericGenerator<object>
+    internal sealed partial class DropCashGenerator : Boo.Lang.GenericGenerator<object>
     {
         internal int Index;
         internal Game Owner;
 
-        public IndexedRoutine ( int Index, Game self_ ) { this.Index = Index; this.Owner = self_; }
+        public DropCashGenerator ( int Index, Game self_ ) { this.Index = Index; this.Owner = self_; }
 
-        public override IEnumerator<object> GetEnumerator() => new IndexedRoutineEnumerator(Index, Owner);
+        public override IEnumerator<object> GetEnumerator() => new DropCashEnumerator(Index, Owner);
 
         [Serializable]
-        internal sealed partial class IndexedRoutineEnumerator : Boo.Lang.GenericGeneratorEnumerator<object>, IEnumerator
+        internal sealed partial class DropCashEnumerator : Boo.Lang.GenericGeneratorEnumerator<object>, IEnumerator
         {
             /// <summary>
             /// State kept between yields. These fields hold the locals of the routine's body, so
@@ -1103,7 +1103,7 @@ public partial class Game : MonoBehaviour
             internal int ny;
             internal Game nz;
 
-            public IndexedRoutineEnumerator ( int Index, Game self_ ) { this.ny = Index; this.nz = self_; }
+            public DropCashEnumerator ( int Index, Game self_ ) { this.ny = Index; this.nz = self_; }
         }
     }
 }

@@ -1,5 +1,0 @@
-namespace CompilerGenerated
-{
-	// A callback that takes the index it was registered with
-	public delegate void iq(int index);
-}
