@@ -26,130 +26,118 @@ public partial class Game : MonoBehaviour
 					// to TotalPractice, times the cash scalar tune. For example, growth 1.1 with
 					// 10 practices and scalar 5 gives about 2.59 * 5 = 12.97 before the player
 					// multiplier.
-					mz = Super.Pow(Menus.Tune("TuneCostGrowth"), nz.TotalPractice()) * new Super(Menus.Tune("TuneCashScalar"));
-					mz *= nz.ExtraPlayerMultiplier();
+					Value = Super.Pow(Menus.Tune("TuneCostGrowth"), Owner.TotalPractice()) * new Super(Menus.Tune("TuneCashScalar"));
+					Value *= Owner.ExtraPlayerMultiplier();
 					// No pickup is worth less than 1, whatever the tunes or multiplier produce.
-					mz = Super.Clamp(mz, 1, float.PositiveInfinity);
-					nz.PickupsIndex = nz.PickupsIndex + 1;
+					Value = Super.Clamp(Value, 1, float.PositiveInfinity);
+					Owner.PickupsIndex = Owner.PickupsIndex + 1;
 					// PickupsIndex wraps back to 0 after the last pickup, so the pickup objects
 					// are reused in a ring.
-					if (nz.PickupsIndex >= nz.Pickups.Length)
+					if (Owner.PickupsIndex >= Owner.Pickups.Length)
 					{
-						nz.PickupsIndex = 0;
+						Owner.PickupsIndex = 0;
 					}
-					nz.PickupsLive[ny] = true;
-					nz.PickupValues[ny] = mz;
-					na = nz.Pickups[ny].transform;
+					Owner.PickupsLive[Index] = true;
+					Owner.PickupValues[Index] = Value;
+					Pickup = Owner.Pickups[Index].transform;
 					// With DismissActive the pickup starts higher (y + 1.1 instead of y + 0.56),
 					// and it later falls 1.2 times faster.
-					if (nz.DismissActive)
+					if (Owner.DismissActive)
 					{
-						na.transform.position = new Vector3(0, nz.transform.position.y + 1.1f, nz.transform.position.z + 3.2f);
+						Pickup.transform.position = new Vector3(0, Owner.transform.position.y + 1.1f, Owner.transform.position.z + 3.2f);
 					}
 					else
 					{
-						na.transform.position = new Vector3(0, nz.transform.position.y + 0.56f, nz.transform.position.z + 3.2f);
+						Pickup.transform.position = new Vector3(0, Owner.transform.position.y + 0.56f, Owner.transform.position.z + 3.2f);
 					}
-					nb = na.position.x;
-					na.localScale = Vector3.one * 0.06f;
-					nk = UnityEngine.Random.Range(0, 0.66f);
-					nl = na.transform.position;
-					nl.x = nk;
-					na.transform.position = nl;
+					Pickup.localScale = Vector3.one * 0.06f;
+					Vector3 position = Pickup.transform.position;
+					position.x = UnityEngine.Random.Range(0, 0.66f);
+					Pickup.transform.position = position;
 					// The start position gets a random x in [0, 0.66), a z jitter of up to 0.4,
 					// and then has x mirrored half the time. The pickups therefore spread over
 					// about -0.66 to 0.66 on x.
-					nm = na.transform.position.z + UnityEngine.Random.Range(0, 0.4f);
-					nn = na.transform.position;
-					nn.z = nm;
-					na.transform.position = nn;
-					na.gameObject.SetActive(true);
+					position = Pickup.transform.position;
+					position.z = Pickup.transform.position.z + UnityEngine.Random.Range(0, 0.4f);
+					Pickup.transform.position = position;
+					Pickup.gameObject.SetActive(true);
 					// Only the last child transform and its material are kept; they act as the
 					// shadow that is moved and faded below.
-					nf = UnityRuntimeServices.GetEnumerator(na);
-					while (nf.MoveNext())
+					foreach (Transform Child in Pickup)
 					{
-						nc = (Transform)nf.Current;
-						nd = nc;
-						UnityRuntimeServices.Update(nf, nc);
-						ne = nc.gameObject.renderer.material;
-						UnityRuntimeServices.Update(nf, nc);
+						PickupShadow = Child;
+						ShadowMaterial = Child.gameObject.renderer.material;
 					}
 					if (UnityEngine.Random.value > 0.5f)
 					{
-						no = na.transform.position.x * -1;
-						np = na.transform.position;
-						np.x = no;
-						na.transform.position = np;
+						position = Pickup.transform.position;
+						position.x = Pickup.transform.position.x * -1;
+						Pickup.transform.position = position;
 					}
-					ng = UnityEngine.Random.Range(-0.2f, 0.2f);
+					Drift = UnityEngine.Random.Range(-0.2f, 0.2f);
 					// Drift pushes back toward the middle: a pickup right of 0.2 always drifts
 					// left, and one left of -0.2 always drifts right.
-					if (na.transform.position.x > 0.2f)
+					if (Pickup.transform.position.x > 0.2f)
 					{
-						ng = Mathf.Abs(ng) * -1;
+						Drift = Mathf.Abs(Drift) * -1;
 					}
-					else if (na.transform.position.x < -0.2f)
+					else if (Pickup.transform.position.x < -0.2f)
 					{
-						ng = Mathf.Abs(ng);
+						Drift = Mathf.Abs(Drift);
 					}
-					// Random spin axis, scaled by 10. Each frame ni grows by 20 per second, so the
+					// Random spin axis, scaled by 10. Each frame Spin grows by 20 per second, so the
 					// spin speed is fixed for the whole fall.
-					nh = new Vector3(UnityEngine.Random.Range(-1f, 1f), UnityEngine.Random.Range(-1f, 1f), UnityEngine.Random.Range(-1f, 1f)) * 10f;
-					ni = 0;
-					nj = UnityEngine.Random.Range(0.7f, 1f);
-					if (nz.DismissActive)
+					SpinAxis = new Vector3(UnityEngine.Random.Range(-1f, 1f), UnityEngine.Random.Range(-1f, 1f), UnityEngine.Random.Range(-1f, 1f)) * 10f;
+					Spin = 0;
+					FallSpeed = UnityEngine.Random.Range(0.7f, 1f);
+					if (Owner.DismissActive)
 					{
-						nj *= 1.2f;
+						FallSpeed *= 1.2f;
 					}
 					break;
 				}
-				// Falls at nj units per second, which is 0.7 to 1, or 0.84 to 1.2 with
+				// Falls at FallSpeed units per second, which is 0.7 to 1, or 0.84 to 1.2 with
 				// DismissActive, until y reaches -0.7 or the pickup is no longer live.
-				if (na.position.y > -0.7f && nz.PickupsLive[ny])
+				if (Pickup.position.y > -0.7f && Owner.PickupsLive[Index])
 				{
-					ni += Time.deltaTime * 20f;
-					nq = na.position.y - Time.deltaTime * 1f * nj;
-					nr = na.position;
-					nr.y = nq;
-					na.position = nr;
-					ns = na.position.x + Time.deltaTime * ng;
-					nt = na.position;
-					nt.x = ns;
-					na.position = nt;
+					Spin += Time.deltaTime * 20f;
+					Vector3 position = Pickup.position;
+					position.y = Pickup.position.y - Time.deltaTime * 1f * FallSpeed;
+					Pickup.position = position;
+					position = Pickup.position;
+					position.x = Pickup.position.x + Time.deltaTime * Drift;
+					Pickup.position = position;
 					// Rotation is rebuilt from a fixed -90 tilt every frame instead of added to,
 					// so turns never pile up over frames.
-					na.eulerAngles = new Vector3(-90, 0, 0);
-					na.Rotate(new Vector3(0, 0, ni * nh.z));
-					na.Rotate(new Vector3(0, ni * nh.y, 0));
-					na.Rotate(new Vector3(ni * nh.x, 0, 0));
-					nd.eulerAngles = new Vector3(0, ni * nh.z, 0);
+					Pickup.eulerAngles = new Vector3(-90, 0, 0);
+					Pickup.Rotate(new Vector3(0, 0, Spin * SpinAxis.z));
+					Pickup.Rotate(new Vector3(0, Spin * SpinAxis.y, 0));
+					Pickup.Rotate(new Vector3(Spin * SpinAxis.x, 0, 0));
+					PickupShadow.eulerAngles = new Vector3(0, Spin * SpinAxis.z, 0);
 					// The shadow stays on the floor plane and is pushed forward in z by the height
 					// above -0.8, so it trails the pickup as it falls.
-					nd.position = new Vector3(na.position.x, -0.8597317f, na.position.z + (na.position.y + 0.8f));
+					PickupShadow.position = new Vector3(Pickup.position.x, -0.8597317f, Pickup.position.z + (Pickup.position.y + 0.8f));
 					// Shadow scale shrinks as the pickup drops. At y = -0.37 it is 300 + 0.5 *
 					// 2000 = 1300; at the floor (-0.87) it would be 300.
-					nd.localScale = Vector3.one * (300 + (na.position.y + 0.87f) * 2000f);
+					PickupShadow.localScale = Vector3.one * (300 + (Pickup.position.y + 0.87f) * 2000f);
 					// Width follows the spin: |cos| * 0.8 + 0.2 keeps at least 20% of the width
 					// when edge-on.
-					nu = nd.localScale.x * (Mathf.Abs(Mathf.Cos(ni * nh.y * Mathf.Deg2Rad)) * 0.8f + 0.2f);
-					nv = nd.localScale;
-					nv.x = nu;
-					nd.localScale = nv;
+					Vector3 scale = PickupShadow.localScale;
+					scale.x = PickupShadow.localScale.x * (Mathf.Abs(Mathf.Cos(Spin * SpinAxis.y * Mathf.Deg2Rad)) * 0.8f + 0.2f);
+					PickupShadow.localScale = scale;
 					// Shadow alpha rises as the pickup falls: 0 at y = 0.13, and 0.6 at y = -0.87.
-					nw = 0.6f - (na.position.y + 0.87f) * 0.6f;
-					nx = ne.color;
-					nx.a = nw;
-					ne.color = nx;
+					Color color = ShadowMaterial.color;
+					color.a = 0.6f - (Pickup.position.y + 0.87f) * 0.6f;
+					ShadowMaterial.color = color;
 					return Yield(2, null);
 				}
 				// Only a pickup that reached the floor is counted. A pickup cleared by another
 				// path (PickupsLive false) ends without paying out.
-				if (na.position.y <= -0.7f)
+				if (Pickup.position.y <= -0.7f)
 				{
-					nz.StartCoroutine(nz.CountPickup(ny));
-					nz.PopSource.pitch = UnityEngine.Random.Range(1f, 1.1f);
-					nz.PopSource.Play();
+					Owner.StartCoroutine(Owner.CountPickup(Index));
+					Owner.PopSource.pitch = UnityEngine.Random.Range(1f, 1.1f);
+					Owner.PopSource.Play();
 				}
 				Yield(1, null);
 				return false;

@@ -1075,35 +1075,18 @@ public partial class Game : MonoBehaviour
             /// State kept between yields. These fields hold the locals of the routine's body, so
             /// they live as long as the enumerator.
             /// </summary>
-            internal Super mz;
-            internal Transform na;
-            internal float nb;
-            internal Transform nc;
-            internal Transform nd;
-            internal Material ne;
-            internal IEnumerator nf;
-            internal float ng;
-            internal Vector3 nh;
-            internal float ni;
-            internal float nj;
-            internal float nk;
-            internal Vector3 nl;
-            internal float nm;
-            internal Vector3 nn;
-            internal float no;
-            internal Vector3 np;
-            internal float nq;
-            internal Vector3 nr;
-            internal float ns;
-            internal Vector3 nt;
-            internal float nu;
-            internal Vector3 nv;
-            internal float nw;
-            internal Color nx;
-            internal int ny;
-            internal Game nz;
+            internal Super Value;
+            internal Transform Pickup;
+            internal Transform PickupShadow;
+            internal Material ShadowMaterial;
+            internal float Drift;
+            internal Vector3 SpinAxis;
+            internal float Spin;
+            internal float FallSpeed;
+            internal int Index;
+            internal Game Owner;
 
-            public DropCashEnumerator ( int Index, Game self_ ) { this.ny = Index; this.nz = self_; }
+            public DropCashEnumerator ( int Index, Game self_ ) { this.Index = Index; this.Owner = self_; }
         }
     }
 }
