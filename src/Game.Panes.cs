@@ -12,18 +12,8 @@ public partial class Game : UnityEngine.MonoBehaviour
         int NumberBought = 0;
 
         
-        System.Collections.IEnumerator enumerator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(global::Game.offenseData);
-        while (enumerator.MoveNext())
+        foreach (CivObj obj in offenseData)
         {
-
-            object GO = enumerator.Current;
-
-            if (!(GO is CivObj)) GO = Boo.Lang.Runtime.RuntimeServices.Coerce(GO, typeof(CivObj));
-            
-            
-            CivObj obj = ((CivObj)GO);
-            
-            
             if (obj.signed)
             {
                 ++NumberBought;
@@ -35,18 +25,8 @@ public partial class Game : UnityEngine.MonoBehaviour
         
          
         
-        System.Collections.IEnumerator enumerator2 = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(global::Game.defenseData);
-        while (enumerator2.MoveNext())
+        foreach (CivObj obj in defenseData)
         {
-
-            object GO = enumerator2.Current;
-
-            if (!(GO is CivObj)) GO = Boo.Lang.Runtime.RuntimeServices.Coerce(GO, typeof(CivObj));
-            
-            
-            CivObj obj = ((CivObj)GO);
-            
-            
             if (obj.signed)
             {
                 ++NumberBought;
@@ -69,26 +49,15 @@ public partial class Game : UnityEngine.MonoBehaviour
             
              
             
-            System.Collections.IEnumerator enumerator3 = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(global::Game.offenseData);
-            while (enumerator3.MoveNext())
+            foreach (CivObj obj in offenseData)
             {
-    
-                object GO = enumerator3.Current;
-    
-                if (!(GO is CivObj)) GO = Boo.Lang.Runtime.RuntimeServices.Coerce(GO, typeof(CivObj));
-                
-                
-                CivObj obj = ((CivObj)GO);
-                
                 // The row after the kicker is shown whenever more than one kicker is owned. This
                 // check comes before the week check, so UnlockIndex cannot hide that row while it
                 // holds.
                 if (Last != null && Last.owned > 1 && Last.id == "kicker")
                 {
                     this.Rows[obj.id].Row.SetActive(true);
-                    UnityScript.Lang.UnityRuntimeServices.Update(enumerator3, obj);
                     this.UpdatePurchaseRow(obj);
-                    UnityScript.Lang.UnityRuntimeServices.Update(enumerator3, obj);
                 }
                 else if (Last != null && this.TotalWeek()+1 < obj.UnlockIndex)
                 {
@@ -96,17 +65,13 @@ public partial class Game : UnityEngine.MonoBehaviour
                     // with UnlockIndex up to 3 show. The first row (Last still null) is never
                     // hidden.
                     this.Rows[obj.id].Row.SetActive(false);
-                    UnityScript.Lang.UnityRuntimeServices.Update(enumerator3, obj);
                 }
                 else
                 {
                     this.Rows[obj.id].Row.SetActive(true);
-                    UnityScript.Lang.UnityRuntimeServices.Update(enumerator3, obj);
                     this.UpdatePurchaseRow(obj);
-                    UnityScript.Lang.UnityRuntimeServices.Update(enumerator3, obj);
                 }
                 Last = obj;
-                UnityScript.Lang.UnityRuntimeServices.Update(enumerator3, obj);
     
     
             }
@@ -115,7 +80,6 @@ public partial class Game : UnityEngine.MonoBehaviour
         {
             if (this.ActivePane == "Defense")
             {
-                CivObj obj;
                 
                 this.DefenseHeaderValue.text = "-" + this.CalculateDefense() + " " + Loc.L("OPPS");
                 
@@ -123,36 +87,21 @@ public partial class Game : UnityEngine.MonoBehaviour
                 CivObj Last = null;
                  
                 
-                System.Collections.IEnumerator enumerator4 = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(global::Game.defenseData);
-                while (enumerator4.MoveNext())
+                foreach (CivObj obj in defenseData)
                 {
-        
-                    object GO = enumerator4.Current;
-        
-                    if (!(GO is CivObj)) GO = Boo.Lang.Runtime.RuntimeServices.Coerce(GO, typeof(CivObj));
-                    
-                    
-                    obj = ((CivObj)GO);
-                    
-                    
-                    
                     // This is the same unlock rule as offense, without the kicker exception. The
                     // first defense row always shows.
                     if (Last != null && this.TotalWeek()+1 < obj.UnlockIndex)
                     {
                         this.Rows[obj.id].Row.SetActive(false);
-                        UnityScript.Lang.UnityRuntimeServices.Update(enumerator4, obj);
                     }
                     else
                     {
                         this.Rows[obj.id].Row.SetActive(true);
-                        UnityScript.Lang.UnityRuntimeServices.Update(enumerator4, obj);
                         this.UpdatePurchaseRow(obj);
-                        UnityScript.Lang.UnityRuntimeServices.Update(enumerator4, obj);
                     }
                     
                     Last = obj;
-                    UnityScript.Lang.UnityRuntimeServices.Update(enumerator4, obj);
         
         
                 }
@@ -183,10 +132,10 @@ public partial class Game : UnityEngine.MonoBehaviour
                             // Rows StadiumRow0 to N-1 are stadium upgrades and the rest are one
                             // per ball texture. Rows must hold NumberOfStadiumUpgrades +
                             // BallTextures.Length stadium rows.
-                            for (; i < this.NumberOfStadiumUpgrades + UnityScript.Lang.Extensions.get_length((System.Array)this.BallTextures); i++)
+                            for (; i < this.NumberOfStadiumUpgrades + this.BallTextures.Length; i++)
                             {
                                 
-                                UpgradeRow = ((RowData)this.Rows[Boo.Lang.Runtime.RuntimeServices.op_Addition("StadiumRow",i.ToString())]);
+                                UpgradeRow = this.Rows["StadiumRow" + i];
                                 if (i < this.NumberOfStadiumUpgrades)
                                 {
                                     Super cost;
@@ -197,7 +146,7 @@ public partial class Game : UnityEngine.MonoBehaviour
                                     // A bought upgrade keeps its row but loses its button. It is
                                     // saved under "StadiumStadiumRow"+i, which differs from the
                                     // Rows key.
-                                    if (Saver.GetBoolean(Boo.Lang.Runtime.RuntimeServices.op_Addition("StadiumStadiumRow",i.ToString())))
+                                    if (Saver.GetBoolean("StadiumStadiumRow" + i))
                                     {
                                         UpgradeRow.PurchaseButton.gameObject.SetActive(false);
                                     }
@@ -251,8 +200,8 @@ public partial class Game : UnityEngine.MonoBehaviour
                                     // A ball is usable if it was bought, if it is the last ball
                                     // and the pro pack is owned, or if it is the first ball, which
                                     // needs no purchase.
-                                    if (Saver.GetBoolean(Boo.Lang.Runtime.RuntimeServices.op_Addition("BallOwned",(i-this.NumberOfStadiumUpgrades).ToString()))
-                                        || (Saver.GetBoolean("ProPack") && i == this.NumberOfStadiumUpgrades + UnityScript.Lang.Extensions.get_length((System.Array)this.BallTextures)-1)
+                                    if (Saver.GetBoolean("BallOwned" + (i-this.NumberOfStadiumUpgrades))
+                                        || (Saver.GetBoolean("ProPack") && i == this.NumberOfStadiumUpgrades + this.BallTextures.Length-1)
                                         || i-this.NumberOfStadiumUpgrades == 0)
                                     {
                                         
@@ -294,7 +243,7 @@ public partial class Game : UnityEngine.MonoBehaviour
                                     }
 
                                     // The last ball's row appears only with the pro pack.
-                                    if (!Saver.GetBoolean("ProPack") && i == this.NumberOfStadiumUpgrades + UnityScript.Lang.Extensions.get_length((System.Array)this.BallTextures)-1) UpgradeRow.Row.SetActive(false);
+                                    if (!Saver.GetBoolean("ProPack") && i == this.NumberOfStadiumUpgrades + this.BallTextures.Length-1) UpgradeRow.Row.SetActive(false);
                                     else UpgradeRow.Row.SetActive(true);
                                 }
                             }
@@ -333,11 +282,11 @@ public partial class Game : UnityEngine.MonoBehaviour
         
         int i = 0;
         
-        for (; i < UnityScript.Lang.Extensions.get_length((System.Array)this.StoreIAPTitles); i++)
+        for (; i < this.StoreIAPTitles.Length; i++)
         {
             int amount;
             // Ceil keeps a fractional tuning value from lowering a pack: 99.2 becomes 100.
-            amount = ((int)UnityEngine.Mathf.Ceil(Menus.Tune(Boo.Lang.Runtime.RuntimeServices.op_Addition("TuneIAPAmount",i.ToString()))));
+            amount = ((int)UnityEngine.Mathf.Ceil(Menus.Tune("TuneIAPAmount" + i)));
             // During a sale each pack grows by 5%, rounded to nearest with halves going to even.
             // So 100 becomes 105 and 50 becomes 52.
             if (this.SaleTimeRemaining > 0) amount = amount+((int)UnityEngine.Mathf.Round(amount*0.05f));
@@ -463,9 +412,9 @@ public partial class Game : UnityEngine.MonoBehaviour
         {
             i = 0;
             
-            for (; i < UnityScript.Lang.Extensions.get_length((System.Array)this.StoreIAPCosts); i++)
+            for (; i < this.StoreIAPCosts.Length; i++)
             {
-                this.StoreIAPCosts[i].text = Menu.PurchasableItemCost(Boo.Lang.Runtime.RuntimeServices.op_Addition("diamonds",i.ToString()));
+                this.StoreIAPCosts[i].text = Menu.PurchasableItemCost("diamonds" + i);
             }
         }
     }
@@ -486,7 +435,7 @@ public partial class Game : UnityEngine.MonoBehaviour
     {
         int i = 0;
         
-        for (; i < UnityScript.Lang.Extensions.get_length((System.Array)this.AchievementsSuffixes); i++)
+        for (; i < this.AchievementsSuffixes.Length; i++)
         {
             Super GoalAmount;
             // Indices past 8 match no branch below and keep these defaults.
@@ -496,7 +445,7 @@ public partial class Game : UnityEngine.MonoBehaviour
             int j;
             // This is the saved tier count. It drives the goal below, the "+(j+1)" reward label
             // and the filled stars.
-            j = Saver.GetInt(Boo.Lang.Runtime.RuntimeServices.op_Addition("Achievement",i.ToString()));
+            j = Saver.GetInt("Achievement" + i);
             
             Super TestAmount;
             TestAmount = default(Super);
@@ -563,36 +512,16 @@ public partial class Game : UnityEngine.MonoBehaviour
                                         sold = -1;
                                         
                                          
-                                        System.Collections.IEnumerator enumerator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(global::Game.offenseData);
-                                        while (enumerator.MoveNext())
+                                        foreach (CivObj Civilization in offenseData)
                                         {
-                            				
-                            				object GO = enumerator.Current;
-                            				
-                            				if (!(GO is CivObj)) GO = Boo.Lang.Runtime.RuntimeServices.Coerce(GO, typeof(CivObj));
-                            				
-                            				
-                            				CivObj Civilization = ((CivObj)GO);
-                            				
                             				sold = sold + Civilization.owned;
-                                            UnityScript.Lang.UnityRuntimeServices.Update(enumerator, Civilization);
                             				
                             				
                                         }
                                          
-                                        System.Collections.IEnumerator enumerator2 = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(global::Game.defenseData);
-                                        while (enumerator2.MoveNext())
+                                        foreach (CivObj Civilization in defenseData)
                                         {
-                            				
-                            				object GO = enumerator2.Current;
-                            				
-                            				if (!(GO is CivObj)) GO = Boo.Lang.Runtime.RuntimeServices.Coerce(GO, typeof(CivObj));
-                            				
-                            				
-                            				CivObj Civilization = ((CivObj)GO);
-                            				
                             				sold = sold + Civilization.owned;
-                                            UnityScript.Lang.UnityRuntimeServices.Update(enumerator2, Civilization);
                             				
                             				
                                         }
@@ -631,7 +560,7 @@ public partial class Game : UnityEngine.MonoBehaviour
             
             
             RowData ThisAchievement;
-            ThisAchievement = ((RowData)this.Rows[Boo.Lang.Runtime.RuntimeServices.op_Addition("AchievementsRow",i.ToString())]);
+            ThisAchievement = this.Rows["AchievementsRow" + i];
             ThisAchievement.Name.text = this.AchievementsSuffixes[i].Replace("_XXX_",Super.SuperString(GoalAmount)).ToUpper();
             // Progress is clamped to the range 0 to goal, so 130 taps toward a goal of 100 shows
             // as 100 of 100.
@@ -641,11 +570,11 @@ public partial class Game : UnityEngine.MonoBehaviour
             l = 0;
             
             // The first j stars are filled, where j is the saved tier count for this achievement.
-            for (; l < UnityScript.Lang.Extensions.get_length((System.Array)ThisAchievement.Stars); l++) if (l < j) ThisAchievement.Stars[l].sprite = this.AchievementsStarFilled; else ThisAchievement.Stars[l].sprite = this.AchievementsStarUnfilled;
+            for (; l < ThisAchievement.Stars.Length; l++) if (l < j) ThisAchievement.Stars[l].sprite = this.AchievementsStarFilled; else ThisAchievement.Stars[l].sprite = this.AchievementsStarUnfilled;
             
             // Once the saved tier count reaches the number of stars, the achievement is finished.
             // The button is hidden and the name reads "100%" in place of the goal.
-            if (Saver.GetInt(Boo.Lang.Runtime.RuntimeServices.op_Addition("Achievement",i.ToString())) < UnityScript.Lang.Extensions.get_length((System.Array)ThisAchievement.Stars))
+            if (Saver.GetInt("Achievement" + i) < ThisAchievement.Stars.Length)
             {
                 if (TestAmount >= GoalAmount)
                 {

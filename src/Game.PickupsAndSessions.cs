@@ -1,11 +1,9 @@
 using Boo.Lang;
-using Boo.Lang.Runtime;
 using UnityEngine;
 using System;
 using UnityEngine.UI;
 using System.Collections;
 using System.Collections.Generic;
-using UnityScript.Lang;
 
 public partial class Game : MonoBehaviour
 {
@@ -441,7 +439,7 @@ public partial class Game : MonoBehaviour
 					}
 					i++;
 				}
-				self_.ScoreHeaderText.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(Loc.L("Match").ToUpper(), " "), Saver.GetInt("SeasonWeek").ToString()), ", "), (2016 + Saver.GetInt("SeasonYear")).ToString());
+				self_.ScoreHeaderText.text = Loc.L("Match").ToUpper() + " " + Saver.GetInt("SeasonWeek") + ", " + (2016 + Saver.GetInt("SeasonYear"));
 				Practice = Saver.GetInt("SeasonPractice");
 				i = 0;
 				while (i < self_.ScorePracticeBoxCanvases.Length)
@@ -621,14 +619,14 @@ public partial class Game : MonoBehaviour
 				if (Saver.GetInt("SeasonWeek") <= self_.WeeksInYear - self_.PlayoffWeeks)
 				{
 					self_.VersusLoading.sprite = self_.VersusLoadingSpriteWeek;
-					self_.VersusWeek.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(Loc.L("Match").ToUpper(), " "), Saver.GetInt("SeasonWeek").ToString()), "/"), (self_.WeeksInYear - self_.PlayoffWeeks).ToString());
+					self_.VersusWeek.text = Loc.L("Match").ToUpper() + " " + Saver.GetInt("SeasonWeek") + "/" + (self_.WeeksInYear - self_.PlayoffWeeks);
 					WeekColor = new Color(0.38f, 0.56f, 0.86f);
 				}
 				else if (Saver.GetInt("SeasonWeek") < self_.WeeksInYear)
 				{
 					self_.VersusLoading.sprite = self_.VersusLoadingSpritePlayoffs;
 					self_.VersusPlayoffs.SetActive(true);
-					self_.VersusWeek.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(Loc.L("Round").ToUpper(), " "), (Saver.GetInt("SeasonWeek") - (self_.WeeksInYear - self_.PlayoffWeeks)).ToString()), "/"), self_.PlayoffWeeks.ToString());
+					self_.VersusWeek.text = Loc.L("Round").ToUpper() + " " + (Saver.GetInt("SeasonWeek") - (self_.WeeksInYear - self_.PlayoffWeeks)) + "/" + self_.PlayoffWeeks;
 					WeekColor = new Color(0.96f, 0.8f, 0.29f);
 				}
 				else
@@ -683,7 +681,7 @@ public partial class Game : MonoBehaviour
 						}
 						MatchesSearched += MatchRate * Time.deltaTime;
 					}
-					self_.VersusLoadingMatches.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(MatchesFound.ToString(), "/"), Mathf.Round(MatchesSearched).ToString());
+					self_.VersusLoadingMatches.text = MatchesFound + "/" + Mathf.Round(MatchesSearched);
 					Color loadingColor = self_.VersusLoading.color;
 					// Alpha pulses between 0.3 and 1.0, and the title and counter copy it.
 					loadingColor.a = 0.3f + Mathf.Abs(Mathf.Cos(Elapsed * 4f) * 0.7f);
@@ -714,7 +712,7 @@ public partial class Game : MonoBehaviour
 			{
 				if (Saver.GetInt("SeasonPractice") <= 6)
 				{
-					self_.ScorePracticeSession.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(Loc.L("Training").ToUpper(), " "), Saver.GetInt("SeasonPractice").ToString()), "/6");
+					self_.ScorePracticeSession.text = Loc.L("Training").ToUpper() + " " + Saver.GetInt("SeasonPractice") + "/6";
 				}
 				else
 				{

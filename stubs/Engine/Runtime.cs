@@ -1,5 +1,5 @@
-// Stands in for the Unity engine's script runtime (Boo.Lang and UnityScript.Lang) that the
-// game's compiled generator classes call; it is not that runtime.
+// Stands in for the Unity engine's script runtime (Boo.Lang) that the game's compiled generator
+// classes derive from; it is not that runtime.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -34,36 +34,5 @@ namespace Boo.Lang
 		}
 
 		protected bool YieldDefault(int state) { return Yield(state, default(T)); }
-	}
-}
-
-namespace Boo.Lang.Runtime
-{
-	public static class RuntimeServices
-	{
-		public static object Coerce(object value, Type toType)
-		{
-			if (value == null || toType.IsInstanceOfType(value)) return value;
-			return Convert.ChangeType(value, toType);
-		}
-
-		public static string op_Addition(string lhs, string rhs) { return lhs + rhs; }
-	}
-}
-
-namespace UnityScript.Lang
-{
-	public static class UnityRuntimeServices
-	{
-		public static IEnumerator GetEnumerator(object obj) { return ((IEnumerable)obj).GetEnumerator(); }
-
-		// Writes a changed value type back into its collection; the game's values are references,
-		// so there is nothing to write
-		public static void Update(IEnumerator e, object newValue) { }
-	}
-
-	public static class Extensions
-	{
-		public static int get_length(Array a) { return a.Length; }
 	}
 }
