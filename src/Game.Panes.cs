@@ -158,21 +158,13 @@ public partial class Game : UnityEngine.MonoBehaviour
                                         if (Saver.GetSuper("Cash") >= cost)
                                         {
                                             UpgradeRow.PurchaseButton.interactable = true;
-                                            float a;
-                                            UnityEngine.Color color;
-                                            UnityEngine.Color color2 = color = ((UnityEngine.Color)UpgradeRow.PurchaseValueText.color);
-                                            color2.a = a = 1.0f;
-                                            UpgradeRow.PurchaseValueText.color = color2;
+                                            UpgradeRow.PurchaseValueText.color = UpgradeRow.PurchaseValueText.color.WithAlpha(1.0f);
                                             UpgradeRow.ReqAmounts[0].color = this.SufficientCostColorCash;
                                         }
                                         else
                                         {
                                             UpgradeRow.PurchaseButton.interactable = false;
-                                            float a2;
-                                            UnityEngine.Color color3;
-                                            UnityEngine.Color color4 = color3 = ((UnityEngine.Color)UpgradeRow.PurchaseValueText.color);
-                                            color4.a = a2 = 0.5f;
-                                            UpgradeRow.PurchaseValueText.color = color4;
+                                            UpgradeRow.PurchaseValueText.color = UpgradeRow.PurchaseValueText.color.WithAlpha(0.5f);
                                             UpgradeRow.ReqAmounts[0].color = this.InsufficientCostColor;
                                         }
                                     }
@@ -191,11 +183,7 @@ public partial class Game : UnityEngine.MonoBehaviour
                                     
                                     UpgradeRow.Description.text = string.Empty;
                                     
-                                    float a3;
-                                    UnityEngine.Color color5;
-                                    UnityEngine.Color color6 = color5 = ((UnityEngine.Color)UpgradeRow.PurchaseValueText.color);
-                                    color6.a = a3 = 1.0f;
-                                    UpgradeRow.PurchaseValueText.color = color6;
+                                    UpgradeRow.PurchaseValueText.color = UpgradeRow.PurchaseValueText.color.WithAlpha(1.0f);
                                     
                                     // A ball is usable if it was bought, if it is the last ball
                                     // and the pro pack is owned, or if it is the first ball, which
@@ -222,22 +210,14 @@ public partial class Game : UnityEngine.MonoBehaviour
                                             UpgradeRow.PurchaseButton.interactable = true;
                                             
                                             
-                                            float a4;
-                                            UnityEngine.Color color7;
-                                            UnityEngine.Color color8 = color7 = ((UnityEngine.Color)UpgradeRow.PurchaseValueText.color);
-                                            color8.a = a4 = 1.0f;
-                                            UpgradeRow.PurchaseValueText.color = color8;
+                                            UpgradeRow.PurchaseValueText.color = UpgradeRow.PurchaseValueText.color.WithAlpha(1.0f);
                                             UpgradeRow.ReqAmounts[0].color = this.SufficientCostColorDiamonds;
                                         }
                                         else
                                         {
                                             UpgradeRow.PurchaseButton.interactable = false;
                                             
-                                            float a5;
-                                            UnityEngine.Color color9;
-                                            UnityEngine.Color color10 = color9 = ((UnityEngine.Color)UpgradeRow.PurchaseValueText.color);
-                                            color10.a = a5 = 0.5f;
-                                            UpgradeRow.PurchaseValueText.color = color10;
+                                            UpgradeRow.PurchaseValueText.color = UpgradeRow.PurchaseValueText.color.WithAlpha(0.5f);
                                             UpgradeRow.ReqAmounts[0].color = this.InsufficientCostColor;
                                         }
                                     }
@@ -302,22 +282,14 @@ public partial class Game : UnityEngine.MonoBehaviour
             this.StoreCashCost.color = this.SufficientCostColorDiamonds;
             
             
-            float a;
-            UnityEngine.Color color;
-            UnityEngine.Color color2 = color = ((UnityEngine.Color)this.StoreCashValue.color);
-            color2.a = a = 1.0f;
-            this.StoreCashValue.color = color2;
+            this.StoreCashValue.color = this.StoreCashValue.color.WithAlpha(1.0f);
         }
         else
         {
             this.StoreCashButton.interactable = false;
             this.StoreCashCost.color = this.InsufficientCostColor;
             
-            float a2;
-            UnityEngine.Color color3;
-            UnityEngine.Color color4 = color3 = ((UnityEngine.Color)this.StoreCashValue.color);
-            color4.a = a2 = 0.5f;
-            this.StoreCashValue.color = color4;
+            this.StoreCashValue.color = this.StoreCashValue.color.WithAlpha(0.5f);
         }
         
         
@@ -330,11 +302,7 @@ public partial class Game : UnityEngine.MonoBehaviour
             this.StoreDoublerButton.gameObject.SetActive(false);
             this.StoreDoublerCost.color = this.SufficientCostColorDiamonds;
             
-            float a3;
-            UnityEngine.Color color5;
-            UnityEngine.Color color6 = color5 = ((UnityEngine.Color)this.StoreDoublerValue.color);
-            color6.a = a3 = 1.0f;
-            this.StoreDoublerValue.color = color6;
+            this.StoreDoublerValue.color = this.StoreDoublerValue.color.WithAlpha(1.0f);
         }
         else
         {
@@ -344,22 +312,14 @@ public partial class Game : UnityEngine.MonoBehaviour
                 this.StoreDoublerButton.interactable = true;
                 this.StoreDoublerCost.color = this.SufficientCostColorDiamonds;
                 
-                float a4;
-                UnityEngine.Color color7;
-                UnityEngine.Color color8 = color7 = ((UnityEngine.Color)this.StoreDoublerValue.color);
-                color8.a = a4 = 1.0f;
-                this.StoreDoublerValue.color = color8;
+                this.StoreDoublerValue.color = this.StoreDoublerValue.color.WithAlpha(1.0f);
             }
             else
             {
                 this.StoreDoublerButton.interactable = false;
                 this.StoreDoublerCost.color = this.InsufficientCostColor;
                 
-                float a5;
-                UnityEngine.Color color9;
-                UnityEngine.Color color10 = color9 = ((UnityEngine.Color)this.StoreDoublerValue.color);
-                color10.a = a5 = 0.5f;
-                this.StoreDoublerValue.color = color10;
+                this.StoreDoublerValue.color = this.StoreDoublerValue.color.WithAlpha(0.5f);
             }
         }
         
@@ -372,11 +332,7 @@ public partial class Game : UnityEngine.MonoBehaviour
             this.StoreRefreshButton.interactable = false;
             this.StoreRefreshCost.color = this.SufficientCostColorDiamonds;
             
-            float a6;
-            UnityEngine.Color color11;
-            UnityEngine.Color color12 = color11 = ((UnityEngine.Color)this.StoreRefreshValue.color);
-            color12.a = a6 = 0.5f;
-            this.StoreRefreshValue.color = color12;
+            this.StoreRefreshValue.color = this.StoreRefreshValue.color.WithAlpha(0.5f);
         }
         else
         {
@@ -385,22 +341,14 @@ public partial class Game : UnityEngine.MonoBehaviour
                 this.StoreRefreshButton.interactable = true;
                 this.StoreRefreshCost.color = this.SufficientCostColorDiamonds;
                 
-                float a7;
-                UnityEngine.Color color13;
-                UnityEngine.Color color14 = color13 = ((UnityEngine.Color)this.StoreRefreshValue.color);
-                color14.a = a7 = 1.0f;
-                this.StoreRefreshValue.color = color14;
+                this.StoreRefreshValue.color = this.StoreRefreshValue.color.WithAlpha(1.0f);
             }
             else
             {
                 this.StoreRefreshButton.interactable = false;
                 this.StoreRefreshCost.color = this.InsufficientCostColor;
                 
-                float a8;
-                UnityEngine.Color color15;
-                UnityEngine.Color color16 = color15 = ((UnityEngine.Color)this.StoreRefreshValue.color);
-                color16.a = a8 = 0.5f;
-                this.StoreRefreshValue.color = color16;
+                this.StoreRefreshValue.color = this.StoreRefreshValue.color.WithAlpha(0.5f);
             }
         }
         
@@ -585,23 +533,11 @@ public partial class Game : UnityEngine.MonoBehaviour
                     
                     ThisAchievement.PurchaseButton.interactable = true;
                     
-                    int a;
-                    UnityEngine.Color color;
-                    UnityEngine.Color color2 = color = ((UnityEngine.Color)ThisAchievement.ReqAmounts[0].color);
-                    color2.a = a = 1;
-                    ThisAchievement.ReqAmounts[0].color = color2;
+                    ThisAchievement.ReqAmounts[0].color = ThisAchievement.ReqAmounts[0].color.WithAlpha(1);
                     
-                    int a2;
-                    UnityEngine.Color color3;
-                    UnityEngine.Color color4 = color3 = ((UnityEngine.Color)ThisAchievement.PurchaseValueText.color);
-                    color4.a = a2 = 1;
-                    ThisAchievement.PurchaseValueText.color = color4;
+                    ThisAchievement.PurchaseValueText.color = ThisAchievement.PurchaseValueText.color.WithAlpha(1);
                     
-                    int a3;
-                    UnityEngine.Color color5;
-                    UnityEngine.Color color6 = color5 = ((UnityEngine.Color)ThisAchievement.PurchaseValueIcon.color);
-                    color6.a = a3 = 1;
-                    ThisAchievement.PurchaseValueIcon.color = color6;
+                    ThisAchievement.PurchaseValueIcon.color = ThisAchievement.PurchaseValueIcon.color.WithAlpha(1);
                     
                     // The badges are raised only on the change to claimable. The flag is cleared
                     // below whenever the goal is not met, so the next tier raises them again.
@@ -620,36 +556,20 @@ public partial class Game : UnityEngine.MonoBehaviour
                     
                     // This restores full button alpha, which FlashAchievementButton can leave at
                     // 0.5 when the button stops being interactable partway through.
-                    int a4;
-                    UnityEngine.Color color7;
-                    UnityEngine.Color color8 = color7 = ((UnityEngine.Color)ThisAchievement.PurchaseButton.image.color);
-                    color8.a = a4 = 1;
-                    ThisAchievement.PurchaseButton.image.color = color8;
+                    ThisAchievement.PurchaseButton.image.color = ThisAchievement.PurchaseButton.image.color.WithAlpha(1);
 
                     
                     
-                    float a5;
-                    UnityEngine.Color color9;
-                    UnityEngine.Color color10 = color9 = ((UnityEngine.Color)ThisAchievement.ReqAmounts[0].color);
-                    color10.a = a5 = 0.5f;
-                    ThisAchievement.ReqAmounts[0].color = color10;
+                    ThisAchievement.ReqAmounts[0].color = ThisAchievement.ReqAmounts[0].color.WithAlpha(0.5f);
 
                     this.AchievementsSeen[i] = false;
                     
                     
-                    float a6;
-                    UnityEngine.Color color11;
-                    UnityEngine.Color color12 = color11 = ((UnityEngine.Color)ThisAchievement.PurchaseValueText.color);
-                    color12.a = a6 = 0.5f;
-                    ThisAchievement.PurchaseValueText.color = color12;
+                    ThisAchievement.PurchaseValueText.color = ThisAchievement.PurchaseValueText.color.WithAlpha(0.5f);
 
                     
                     
-                    float a7;
-                    UnityEngine.Color color13;
-                    UnityEngine.Color color14 = color13 = ((UnityEngine.Color)ThisAchievement.PurchaseValueIcon.color);
-                    color14.a = a7 = 0.5f;
-                    ThisAchievement.PurchaseValueIcon.color = color14;
+                    ThisAchievement.PurchaseValueIcon.color = ThisAchievement.PurchaseValueIcon.color.WithAlpha(0.5f);
 
                 }
             }
@@ -670,105 +590,65 @@ public partial class Game : UnityEngine.MonoBehaviour
     {
         if (TheButton.interactable)
         {
-            float a;
-            UnityEngine.Color color;
-            UnityEngine.Color color2 = color = TheButton.image.color;
-            color2.a = a = 0.5f;
-            TheButton.image.color = color2;
+            TheButton.image.color = TheButton.image.color.WithAlpha(0.5f);
             yield return new UnityEngine.WaitForSeconds(0.2f);
         }
         
         if (TheButton.interactable)
         {
-            int a2;
-            UnityEngine.Color color3;
-            UnityEngine.Color color4 = color3 = TheButton.image.color;
-            color4.a = a2 = 1;
-            TheButton.image.color = color4;
+            TheButton.image.color = TheButton.image.color.WithAlpha(1);
             yield return new UnityEngine.WaitForSeconds(0.2f);
         }
         
         
         if (TheButton.interactable)
         {
-            float a3;
-            UnityEngine.Color color5;
-            UnityEngine.Color color6 = color5 = TheButton.image.color;
-            color6.a = a3 = 0.5f;
-            TheButton.image.color = color6;
+            TheButton.image.color = TheButton.image.color.WithAlpha(0.5f);
             yield return new UnityEngine.WaitForSeconds(0.2f);
         }
         
         if (TheButton.interactable)
         {
-            int a4;
-            UnityEngine.Color color7;
-            UnityEngine.Color color8 = color7 = TheButton.image.color;
-            color8.a = a4 = 1;
-            TheButton.image.color = color8;
+            TheButton.image.color = TheButton.image.color.WithAlpha(1);
             yield return new UnityEngine.WaitForSeconds(0.2f);
         }
         
         
         if (TheButton.interactable)
         {
-            float a5;
-            UnityEngine.Color color9;
-            UnityEngine.Color color10 = color9 = TheButton.image.color;
-            color10.a = a5 = 0.5f;
-            TheButton.image.color = color10;
+            TheButton.image.color = TheButton.image.color.WithAlpha(0.5f);
             yield return new UnityEngine.WaitForSeconds(0.2f);
         }
         
         if (TheButton.interactable)
         {
-            int a6;
-            UnityEngine.Color color11;
-            UnityEngine.Color color12 = color11 = TheButton.image.color;
-            color12.a = a6 = 1;
-            TheButton.image.color = color12;
+            TheButton.image.color = TheButton.image.color.WithAlpha(1);
             yield return new UnityEngine.WaitForSeconds(0.2f);
         }
         
         
         if (TheButton.interactable)
         {
-            float a7;
-            UnityEngine.Color color13;
-            UnityEngine.Color color14 = color13 = TheButton.image.color;
-            color14.a = a7 = 0.5f;
-            TheButton.image.color = color14;
+            TheButton.image.color = TheButton.image.color.WithAlpha(0.5f);
             yield return new UnityEngine.WaitForSeconds(0.2f);
         }
         
         if (TheButton.interactable)
         {
-            int a8;
-            UnityEngine.Color color15;
-            UnityEngine.Color color16 = color15 = TheButton.image.color;
-            color16.a = a8 = 1;
-            TheButton.image.color = color16;
+            TheButton.image.color = TheButton.image.color.WithAlpha(1);
             yield return new UnityEngine.WaitForSeconds(0.2f);
         }
         
         
         if (TheButton.interactable)
         {
-            float a9;
-            UnityEngine.Color color17;
-            UnityEngine.Color color18 = color17 = TheButton.image.color;
-            color18.a = a9 = 0.5f;
-            TheButton.image.color = color18;
+            TheButton.image.color = TheButton.image.color.WithAlpha(0.5f);
             yield return new UnityEngine.WaitForSeconds(0.2f);
         }
         
         if (TheButton.interactable)
         {
-            int a10;
-            UnityEngine.Color color19;
-            UnityEngine.Color color20 = color19 = TheButton.image.color;
-            color20.a = a10 = 1;
-            TheButton.image.color = color20;
+            TheButton.image.color = TheButton.image.color.WithAlpha(1);
             yield return new UnityEngine.WaitForSeconds(0.2f);
         }
     }
