@@ -15,7 +15,7 @@ public partial class Game : MonoBehaviour {
 		
 		// One variable is reused for every entry; each block must finish with the dictionary store
 		// before the next new CivObj, or that entry is lost.
-		var a = null as CivObj;
+		CivObj a = null;
 		// The "Stat" entries only hold the ids and translated labels that position stat lists
 		// refer to by id.
 		a = new CivObj("Stat");

@@ -54,12 +54,12 @@ public partial class Game : MonoBehaviour {
 				int count = RainDrops.GetParticles(particles);
 				// Only x is overwritten, every 0.5 s. Rain drifts at twice its wind value and snow
 				// at one times. If both are active, only rain gets wind.
-				for(int i = 0; i < count; i++) particles[i].velocity = new Vector3((float)(RainX * 2.0f), particles[i].velocity.y, particles[i].velocity.z);
+				for(int i = 0; i < count; i++) particles[i].velocity = new Vector3(RainX * 2.0f, particles[i].velocity.y, particles[i].velocity.z);
 				RainDrops.SetParticles(particles, count);
 			} else if(SnowPart.gameObject.activeInHierarchy) {
 				ParticleSystem.Particle[] particles = new ParticleSystem.Particle[SnowFlakes.particleCount];
 				int count = SnowFlakes.GetParticles(particles);
-				for(int i = 0; i < count; i++) particles[i].velocity = new Vector3((float)(SnowX), particles[i].velocity.y, particles[i].velocity.z);
+				for(int i = 0; i < count; i++) particles[i].velocity = new Vector3(SnowX, particles[i].velocity.y, particles[i].velocity.z);
 				SnowFlakes.SetParticles(particles, count);
 			}
 			yield return new WaitForSeconds(0.5f);
@@ -451,14 +451,14 @@ public partial class Game : MonoBehaviour {
 		PlayerPrefs.SetString("PrizeTime", DateTime.Now.ToString());
 	}
 
-	public virtual IEnumerator ShowResume (int Te) {
+	public virtual IEnumerator ShowResume (int Elapsed) {
 		yield return null;
 		// Waits one frame first. If a game is starting or running the payout is dropped, and
 		// CheckResume has already reset the stamp.
 		if(StartingGame || InGame) yield break;
 		// Away time is capped at 600 s, so a 3600 s absence pays the same as 600 s: 600 * 0.2 =
 		// 120, then multiplied by the cost-growth power and the resume tune.
-		var Value = Super.Pow(Menus.Tune("TuneCostGrowth"), TotalPractice() + 1) * Mathf.Clamp(Te, 0, 600) * 0.2f * Menus.Tune("TuneResumeCashScalar");
+		var Value = Super.Pow(Menus.Tune("TuneCostGrowth"), TotalPractice() + 1) * Mathf.Clamp(Elapsed, 0, 600) * 0.2f * Menus.Tune("TuneResumeCashScalar");
 		ResumeMenu.SetActive(true);
 		ResumeCashValue.text = "+" + Value;
 		if(Settings.Language != "English") ResumeExplanation.SetActive(false);

@@ -158,9 +158,8 @@ public partial class Game : MonoBehaviour {
 					c2.a = a2;
 					GameOverPayoutBonusMedals.color = c2;
 				} else {
-					int aa = 1;
 					Color c3 = GameOverPayoutBonusMedals.color;
-					c3.a = aa;
+					c3.a = 1;
 					GameOverPayoutBonusMedals.color = c3;
 				}
 				
@@ -189,11 +188,11 @@ public partial class Game : MonoBehaviour {
 					foreach (CivObj civobj in offenseData) {
 						if (civobj.id == "kicker") continue;
 						
-						CivObj pofd = null;
+						CivObj counterpart = null;
 						
-						foreach (string sx in civData.Keys) {
-							if (civData[sx].name == civobj.name && civData[sx].type != civobj.type) {
-								pofd = civData[sx];	
+						foreach (string key in civData.Keys) {
+							if (civData[key].name == civobj.name && civData[key].type != civobj.type) {
+								counterpart = civData[key];	
 								break;
 							}
 						}
@@ -201,7 +200,7 @@ public partial class Game : MonoBehaviour {
 						civobj.age += 1;
 						// Both the player and its same-named counterpart of another type age
 						// together, so a counterpart must be found for every non-kicker.
-						pofd.age += 1;
+						counterpart.age += 1;
 						
 						// The retirement age is drawn fresh for each player from 22 to 37, since
 						// the integer Range excludes 38. Age 37 or more always retires and under
@@ -212,7 +211,7 @@ public partial class Game : MonoBehaviour {
 								civobj.signed = false;
 								
 								// Not having a teammate on the other side...
-								pofd.signed = false;
+								counterpart.signed = false;
 							}
 						}
 					}

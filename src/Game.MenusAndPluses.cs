@@ -31,9 +31,8 @@ public partial class Game : MonoBehaviour
 			CrewBoardsIcons[i] = (Image)Transform.Find("CrewBoardsIcon").GetComponent(typeof(Image));
 			CrewBoardsTags[i] = (Text)Transform.Find("CrewBoardsIcon/CrewBoardsTag").GetComponent(typeof(Text));
 			Transform.transform.localScale = Vector3.one;
-			var Pos = 0;
 			var Position = Transform.transform.localPosition;
-			Position.z = Pos;
+			Position.z = 0;
 			Transform.transform.localPosition = Position;
 		}
 
@@ -58,9 +57,8 @@ public partial class Game : MonoBehaviour
 				Transform = ((GameObject)(Instantiate(CrewJoinRow))).transform;
 				Transform.SetParent(CrewJoinRow.transform.parent);
 				Transform.transform.localScale = Vector3.one;
-				var Pos2 = 0;
 				var Position2 = Transform.transform.localPosition;
-				Position2.z = Pos2;
+				Position2.z = 0;
 				Transform.transform.localPosition = Position2;
 			}
 			JoinCrewRows[i] = Transform.gameObject;
@@ -80,9 +78,8 @@ public partial class Game : MonoBehaviour
 			else if (i == 3) ((Button)Transform.Find("PurchaseButtonPositive").GetComponent(typeof(Button))).onClick.AddListener(() => { JoinCrewButton(3); });
 			else AddButtonListener((Button)Transform.Find("PurchaseButtonPositive").GetComponent(typeof(Button)), JoinCrewButton, i);
 			Transform.transform.localScale = Vector3.one;
-			var Pos = 0;
 			var Position = Transform.transform.localPosition;
-			Position.z = Pos;
+			Position.z = 0;
 			Transform.transform.localPosition = Position;
 		}
 
@@ -100,9 +97,8 @@ public partial class Game : MonoBehaviour
 			}
 			Transform.transform.localScale = Vector3.one;
 			Transform.transform.localRotation = Quaternion.identity;
-			var Pos = 0;
 			var Position = Transform.transform.localPosition;
-			Position.z = Pos;
+			Position.z = 0;
 			Transform.transform.localPosition = Position;
 			// Clones get indexed names so they stay distinct in the hierarchy.
 			Transform.name = "CrewMineMembersRow" + i;
@@ -120,9 +116,8 @@ public partial class Game : MonoBehaviour
 			}
 			Transform.transform.localScale = Vector3.one;
 			Transform.transform.localRotation = Quaternion.identity;
-			var Pos = 0;
 			var Position = Transform.transform.localPosition;
-			Position.z = Pos;
+			Position.z = 0;
 			Transform.transform.localPosition = Position;
 			Transform.gameObject.name = "CrewChooseIconButton" + i;
 			((Image)Transform.GetComponent(typeof(Image))).sprite = CrewIcons[i];
@@ -268,17 +263,14 @@ public partial class Game : MonoBehaviour
 	{
 		Pluses[Index].gameObject.SetActive(true);
 		PlusGradients[PlusesIndex].GradientColor(Col);
-		var Alpha = 1.0f;
 		var Color = Pluses[Index].color;
-		Color.a = Alpha;
+		Color.a = 1.0f;
 		Pluses[Index].color = Color;
-		var PosX = Location.x;
 		var Position = PlusRects[Index].localPosition;
-		Position.x = PosX;
+		Position.x = Location.x;
 		PlusRects[Index].localPosition = Position;
-		var PosY = Location.y;
 		var Position2 = PlusRects[Index].localPosition;
-		Position2.y = PosY;
+		Position2.y = Location.y;
 		PlusRects[Index].localPosition = Position2;
 		PlusRects[Index].localScale = Vector3.one;
 		// Cash popups rise 50 units above their start.
@@ -295,9 +287,8 @@ public partial class Game : MonoBehaviour
 		while (i < 1){
 			// Lerping by deltaTime*10 from the current position is exponential smoothing, so
 			// arrival at FinalPos depends on frame rate rather than on a fixed duration.
-			var PosY2 = Mathf.Lerp(PlusRects[Index].localPosition.y, FinalPos, Time.deltaTime * 10);
 			var Position3 = PlusRects[Index].localPosition;
-			Position3.y = PosY2;
+			Position3.y = Mathf.Lerp(PlusRects[Index].localPosition.y, FinalPos, Time.deltaTime * 10);
 			PlusRects[Index].localPosition = Position3;
 			if (!IsCash){
 				var XOffset = 0;
@@ -306,31 +297,26 @@ public partial class Game : MonoBehaviour
 				// The sine term eases from 0 to 1 while i goes from 0 to 1/3 (0.017453292 converts
 				// degrees to radians). The target x therefore slides from 0 to half the canvas
 				// width minus 176.
-				var PosX2 = Mathf.Lerp(PlusRects[Index].localPosition.x,  Mathf.Sin(Mathf.Clamp(i * 3, 0, 1.0f) * 90 * 0.017453292f) * (Screen.width/2) / TheCanvas.scaleFactor + XOffset * Mathf.Sin(Mathf.Clamp(i * 3, 0, 1.0f) * 90 * 0.017453292f), Time.deltaTime * 20);
 				var Position4 = PlusRects[Index].localPosition;
-				Position4.x = PosX2;
+				Position4.x = Mathf.Lerp(PlusRects[Index].localPosition.x,  Mathf.Sin(Mathf.Clamp(i * 3, 0, 1.0f) * 90 * 0.017453292f) * (Screen.width/2) / TheCanvas.scaleFactor + XOffset * Mathf.Sin(Mathf.Clamp(i * 3, 0, 1.0f) * 90 * 0.017453292f), Time.deltaTime * 20);
 				PlusRects[Index].localPosition = Position4;
-				var OG = 0.5f;
 				// With the same easing, the pivot moves from the centre (0.5) to the right edge
 				// (1) as the popup nears the right side.
-				var IDK = Mathf.Lerp(OG, 1.0f, Mathf.Sin(Mathf.Clamp(i * 3, 0, 1.0f) * 90 * 0.017453292f));
-				var Permanent = PlusRects[Index].pivot;
-				Permanent.x = IDK;
-				PlusRects[Index].pivot = Permanent;
+				var Pivot = PlusRects[Index].pivot;
+				Pivot.x = Mathf.Lerp(0.5f, 1.0f, Mathf.Sin(Mathf.Clamp(i * 3, 0, 1.0f) * 90 * 0.017453292f));
+				PlusRects[Index].pivot = Pivot;
 			}
 			// Scale shrinks linearly from 1 at the start to 0.6 when i reaches 1.
 			PlusRects[Index].localScale = Vector3.one * (1.0f - i * 0.4f);
 			if (IsCash){
 				// Cash popups tilt about y in proportion to their x, e.g. x = 100 gives 20
 				// degrees.
-				var yoo = PlusRects[Index].localPosition.x * 0.2f;
 				var Euler = PlusRects[Index].eulerAngles;
-				Euler.y = yoo;
+				Euler.y = PlusRects[Index].localPosition.x * 0.2f;
 				PlusRects[Index].eulerAngles = Euler;
 			}else{
-				var Val = 0;
 				var Euler2 = PlusRects[Index].eulerAngles;
-				Euler2.y = Val;
+				Euler2.y = 0;
 				PlusRects[Index].eulerAngles = Euler2;
 			}
 			// Fading starts at i = 0.38. Normal popups lose alpha at 3 per second, so they vanish
@@ -338,14 +324,12 @@ public partial class Game : MonoBehaviour
 			// partly visible when hidden.
 			if (i > 0.38f){
 				if (Crit){
-					var A = Pluses[Index].color.a - Time.deltaTime * 1.0f;
 					var Color2 = Pluses[Index].color;
-					Color2.a = A;
+					Color2.a = Pluses[Index].color.a - Time.deltaTime * 1.0f;
 					Pluses[Index].color = Color2;
 				}else{
-					var A2 = Pluses[Index].color.a - Time.deltaTime * 3;
 					var Color3 = Pluses[Index].color;
-					Color3.a = A2;
+					Color3.a = Pluses[Index].color.a - Time.deltaTime * 3;
 					Pluses[Index].color = Color3;
 				}
 			}

@@ -39,7 +39,7 @@ public partial class Game : UnityEngine.MonoBehaviour
     
         // This runs on every refresh, so Menu.Achievement is called again each time the whole team
         // is signed. With both lists empty the counts match (0 == 0) and it fires too.
-        if (NumberBought == global::Game.offenseData.Count + global::Game.defenseData.Count) Menu.Achievement("fullTeam", (float) 100);
+        if (NumberBought == global::Game.offenseData.Count + global::Game.defenseData.Count) Menu.Achievement("fullTeam", 100);
     
         
         

@@ -557,8 +557,8 @@ public partial class Game : MonoBehaviour{
 	}
 	///////	
 	
-	public virtual void Test(bool Te){
-		StartCoroutine(NewSession(Te));
+	public virtual void Test(bool Progress){
+		StartCoroutine(NewSession(Progress));
 	}
 
 	////////

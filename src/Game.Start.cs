@@ -55,8 +55,7 @@ public partial class Game : MonoBehaviour {
 		Pickups = new GameObject[100];
 		PickupValues = new Super[Pickups.Length];
 		GameObject cashParent = new GameObject("Cash Parent");
-		// This loop uses the literal 100, so it must stay equal to the length of Pickups.
-		for (i = 0; i < 100; i++) {
+		for (i = 0; i < Pickups.Length; i++) {
 			Pickups[i] = (GameObject)GameObject.Instantiate(Cash);
 			Pickups[i].SetActive(false);
 			Pickups[i].transform.parent = cashParent.transform;
@@ -159,12 +158,11 @@ public partial class Game : MonoBehaviour {
 			// The icon is loaded by type plus id, such as "defense" plus the id. If no such sprite
 			// exists, a defense entry uses the icon of its matching offense entry.
 			if (null == civData[code].image) {
-				Sprite icon_00 = (Sprite)Resources.Load(civData[code].type + civData[code].id, typeof(Sprite));
-				if (icon_00 != null) {
-					civData[code].image = icon_00;
+				Sprite icon = (Sprite)Resources.Load(civData[code].type + civData[code].id, typeof(Sprite));
+				if (icon != null) {
+					civData[code].image = icon;
 				} else if (civData[code].type == "defense" && offenseKey != null) {
-					Sprite icon_01 = (Sprite)Resources.Load("offense" + civData[offenseKey].id, typeof(Sprite));
-					civData[code].image = icon_01;
+					civData[code].image = (Sprite)Resources.Load("offense" + civData[offenseKey].id, typeof(Sprite));
 				}
 			}
 		}
@@ -323,9 +321,8 @@ public partial class Game : MonoBehaviour {
 		// the canvas.
 		foreach (var key in Rows.Keys) {
 			Rows[key].Row.GetComponent<RectTransform>().localScale = Vector3.one;
-			var y = 0;
 			Vector3 rowPosition = Rows[key].Row.GetComponent<RectTransform>().localPosition;
-			rowPosition.z = y;
+			rowPosition.z = 0;
 			Rows[key].Row.GetComponent<RectTransform>().localPosition = rowPosition;
 			Rows[key].Row.SetActive(true);
 		}
@@ -351,22 +348,22 @@ public partial class Game : MonoBehaviour {
 		ChampionRetiredRowPositions = new Text[ChampionRetiredRows.Length];
 		
 		for (i = 0; i < ChampionRetiredRowNamesFirst.Length; i++) {
-			Transform noll;
+			Transform retiredRow;
 			// Index 0 reuses the template row itself. The other six are clones placed under the
 			// same parent with the same scale and depth fix.
-			if (i == 0) noll = ChampionRetiredRow.transform;
+			if (i == 0) retiredRow = ChampionRetiredRow.transform;
 			else {
-				noll = ((GameObject)GameObject.Instantiate(ChampionRetiredRow)).transform;
-				noll.SetParent(ChampionRetiredRow.transform.parent);
-				noll.transform.localScale = Vector3.one;
-				Vector3 nollPosition = noll.transform.localPosition;
-				nollPosition.z = 0;
-				noll.transform.localPosition = nollPosition;
+				retiredRow = GameObject.Instantiate(ChampionRetiredRow).transform;
+				retiredRow.SetParent(ChampionRetiredRow.transform.parent);
+				retiredRow.localScale = Vector3.one;
+				Vector3 retiredRowPosition = retiredRow.localPosition;
+				retiredRowPosition.z = 0;
+				retiredRow.localPosition = retiredRowPosition;
 			}
-			ChampionRetiredRows[i] = noll.gameObject;
-			ChampionRetiredRowNamesFirst[i] = noll.Find("ChampionRetiredNamePanel/ChampionRetiredNameFirst").GetComponent<Text>();
-			ChampionRetiredRowNamesLast[i] = noll.Find("ChampionRetiredNamePanel/ChampionRetiredNameLast").GetComponent<Text>();
-			ChampionRetiredRowPositions[i] = noll.Find("ChampionRetiredPosition").GetComponent<Text>();
+			ChampionRetiredRows[i] = retiredRow.gameObject;
+			ChampionRetiredRowNamesFirst[i] = retiredRow.Find("ChampionRetiredNamePanel/ChampionRetiredNameFirst").GetComponent<Text>();
+			ChampionRetiredRowNamesLast[i] = retiredRow.Find("ChampionRetiredNamePanel/ChampionRetiredNameLast").GetComponent<Text>();
+			ChampionRetiredRowPositions[i] = retiredRow.Find("ChampionRetiredPosition").GetComponent<Text>();
 		}
 		// Each requirement id must be a key in civData, because the label reads its abbreviation.
 		for (i = 0; i < SkillRowRequirements.Length; i++) SkillRowRequirements[i].text = civData[SkillReqs[i].id].abbreviation + " - " + Loc.L("Lv").ToUpper() + " " + SkillReqs[i].Amount;
@@ -411,8 +408,8 @@ public partial class Game : MonoBehaviour {
 			Saver.SetInt("SeasonPractice", 1);
 			ProgressRemaining = PracticeLength();
 			
-			foreach (var cata in civData.Keys) {
-				civData[cata].init.Invoke(0);
+			foreach (var key in civData.Keys) {
+				civData[key].init.Invoke(0);
 			}
 			
 			GeneratePlayer( civData["kicker"] );

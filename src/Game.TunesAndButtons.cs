@@ -194,7 +194,7 @@ public partial class Game : MonoBehaviour
                         {
                             if ( Name == "PlayerButtonsShare" )
                             {
-                                Menu.ShareFacebook("http://evbebex.com/" + (App.EvbebexURL as string) + "/");
+                                Menu.ShareFacebook("http://evbebex.com/" + App.EvbebexURL + "/");
                             }
                             else
                             {
@@ -203,7 +203,7 @@ public partial class Game : MonoBehaviour
                                     // Builds the tweet from the visible player's fields. The names
                                     // are upper-cased and the rating is shown with one decimal,
                                     // for example 7.25 becomes "7.3".
-                                    Menu.ShareTwitter("My " + (VisiblePlayer.abbreviation as string) + " in " + (App.Name as string) + " - " + (VisiblePlayer.nameFirst as string).ToUpper() + " " + (VisiblePlayer.nameLast as string).ToUpper() + " - " + ConvertWeight(VisiblePlayer.weight) + " - " + ConvertHeight(VisiblePlayer.height) + " - " + VisiblePlayer.statAverage().ToString("F1") + " overall. Play now for free! http://evbebex.com/" + (App.EvbebexURL as string));
+                                    Menu.ShareTwitter("My " + VisiblePlayer.abbreviation + " in " + App.Name + " - " + VisiblePlayer.nameFirst.ToUpper() + " " + VisiblePlayer.nameLast.ToUpper() + " - " + ConvertWeight(VisiblePlayer.weight) + " - " + ConvertHeight(VisiblePlayer.height) + " - " + VisiblePlayer.statAverage().ToString("F1") + " overall. Play now for free! http://evbebex.com/" + App.EvbebexURL);
                                 }
                             }
                         }
@@ -316,11 +316,11 @@ public partial class Game : MonoBehaviour
                                                         {
                                                             if ( Name == "CrewMineInviteEmail" )
                                                             {
-                                                                string subject = "Join my team in " + (App.Name as string);
+                                                                string subject = "Join my team in " + App.Name;
                                                                 // The invite code is read from saved data at send
                                                                 // time. If it has never been saved, the message is
                                                                 // sent without a code.
-                                                                string body = "Join my team in " + (App.Name as string) + " with invite code " + (Saver.Get("CrewInviteCode") as string) + ". It's free!\n";
+                                                                string body = "Join my team in " + App.Name + " with invite code " + Saver.Get("CrewInviteCode") + ". It's free!\n";
                                                                 body = body + Menus.GenerateAllLinks();
                                                                 Menus.SendEmail(subject,body);
                                                             }
@@ -328,19 +328,19 @@ public partial class Game : MonoBehaviour
                                                             {
                                                                 if ( Name == "CrewMineInviteText" )
                                                                 {
-                                                                    Menus.SendText("Join my team in " + (App.Name as string) + " with invite code " + (Saver.Get("CrewInviteCode") as string) + ". It's free! http://evbebex.com/" + (App.EvbebexURL as string) + "/");
+                                                                    Menus.SendText("Join my team in " + App.Name + " with invite code " + Saver.Get("CrewInviteCode") + ". It's free! http://evbebex.com/" + App.EvbebexURL + "/");
                                                                 }
                                                                 else
                                                                 {
                                                                     if ( Name == "CrewMineInviteTweet" )
                                                                     {
-                                                                        Menu.ShareTwitter("Join my team in " + (App.Name as string) + " with invite code " + (Saver.Get("CrewInviteCode") as string) + ". It's free! http://evbebex.com/" + (App.EvbebexURL as string) + "/");
+                                                                        Menu.ShareTwitter("Join my team in " + App.Name + " with invite code " + Saver.Get("CrewInviteCode") + ". It's free! http://evbebex.com/" + App.EvbebexURL + "/");
                                                                     }
                                                                     else
                                                                     {
                                                                         if ( Name == "CrewMineInviteShare" )
                                                                         {
-                                                                            Menu.ShareFacebook("http://evbebex.com/" + (App.EvbebexURL as string) + "/");
+                                                                            Menu.ShareFacebook("http://evbebex.com/" + App.EvbebexURL + "/");
                                                                         }
                                                                     }
                                                                 }
@@ -626,7 +626,7 @@ public partial class Game : MonoBehaviour
                                                                             {
                                                                                 if ( Name == "ProfileHelp" )
                                                                                 {
-                                                                                    Application.OpenURL("http://evbebex.com/" + (App.EvbebexURL as string) + "/support/");
+                                                                                    Application.OpenURL("http://evbebex.com/" + App.EvbebexURL + "/support/");
                                                                                 }
                                                                                 else
                                                                                 {
@@ -894,7 +894,7 @@ public partial class Game : MonoBehaviour
         internal int Elapsed;
         internal Game Owner;
 
-        public ResumeGenerator ( int Te, Game self_ ) { this.Elapsed = Te; this.Owner = self_; }
+        public ResumeGenerator ( int Elapsed, Game self_ ) { this.Elapsed = Elapsed; this.Owner = self_; }
 
         public override IEnumerator<WaitForSeconds> GetEnumerator() => Run();
 

@@ -28,17 +28,15 @@ public class Shadow : MonoBehaviour
 
 	public void LateUpdate()
 	{
-		// The shadow grows with puck height: y 0 gives num 11 and scale (165, 247.5, 165).
-		float num = (transform.parent.position.y * 2F) + 11F;
+		// The shadow grows with puck height: y 0 gives size 11 and scale (165, 247.5, 165).
+		float size = (transform.parent.position.y * 2F) + 11F;
 		transform.position = new Vector3(transform.parent.position.x, -0.8597317F, transform.parent.position.z);
-		transform.localScale = (new Vector3(num, num * 1.5F, num) * 15);
+		transform.localScale = (new Vector3(size, size * 1.5F, size) * 15);
 		// Alpha fades as the puck rises: y -0.69 gives 1, y 0 gives about 0.86.
-		float num2 = 1F - ((transform.parent.position.y + 0.69F) * 0.2F);
+		float alpha = 1F - ((transform.parent.position.y + 0.69F) * 0.2F);
 		Color color = renderer.material.color;
-		float a;
-		color.a = a = num2;
-		Color color2;
-		renderer.material.color = color2 = color;
+		color.a = alpha;
+		renderer.material.color = color;
 		transform.eulerAngles = new Vector3(-90, 180, 0);
 		// Null for the first puck, which has no reflection.
 		if (ReflectionPuck == null)
