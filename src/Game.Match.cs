@@ -274,18 +274,18 @@ public partial class Game : MonoBehaviour {
 				Saver.SetInt("WeatherSeed", UnityEngine.Random.Range(0, 200));
 				Saver.Save();
 				SetWeather();
-				Test(true);
+				StartNewSession(true);
 			} else {
 				if (!Saver.GetBoolean("SeenTutorial7")) Tutorial(7); // Next Season
 				else if (!Saver.GetBoolean("SeenTutorial21")) Tutorial(21); // Enter Crew
 				else if (!Saver.GetBoolean("SeenTutorial23")) Tutorial(23); // Create Crew
 				else if (civData["quarterback"].owned > 80 && !(civData["widecornerback"].owned * 1.0f / civData["quarterback"].owned >= 0.50f)) Tutorial(26); // Balanced
-				Test(false);
+				StartNewSession(false);
 			}
 		}
 		
 		if (IsRaid) { // Special return music.
-			Test(false);
+			StartNewSession(false);
 			StartCoroutine(Menu.FadeAudio(MusicSource, 0.85f, 0.2f));
 			StartCoroutine(Menu.FadeAudio(BossMusic, 0.00f, 0.2f));
 		}

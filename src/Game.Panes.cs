@@ -242,8 +242,7 @@ public partial class Game : UnityEngine.MonoBehaviour
     {
         // This is the diamond balance ("Currency"), read once and used for every affordability
         // check below.
-        int d;
-        d = Saver.GetInt("Currency");
+        int diamonds = Saver.GetInt("Currency");
         
         // Without a cached video the row is hidden, and the label is rewritten only when one is
         // available. StoreVideoCash chooses between a cash reward (payout × scalar) and a rounded
@@ -276,7 +275,7 @@ public partial class Game : UnityEngine.MonoBehaviour
         
         this.StoreCashCost.text = ""+UnityEngine.Mathf.Round(Menus.Tune("TuneStoreCashDiamondsRequired"));
         
-        if (d >= UnityEngine.Mathf.Round(Menus.Tune("TuneStoreCashDiamondsRequired")))
+        if (diamonds >= UnityEngine.Mathf.Round(Menus.Tune("TuneStoreCashDiamondsRequired")))
         {
             this.StoreCashButton.interactable = true;
             this.StoreCashCost.color = this.SufficientCostColorDiamonds;
@@ -307,7 +306,7 @@ public partial class Game : UnityEngine.MonoBehaviour
         else
         {
             this.StoreDoublerButton.gameObject.SetActive(true);
-            if (d >= UnityEngine.Mathf.Round(Menus.Tune("TuneStoreDoublerDiamondsRequired")))
+            if (diamonds >= UnityEngine.Mathf.Round(Menus.Tune("TuneStoreDoublerDiamondsRequired")))
             {
                 this.StoreDoublerButton.interactable = true;
                 this.StoreDoublerCost.color = this.SufficientCostColorDiamonds;
@@ -336,7 +335,7 @@ public partial class Game : UnityEngine.MonoBehaviour
         }
         else
         {
-            if (d >= this.StoreRefreshCostDiamonds())
+            if (diamonds >= this.StoreRefreshCostDiamonds())
             {
                 this.StoreRefreshButton.interactable = true;
                 this.StoreRefreshCost.color = this.SufficientCostColorDiamonds;

@@ -253,8 +253,7 @@ public partial class Game : MonoBehaviour{
 				Menu.Popup("Support players generate points and cash automatically. Earn more cash so you can draft a winger.",2);
 				StopCoroutine("FlashButton");
 				Color ColorFinal=Rows["kicker"].PurchaseButton.image.color;
-				float Alpha=1;
-				ColorFinal.a=Alpha;
+				ColorFinal.a=1;
 				Rows["kicker"].PurchaseButton.image.color=ColorFinal;
 				StartCoroutine("FlashButton",Rows ["quarterback"].PurchaseButton);
 			}else if(Index==4){
@@ -269,8 +268,7 @@ public partial class Game : MonoBehaviour{
 				Menu.Popup("Continue earning points and upgrading players until you have finished training. It is almost game day!",2);
 				StopCoroutine("FlashButton");
 				Color ColorFinal=Rows["quarterback"].RowButton.image.color;
-				float Alpha=1;
-				ColorFinal.a=Alpha;
+				ColorFinal.a=1;
 				Rows["quarterback"].RowButton.image.color=ColorFinal;
 				StartCoroutine("FlashButton",PlayerBack);
 			}else if(Index==6){
@@ -557,7 +555,7 @@ public partial class Game : MonoBehaviour{
 	}
 	///////	
 	
-	public virtual void Test(bool Progress){
+	public virtual void StartNewSession(bool Progress){
 		StartCoroutine(NewSession(Progress));
 	}
 

@@ -9,8 +9,8 @@ public partial class Game : MonoBehaviour
 {
 	public virtual void CheckSkills()
 	{
-		bool anim = false;
-		int num = 0;
+		bool lastSkillCooling = false;
+		int cooling = 0;
 		for (int i = 0; i < SkillSprites.Length; i++)
 		{
 			// While the doubler is pending, its use date is moved to now on every refresh, so it
@@ -73,10 +73,10 @@ public partial class Game : MonoBehaviour
 					// down and not active.
 					if (i == Saver.GetInt("LastSkill"))
 					{
-						anim = true;
+						lastSkillCooling = true;
 					}
 				}
-				num++;
+				cooling++;
 			}
 			else
 			{
@@ -103,7 +103,7 @@ public partial class Game : MonoBehaviour
 				SkillRowTimeCanvases[i].gameObject.SetActive(false);
 				SkillRowRequirements[i].gameObject.SetActive(true);
 			}
-			else if (i == 7 && (!anim && SkillRows[i].interactable))
+			else if (i == 7 && (!lastSkillCooling && SkillRows[i].interactable))
 			{
 				SkillRows[i].interactable = false;
 				SkillImages[i].color = SkillImages[i].color.WithAlpha(0.5f);
@@ -130,7 +130,7 @@ public partial class Game : MonoBehaviour
 				SkillRowDurations[i].text = "--";
 			}
 		}
-		if (num >= 5)
+		if (cooling >= 5)
 		{
 			Menu.Achievement("fivePlays", 100);
 		}
@@ -146,15 +146,15 @@ public partial class Game : MonoBehaviour
 
 	public virtual int SkillCooldownActive()
 	{
-		int num = 0;
+		int cooling = 0;
 		for (int i = 0; i < SkillSprites.Length; i++)
 		{
 			if (!(Menu.ServerTime().Subtract(SkillDates[i]).TotalSeconds > SkillCooldowns[i]))
 			{
-				num++;
+				cooling++;
 			}
 		}
-		return num;
+		return cooling;
 	}
 
 	public virtual void UseSkillButtonReceiver(int Index)
@@ -322,8 +322,7 @@ public partial class Game : MonoBehaviour
 		}
 		for (int i = 0; i < ageBreaks.Length - 1; i++)
 		{
-			int lastBreak = default(int);
-			lastBreak = ageBreaks[i];
+			int lastBreak = ageBreaks[i];
 			if (TotalWeek() + 1 <= ageBreaks[i + 1])
 			{
 				// With the fallback table at week 4, the segment is 0..10 and t = 1 - 7/10 = 0.3,
@@ -343,18 +342,18 @@ public partial class Game : MonoBehaviour
 	public virtual float CurrentSkew()
 	{
 		float t;
-		float num;
+		float skew;
 		if (TotalWeek() < 15)
 		{
 			t = 1 - (Mathf.Clamp(15 - TotalWeek(), 0f, 1f) / 15);
-			num = Mathf.Lerp(Menus.Tune("TunePracticeCurveStart"), Menus.Tune("TunePracticeCurveMiddle"), t);
+			skew = Mathf.Lerp(Menus.Tune("TunePracticeCurveStart"), Menus.Tune("TunePracticeCurveMiddle"), t);
 		}
 		else
 		{
 			t = 1 - (Mathf.Clamp(100 - TotalWeek() - 15, 0f, 1f) / 100);
-			num = Mathf.Lerp(Menus.Tune("TunePracticeCurveMiddle"), Menus.Tune("TunePracticeCurveEnd"), t);
+			skew = Mathf.Lerp(Menus.Tune("TunePracticeCurveMiddle"), Menus.Tune("TunePracticeCurveEnd"), t);
 		}
-		return num;
+		return skew;
 	}
 
 	/// <summary>
@@ -364,7 +363,7 @@ public partial class Game : MonoBehaviour
 	/// </summary>
 	public virtual Super CalculateOffense(bool YourTeam)
 	{
-		Super @base = default(Super);
+		Super total = default(Super);
 		List<CivObj> offenseData = null;
 		Spare = new Super(0f);
 		if (YourTeam)
@@ -393,7 +392,7 @@ public partial class Game : MonoBehaviour
 					}
 					newBase = Super.Clamp(newBase, 0f, float.PositiveInfinity);
 				}
-				@base += newBase + (Spare * 0.5f);
+				total += newBase + (Spare * 0.5f);
 			}
 		}
 		float skewAmount = default(float);
@@ -408,18 +407,18 @@ public partial class Game : MonoBehaviour
 				}
 			}
 		}
-		return @base + (@base * skewAmount * 0.01f);
+		return total + (total * skewAmount * 0.01f);
 	}
 
 	public virtual Super CalculateDefense()
 	{
-		Super @base = default(Super);
+		Super total = default(Super);
 		foreach (CivObj eachCiv in defenseData)
 		{
 			// Each defender is weighted by how many offensive positions it covers.
-			@base += eachCiv.efficiency() * eachCiv.offensiveCovers.Length;
+			total += eachCiv.efficiency() * eachCiv.offensiveCovers.Length;
 		}
-		return @base;
+		return total;
 	}
 
 	public virtual void UpdatePurchaseRow(CivObj purchaseObj)
@@ -498,11 +497,11 @@ public partial class Game : MonoBehaviour
 		{
 			return;
 		}
-		Super num = Super.Abs(purchaseObj.negativeEfficiency());
-		if (num > 0f)
+		Super taken = Super.Abs(purchaseObj.negativeEfficiency());
+		if (taken > 0f)
 		{
 			row.DescriptionModifier.enabled = true;
-			row.DescriptionModifier.text = "- " + num.ToString();
+			row.DescriptionModifier.text = "- " + taken.ToString();
 			if (purchaseObj.isPercentage)
 			{
 				row.DescriptionModifier.text = row.DescriptionModifier.text + "%";
