@@ -466,7 +466,7 @@ public partial class Game : MonoBehaviour
 				JoinCrewNames[Index].text = Crews[Index].Name;
 				JoinCrewCareer[Index].text = Crews[Index].Career.ToString();
 				JoinCrewWeekly[Index].text = Crews[Index].Weekly.ToString();
-				JoinCrewMembers[Index].text = Crews[Index].Members.Length + "/20";
+				JoinCrewMembers[Index].text = Crews[Index].Members.Length + "/" + CrewMembersLimit;
 				JoinCrewIcons[Index].sprite = CrewIcons[Crews[Index].Icon];
 				JoinCrewTags[Index].text = Crews[Index].Tag;
 			}

@@ -13,15 +13,15 @@ public partial class Game : MonoBehaviour
 	{
 		/// Crew Members Board
 		CrewBoardsRows = new GameObject[13];
-		CrewBoardsNumbers = new Text[13];
-		CrewBoardsNames = new Text[13];
-		CrewBoardsValues = new Text[13];
-		CrewBoardsValueBoxes = new Image[13];
-		CrewBoardsIcons = new Image[13];
-		CrewBoardsTags = new Text[13];
+		CrewBoardsNumbers = new Text[CrewBoardsRows.Length];
+		CrewBoardsNames = new Text[CrewBoardsRows.Length];
+		CrewBoardsValues = new Text[CrewBoardsRows.Length];
+		CrewBoardsValueBoxes = new Image[CrewBoardsRows.Length];
+		CrewBoardsIcons = new Image[CrewBoardsRows.Length];
+		CrewBoardsTags = new Text[CrewBoardsRows.Length];
 		// Rows BoardRow0 to BoardRow12 must exist, since Find returns null and the next line would
 		// throw.
-		for (var i = 0; i < 13; i++){
+		for (var i = 0; i < CrewBoardsRows.Length; i++){
 			var Transform = CrewBoardsMenu.transform.Find("Panel/CrewBoardsMask/CrewBoardsRowHolder/BoardRow" + i);
 			CrewBoardsRows[i] = Transform.gameObject;
 			CrewBoardsNumbers[i] = (Text)Transform.Find("Number").GetComponent(typeof(Text));
