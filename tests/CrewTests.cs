@@ -1,4 +1,4 @@
-// Teams (job 14) against the server stand-in; a second install is a second save file, so a second DeviceID
+// Teams against the server stand-in; a second install is a second save file, so a second DeviceID
 using System;
 using System.IO;
 using System.Linq;

@@ -3,7 +3,7 @@ using Services;
 using UnityEngine;
 using Xunit;
 
-// Jobs 11 (store), 12 (achievements), 13 (profile) and the Menus rules they rest on
+// The store, achievements, the profile and the Menus rules they rest on
 public class StoreTests : GameTest
 {
 	// The game reopened on a save in week 6, where the store is open, every tutorial seen

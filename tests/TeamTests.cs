@@ -1,4 +1,4 @@
-// Jobs 7-10: levelling players up, the player card and signing, plays, the stadium
+// Levelling players up, the player card and signing, plays, the stadium
 using System;
 using System.Linq;
 using Xunit;

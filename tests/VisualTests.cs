@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-// Jobs 17 (puck visuals) and 18 (languages and units)
+// Puck visuals, and languages and units
 public class VisualTests : GameTest
 {
 	static void Near(Vector3 Expected, Vector3 Actual)
