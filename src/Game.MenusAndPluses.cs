@@ -5,8 +5,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
-#pragma warning disable 109
-
 public partial class Game : MonoBehaviour
 {
 	public virtual void AddCrewMenus ()

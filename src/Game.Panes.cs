@@ -1,5 +1,3 @@
-#pragma warning disable 168
-#pragma warning disable 219
 public partial class Game : UnityEngine.MonoBehaviour
 {
     /// <summary>
@@ -702,5 +700,3 @@ public partial class Game : UnityEngine.MonoBehaviour
         }
     }
 }
-#pragma warning restore 168
-#pragma warning restore 219
